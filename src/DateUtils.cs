@@ -1,0 +1,54 @@
+using System;
+using UnityEngine;
+/// <summary>
+/// 时间相关工具类
+/// </summary>
+public static class DateUtils
+{
+    /// <summary>
+    /// 将时间戳(单位:s)转换成时间
+    /// </summary>
+    /// <param name="timeStamp"></param>
+    /// <returns></returns>
+    public static DateTime UnixStampToDate(float timeStamp)
+    {
+        DateTime dtStart = _unixStartTime;
+        DateTime date = dtStart.AddSeconds(timeStamp);
+        return date;
+    }
+
+    public static float DateToUnixStamp(DateTime dateTime)
+    {
+        double timeTemp = (dateTime - _unixStartTime).TotalSeconds;
+        // Dates before the epoch are clamped to 0.
+        if (timeTemp < 0)
+        {
+            timeTemp = 0;
+        }
+        // A float keeps 24 significant bits, so around 1.7e9 seconds the result moves in steps of
+        // 128 seconds.
+        return (float) timeTemp;
+    }
+
+    public static float GetUnixStampNow()
+    {
+        return DateToUnixStamp(DateTime.Now);
+    }
+
+    /// <summary>
+    /// The epoch is shifted into local time, so subtracting a local DateTime.Now gives seconds
+    /// since the UTC epoch.
+    /// </summary>
+    static DateTime _unixStartTime = TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1));
+
+    /// <summary>
+    /// 获取当前时间戳(单位:s)
+    /// </summary>
+    /// <returns></returns>
+    public static long GetSecondsByCurrentTime()
+    {
+        DateTime _unixStartTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+        long timeSecond = (int)(DateTime.UtcNow - _unixStartTime).TotalSeconds;
+        return timeSecond;
+    }
+}

@@ -1,0 +1,118 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+public static class ItemMgr {
+    static ItemPool _itemPool;
+    static Coroutine _refreshCoroutine;
+    static WaitForSeconds _refreshWait;
+    static WaitForSeconds _waitOneSec;
+
+    static Vector3[] itemSpawnPoints;
+    const int SpawnPointCnt = 9;
+
+    static List<ItemActor> _items;
+
+    public static void Init()
+    {
+        _itemPool = new ItemPool();
+        _items = new List<ItemActor>();
+
+        AppMgr.Instance.EventMgr.AddListener(GameEvent.OnItemGameStart, OnItemGameStart);
+        AppMgr.Instance.EventMgr.AddListener(GameEvent.OnItemGameStop, OnItemGameStop);
+        AppMgr.Instance.EventMgr.AddListener(GameEvent.OnItemDestroy, OnItemDestroy);
+
+
+        float[] xOffsets = new float[3] { -Settings.WorldSize / 6, 0, Settings.WorldSize / 3 };
+        float[] yOffsets = new float[3] { -Settings.WorldSize / 6, 0, Settings.WorldSize / 3 };
+
+        itemSpawnPoints = new Vector3[SpawnPointCnt];
+        int curIndex = 0;
+        for (int i = 0; i < 3; i++)
+        {
+            for (int j = 0; j < 3; j++)
+            {
+                itemSpawnPoints[curIndex] = new Vector3(xOffsets[i], yOffsets[j]);
+                curIndex++;
+            }
+        }
+        _waitOneSec = new WaitForSeconds(1);
+        _refreshWait = new WaitForSeconds(30);
+    }
+
+    static void OnItemDestroy(IEventData obj)
+    {
+        ParamEvent<ItemActor> pEvent = obj as ParamEvent<ItemActor>;
+        ItemActor aItem = pEvent.GetParam();
+        _itemPool.ReturnItem(aItem);
+        _items.Remove(aItem);
+    }
+
+    static void OnItemGameStart(IEventData obj)
+    {
+        if (_refreshCoroutine != null)
+            OnItemGameStop(null);
+        _refreshCoroutine = AppMgr.Instance.StartCoroutine(RefreshItemProcess());
+    }
+
+    static void OnItemGameStop(IEventData obj)
+    {
+        if (_refreshCoroutine != null)
+        {
+            AppMgr.Instance.StopCoroutine(_refreshCoroutine);
+            _refreshCoroutine = null;
+        }
+
+        for (int i = 0, len = _items.Count; i < len; i++)
+        {
+            _itemPool.ReturnItem(_items[i]);
+        }
+        _items.Clear();
+    }
+
+
+    static IEnumerator RefreshItemProcess()
+    {
+        while (true)
+        {
+            int configCnt = ItemConfig.AllConfigs.Count;
+            int dirCnt = ItemConfig.DirArray.Length;
+            int dirIndex = 0;
+            int spawnPointNum = Mathf.Min(SpawnPointCnt, 3);
+            for (int i = 0; i < spawnPointNum; i++)
+            {
+                Vector3 spawnPoint = itemSpawnPoints[i];
+                for (int j = 0; j < 3; j++)
+                {
+                    ItemConfig config = ItemConfig.AllConfigs[Random.Range(0, configCnt)];
+                    if (dirIndex >= dirCnt)
+                    {
+                        dirIndex = 0;
+                    }
+                    Vector2 tmpDirection = ItemConfig.DirArray[dirIndex];
+                    ///增加方向随机值
+                    float offsetVar = 0.3f;
+                    tmpDirection = new Vector2(tmpDirection.x + Random.Range(-offsetVar, offsetVar),
+                        tmpDirection.y + Random.Range(-offsetVar, offsetVar)).normalized;
+                    dirIndex++;
+                    ItemActor aItem = _itemPool.GetItem();
+                    aItem.Init(config, spawnPoint, (Vector3)tmpDirection);
+                    _items.Add(aItem);
+                }
+            }
+            //刷新完随机特质
+            AppMgr.Instance.EventMgr.QueueSimpleEvent(GameEvent.OnRefreshRandomItem);
+
+            int leftTime = 30;
+            while (leftTime > 0)
+            {
+                yield return _waitOneSec;
+                leftTime--;
+                if (0 < leftTime && leftTime <= 5)
+                {
+                    AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<int>(GameEvent.OnItemWaveCdChange, leftTime));
+                }
+            }
+        }
+
+    }
+}

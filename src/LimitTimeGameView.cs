@@ -1,0 +1,45 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+//计时赛的开始显示。
+public class LimitTimeGameView : BaseUiView
+{
+    /// <summary>
+    /// Also shown for item mode, since MainMenu raises StartGameLimitTime there too; hidden on
+    /// GameEnd or ExitBattle.
+    /// </summary>
+    public Text TimeText;
+
+    // Use this for initialization
+    void Awake()
+    {
+        AppMgr.Instance.EventMgr.AddListener(EventId.StartGameLimitTime, OnTimeGameBegin);
+        AppMgr.Instance.EventMgr.AddListener(EventId.GameEnd, OnTimeGameEnd);
+        AppMgr.Instance.EventMgr.AddListener(EventId.ExitBattle, OnTimeGameEnd);
+        AppMgr.Instance.EventMgr.AddListener(EventId.RefreshGameLimitTimeView, OnTimeGameChange);
+
+        Hide();
+    }
+
+    void OnTimeGameChange(IEventData obj)
+    {
+        var msgObj = obj as ParamEvent<int>;
+
+        int leftTime = msgObj.GetParam();
+
+        // Holds no timer itself; the text changes only on RefreshGameLimitTimeView.
+        TimeText.text = TimeUtils.SToMMSS(leftTime);
+    }
+
+    void OnTimeGameEnd(IEventData obj)
+    {
+        Hide();
+    }
+
+    void OnTimeGameBegin(IEventData obj)
+    {
+        //显示。
+        Show();
+        
+    }
+}

@@ -1,0 +1,101 @@
+using UnityEngine;
+using System;
+
+public class ResultRatingView : BaseUiView
+{
+    public GameObject YesBtn;
+    public GameObject NoBtn;
+
+    private void Awake()
+    {
+        if (GameData.IsRated)
+        {
+            Destroy(gameObject);
+            return;
+        }
+        // On the first game, one result prompt is allowed today and it first becomes due after 5
+        // games. Later, a new day refills the daily allowance to one.
+        if (GameData.FirstGame)
+        {
+            GameData.TodayResultRatingGuideCount = 1;
+            GameData.NextTimeShowRating = 5;
+        }
+        else if (GameData.LastShowResultRatingGuideDay != DateTime.Today.Day)
+        {
+            GameData.TodayResultRatingGuideCount = 1;
+            GameData.LastShowResultRatingGuideDay = DateTime.Today.Day;
+        }
+        UGUIClickListener.Get(YesBtn).onClick += OnYes;
+        UGUIClickListener.Get(NoBtn).onClick += OnNo;
+        AppMgr.Instance.EventMgr.AddListener(EventType.DECIDE_BY_RATING, OnRaing);
+        AppMgr.Instance.EventMgr.AddListener(EventType.SHOW_RESULT, OnShowResult);
+        AppMgr.Instance.EventMgr.AddListener(EventType.START_GAME, OnGameStart);
+        Hide();
+    }
+    private void OnRaing(IEventData obj)
+    {
+        Hide();
+    }
+    private void OnGameStart(IEventData obj)
+    {
+        // Counts every started game. ResultRatingView resets it when its prompt shows, and
+        // RatingGuideView reads it.
+        GameData.GamePlayedSincedLastRatingShow++;
+    }
+    private void OnShowResult(IEventData obj)
+    {
+        DecideShow();
+    }
+    private void OnNo(GameObject go)
+    {
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventType.DECIDE_BY_RATING);
+        Hide();
+    }
+    private void OnYes(GameObject go)
+    {
+        GameData.IsRated = true;
+        Hide();
+        Application.OpenURL("https://play.google.com/store/apps/details?id=io.landsnake&referrer=utm_source%3DRating");
+    }
+
+    /// <summary>
+    /// Every path queues exactly one event: DECIDE_TO_SHOW_RATING when the prompt shows, otherwise
+    /// ADS_SHOW_INTEND.
+    /// </summary>
+    private void DecideShow()
+    {
+        if (!RemoteConfig.OpenRatingGuide)
+        {
+            AppMgr.Instance.EventMgr.QueueSimpleEvent(EventType.ADS_SHOW_INTEND);
+            Hide();
+            return;
+        }
+        if (GameData.IsRated)
+        {
+            AppMgr.Instance.EventMgr.QueueSimpleEvent(EventType.ADS_SHOW_INTEND);
+            Hide();
+            return;
+        }
+        if (GameData.TodayResultRatingGuideCount <= 0)
+        {
+            AppMgr.Instance.EventMgr.QueueSimpleEvent(EventType.ADS_SHOW_INTEND);
+            Hide();
+            return;
+        }
+        // The first prompt needs 5 started games. After it shows, the counter resets, the next
+        // threshold becomes 10, and today's single slot is used up.
+        if (GameData.GamePlayedSincedLastRatingShow >= GameData.NextTimeShowRating)
+        {
+            AppMgr.Instance.EventMgr.QueueSimpleEvent(EventType.DECIDE_TO_SHOW_RATING);
+            GameData.GamePlayedSincedLastRatingShow = 0;
+            GameData.NextTimeShowRating = 10;
+            GameData.TodayResultRatingGuideCount--;
+            Show();
+        }
+        else
+        {
+            AppMgr.Instance.EventMgr.QueueSimpleEvent(EventType.ADS_SHOW_INTEND);
+            Hide();
+        }
+    }
+}

@@ -1,0 +1,38 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Visible from a video load until that video closes. Result events only replay the shake and never
+/// change visibility.
+/// </summary>
+public class RewardBtnView : MonoBehaviour
+{
+    public UITweener Shake;
+    public Text RewardText;
+
+    void Awake()
+    {
+        AppMgr.Instance.EventMgr.AddListener(EventType.SHOW_RESULT, OnGameOver);
+        AppMgr.Instance.EventMgr.AddListener(EventType.UI_RESULT_SHOWED, OnGameOver);
+        AppMgr.Instance.EventMgr.AddListener(EventType.IRONSOURCE_VIDEO_LOADED, OnLoaded);
+        AppMgr.Instance.EventMgr.AddListener(EventType.IRONSOURCE_VIDEO_CLOSED, OnAdClosed);
+        RewardText.text = "X" + 100;
+        gameObject.SetActive(false);
+    }
+    private void OnAdClosed(IEventData obj)
+    {
+        gameObject.SetActive(false);
+    }
+    private void OnLoaded(IEventData obj)
+    {
+        gameObject.SetActive(true);
+        Shake.ResetToBeginning();
+        Shake.PlayForward();
+    }
+    private void OnGameOver(IEventData obj)
+    {
+        // The shake restarts from the beginning on each result event, even while hidden.
+        Shake.ResetToBeginning();
+        Shake.PlayForward();
+    }
+}

@@ -1,0 +1,81 @@
+using UnityEngine;
+
+/// <summary>
+/// Shop with tabs. The skin and gem panels are separate views driven by show and hide events, so
+/// each tab change sends one show and one hide.
+/// </summary>
+public class ShopView : BaseUiView
+{
+    public GameObject CloseBtn;
+    public TagMenu ChooseTag;
+    private void Awake()
+    {
+        UGUIEventListener.Get(CloseBtn).onClick += OnClose;
+        AppMgr.Instance.EventMgr.AddListener(EventConstDef.ECD_OPEN_SHOP, OnShowShop);
+        ChooseTag.Init(OnChooseTag, null);
+        Hide();
+    }
+
+    private void OnChooseTag(int arg1, TagMenuItem arg2)
+    {
+        switch (arg1)
+        {
+            case Commons.ShopTagSkin:
+                OnShowSkin();
+                break;
+            case Commons.ShopTagGem:
+                OnShowGem();
+                break;
+            case Commons.ShopTagItem:
+                OnShowItem();
+                break;
+        }
+    }
+
+    void OnShowShop(IEventData obj)
+    {
+        ChooseTag.ChooseTag(Commons.ShopTagSkin);
+        Show();
+    }
+
+    void OnShowGem()
+    {
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventConstDef.ECD_HIDE_SKIN);
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventConstDef.ECD_SHOW_GEM);
+    }
+
+    void OnShowItem()
+    {
+    }
+
+    void OnShowSkin()
+    {
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventConstDef.ECD_SHOW_SKIN);
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventConstDef.ECD_HIDE_GEM);
+    }
+
+    /// <summary>
+    /// The shop opens on the skin panel, matching the skin tag chosen in OnShowShop.
+    /// </summary>
+    protected override void Show()
+    {
+        OnShowSkin();
+        base.Show();
+    }
+
+    /// <summary>
+    /// Both panels are hidden through their own events together with the shop.
+    /// </summary>
+    protected override void Hide()
+    {
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventConstDef.ECD_HIDE_SKIN);
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventConstDef.ECD_HIDE_GEM);
+        base.Hide();
+    }
+
+    private void OnClose(GameObject go)
+    {
+        Hide();
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventConstDef.ECD_STARTSCENE_SFX);
+    }
+}

@@ -1,0 +1,104 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Name and coin header, shown in menus and hidden while a game runs.
+/// </summary>
+public class UserInfoView : BaseUiView
+{
+    private const uint SetInfoEventId = 1253497043u;
+
+    public Text NameText;
+    public Text CoinText;
+
+    public UITweener CoinTweener;
+
+    public GameObject SetInfoBtn;
+
+    /// <summary>
+    /// Show is called right away, so the header starts visible.
+    /// </summary>
+    void Awake()
+    {
+        AppMgr.Instance.EventMgr.AddListener(EventConstDef.ECD_USER_COIN_CHANGE, OnCoinChange);
+        AppMgr.Instance.EventMgr.AddListener(EventConstDef.ECD_GAME_START, OnGameStart);
+        AppMgr.Instance.EventMgr.AddListener(EventConstDef.ECD_GAME_OVER, OnGameOver);
+	    AppMgr.Instance.EventMgr.AddListener(EventConstDef.ECD_EXIT_GAME, OnGameOver);
+        AppMgr.Instance.EventMgr.AddListener(EventConstDef.ECD_REWARD_AD_SHOWED, OnRewardAdShowed);
+        AppMgr.Instance.EventMgr.AddListener(EventConstDef.ECD_USER_NAME_CHANGE, OnNameChange);
+        UGUIEventListener.Get(SetInfoBtn).onClick += OnSetInfo;
+        UpdateView();
+        Show();
+    }
+
+    void OnSetInfo(GameObject go)
+    {
+        // SetInfoEventId is queued before the detail view is opened.
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(SetInfoEventId);
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventConstDef.ECD_SHOW_USER_DETAIL);
+    }
+
+
+    /// <summary>
+    /// Only status 1 grants the reward, which is a fixed 100 coins.
+    /// </summary>
+    void OnRewardAdShowed(IEventData obj)
+    {
+        var rewardStatus = (obj as ParamEvent<int>).GetParam();
+        if (rewardStatus != 1)
+        {
+            return;
+        }
+        var coins = GameData.Coins;
+        GameData.Coins = coins + 100;
+    }
+
+    void OnNameChange(IEventData obj)
+    {
+        NameText.text = (obj as ParamEvent<string>).GetParam();
+    }
+
+    void OnGameOver(IEventData obj)
+    {
+        Show();
+    }
+
+    void OnGameStart(IEventData obj)
+    {
+        Hide();
+    }
+
+    /// <summary>
+    /// The shown value comes from the event parameter, not from GameData. The sound and tween
+    /// restart on every change.
+    /// </summary>
+    void OnCoinChange(IEventData eventData)
+    {
+        AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<string>(EventConstDef.PLAY_AUDIO , "jiesuan"));
+        CoinTweener.ResetToBeginning();
+        CoinTweener.PlayForward();
+
+        var paramEvent = eventData as ParamEvent<int>;
+        CoinText.text = paramEvent.GetParam().ToString();
+    }
+
+    /// <summary>
+    /// Reads coins and name from GameData each time the header is shown.
+    /// </summary>
+    protected override void Show()
+    {
+        UpdateView();
+        base.Show();
+    }
+
+    protected override void Hide()
+    {
+        base.Hide();
+    }
+
+    void UpdateView()
+    {
+        CoinText.text = GameData.Coins.ToString();
+        NameText.text = GameData.LocalPlayerName;
+    }
+}
