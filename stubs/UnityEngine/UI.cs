@@ -1,0 +1,115 @@
+// Stand-in for Unity's uGUI (UnityEngine.UI, UnityEngine.EventSystems, UnityEngine.Events): the
+// widgets keep their state (text, sprite, colour) for the console's screen, and a click reaches the
+// pointer handlers and Button.onClick through the console.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    public class UnityEvent
+    {
+        readonly List<UnityAction> calls = new List<UnityAction>();
+        public void AddListener(UnityAction call) { calls.Add(call); }
+        public void RemoveListener(UnityAction call) { calls.Remove(call); }
+        public void RemoveAllListeners() { calls.Clear(); }
+        public void Invoke() { foreach (var c in calls.ToArray()) c(); }
+    }
+
+    public class UnityEvent<T0>
+    {
+        readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
+        public void AddListener(UnityAction<T0> call) { calls.Add(call); }
+        public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
+        public void RemoveAllListeners() { calls.Clear(); }
+        public void Invoke(T0 arg) { foreach (var c in calls.ToArray()) c(arg); }
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public interface IEventSystemHandler { }
+    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
+    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
+    public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
+    public interface IUpdateSelectedHandler : IEventSystemHandler { void OnUpdateSelected(BaseEventData eventData); }
+
+    public class BaseEventData { }
+
+    public class PointerEventData : BaseEventData
+    {
+        public Vector2 position { get; set; }
+        public GameObject pointerPress { get; set; }
+        public int clickCount { get; set; } = 1;
+    }
+
+    public class UIBehaviour : MonoBehaviour
+    {
+        public bool IsDestroyed() { return destroyed; }
+        public virtual bool IsActive() { return isActiveAndEnabled; }
+    }
+
+    public class EventSystem : UIBehaviour { }
+}
+
+namespace UnityEngine.UI
+{
+    using UnityEngine.Events;
+    using UnityEngine.EventSystems;
+
+    public class VertexHelper { public void Clear() { } }
+
+    public class Graphic : UIBehaviour
+    {
+        public Color color { get; set; } = Color.white;
+        public bool raycastTarget { get; set; } = true;
+        protected bool useLegacyMeshGeneration { get; set; }
+        protected virtual void OnPopulateMesh(VertexHelper vh) { vh.Clear(); }
+    }
+
+    public class MaskableGraphic : Graphic { }
+
+    public class Text : MaskableGraphic
+    {
+        public string text { get; set; } = "";
+        public int fontSize { get; set; } = 14;
+    }
+
+    public class Image : MaskableGraphic
+    {
+        public enum Type { Simple, Sliced, Tiled, Filled }
+        public Sprite sprite { get; set; }
+        public Sprite overrideSprite { get; set; }
+        public float fillAmount { get; set; } = 1;
+        public Type type { get; set; }
+    }
+
+    public class RawImage : MaskableGraphic { public Texture texture { get; set; } }
+
+    public class Selectable : UIBehaviour { public bool interactable { get; set; } = true; }
+
+    public class Button : Selectable
+    {
+        public class ButtonClickedEvent : UnityEvent { }
+        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+    }
+
+    public class InputField : Selectable
+    {
+        public class SubmitEvent : UnityEvent<string> { }
+        public string text { get; set; } = "";
+        public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
+        public int characterLimit { get; set; }
+    }
+
+    public class ScrollRect : UIBehaviour { public RectTransform content { get; set; } }
+
+    public class LayoutGroup : UIBehaviour { }
+    public class GridLayoutGroup : LayoutGroup { public Vector2 cellSize { get; set; } = new Vector2(100, 100); }
+    public class Mask : UIBehaviour { }
+}
