@@ -42,14 +42,14 @@ public class AchievementView : BaseUiView {
         UGUIEventListener.Get(CloseBtn).onClick += OnClose;
         // Listeners are registered in Awake, so the view must be awake before these events are
         // queued.
-        AppMgr.Instance.EventMgr.AddListener(EventId.Evt_OnGetAc, OnGetAcSuccess);
-        AppMgr.Instance.EventMgr.AddListener(EventId.Id_async_achievement, OnShow);
-        AppMgr.Instance.EventMgr.AddListener(EventId.Evt_OnAcDataLoaded, OnDataLoaded);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.GetAcRewardSuccess, OnGetAcSuccess);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.ShowAcheivement, OnShow);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.AcDataLoaded, OnDataLoaded);
         Hide();
     }
 
     void OnClose(GameObject go) {
-        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventId.Evt_OnShowStore);
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.ShowMainMenu);
         Hide();
     }
 
@@ -63,8 +63,8 @@ public class AchievementView : BaseUiView {
         // OnDataLoaded finishes the refresh.
         if (GameData.NetAcDataMap == null) { //doesn't load net ac ,load online
             _isLoading = true;
-            AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<bool>(EventId.Id_OnLoadingAC, true));
-            AppMgr.Instance.EventMgr.QueueSimpleEvent(EventId.Id_async_ac_net_data);
+            AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<bool>(EventEnums.NetLoading, true));
+            AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.LoadAcData);
         }
         else
             UpdateDisplay();
@@ -73,7 +73,7 @@ public class AchievementView : BaseUiView {
     void OnDataLoaded(IEventData obj) {
         // Data-loaded events that this view did not request are ignored.
         if (_isLoading) {
-            AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<bool>(EventId.Id_OnLoadingAC, false));
+            AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<bool>(EventEnums.NetLoading, false));
             _isLoading = false;
             UpdateDisplay();
         }
@@ -107,6 +107,6 @@ public class AchievementView : BaseUiView {
     }
 
     void OnGetReward(string obj) {
-        AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<string>(EventId.Id_async_ac_reward, obj));
+        AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<string>(EventEnums.GetAcReward, obj));
     }
 }

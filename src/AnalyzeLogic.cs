@@ -144,19 +144,19 @@ public static class AnalyzeLogic
     {
         IEventMgr em = AppMgr.Instance.EventMgr;
         //GA
-        em.AddListener(GameEvent.OnShowRank, OnShowRank);
-        em.AddListener(GameEvent.OnStartGame, OnStartGame);
-        em.AddListener(GameEvent.OnChangeTrail, OnChangeTrail);
-        em.AddListener(GameEvent.OnShowShop, OnShowShop);
-        em.AddListener(GameEvent.OnShowRewardAd, OnShowRewardAd);
-        em.AddListener(GameEvent.OnShowSetting, OnShowSetting);
-        em.AddListener(GameEvent.OnShowAc, OnShowAc);
-        em.AddListener(GameEvent.OnBuySkin, OnBuySkin);
-        em.AddListener(GameEvent.OnPaySuccess, OnPaySuccess);
-        em.AddListener(GameEvent.OnForceExit, OnForceExit);
+        em.AddListener(EventEnums.ShowRankView, OnShowRank);
+        em.AddListener(EventEnums.StartGame, OnStartGame);
+        em.AddListener(EventEnums.ClickChangeTrail, OnChangeTrail);
+        em.AddListener(EventEnums.ShowShopMenu, OnShowShop);
+        em.AddListener(EventEnums.ShowRewardAd, OnShowRewardAd);
+        em.AddListener(EventEnums.ShowControlSelect, OnShowSetting);
+        em.AddListener(EventEnums.ShowAcheivement, OnShowAc);
+        em.AddListener(EventEnums.BuySkinSuccess, OnBuySkin);
+        em.AddListener(EventEnums.PaySuccess, OnPaySuccess);
+        em.AddListener(EventEnums.PlayerForceExitLimitTimeGame, OnForceExit);
 
-        em.AddListener(GameEvent.OnRetry, OnRetry);
-        em.AddListener(GameEvent.OnClickLeaderboard, OnClickLeaderboard);
+        em.AddListener(EventEnums.PlayerImmediateSpawn, OnRetry);
+        em.AddListener(EventEnums.ClickLeaderboard, OnClickLeaderboard);
     }
 
     public static void LogEvent(string category, string action, string label = null, long? value = null)

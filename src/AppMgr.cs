@@ -61,8 +61,8 @@ public class AppMgr : MonoBehaviour
         RemoteConfig.Init();
 
         // Queued, not dispatched: these run from Update once the event manager ticks.
-        Instance.EventMgr.QueueEvent(new ParamEvent<string>((uint) EGameEvent.ChangeSceneBgm, "bgm"));
-        Instance.EventMgr.QueueSimpleEvent((uint) EGameEvent.ShowMenu);
+        Instance.EventMgr.QueueEvent(new ParamEvent<string>((uint) EventEnums.PlayBGM, "bgm"));
+        Instance.EventMgr.QueueSimpleEvent((uint) EventEnums.ShowMainMenu);
 
         InitAppsFlyer();
     }

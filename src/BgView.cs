@@ -7,9 +7,9 @@ public class BgView : BaseUiView {
 	/// time event fires.
 	/// </summary>
 	void Awake () {
-        AppMgr.Instance.EventMgr.AddListener(EventId.Evt_OnGameStart, OnGameStart);
-        AppMgr.Instance.EventMgr.AddListener(EventId.Evt_OnQuit, OnGameOver);
-        AppMgr.Instance.EventMgr.AddListener(EventId.Evt_AdDisplayTime, OnGameOver);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.StartGame, OnGameStart);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.PlayerForceExitLimitTimeGame, OnGameOver);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.ShowInterstitialAd, OnGameOver);
 	}
 
     private void OnGameOver(IEventData obj) {

@@ -71,7 +71,7 @@ public class BombView : MonoBehaviour {
         });
 
         // The map bomb event is queued before onBoom hands this object back to the owner.
-        AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent(EventId.Id_OnBGBomb, _mapPos, _radius, _bomber));
+        AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent(EventEnums.BoomInArea, _mapPos, _radius, _bomber));
 
         if (_onBoom != null) {
             _onBoom(gameObject);

@@ -33,7 +33,7 @@ public class ChallengeFriendsView : BaseUiView {
         UGUIEventListener.Get(InviteFriendBtn).onClick += OnInviteFriend;
         UGUIEventListener.Get(SelectAllBtn).onClick += OnSelectAllBtn;
         UGUIEventListener.Get(UnSelectAllBtn).onClick += OnUnSelectAllBtn;
-        AppMgr.Instance.EventMgr.AddListener(EventId.Evt_OnShowChallengeFriends, OnShow);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.ShowChallengeFriends, OnShow);
         Hide();
         CoinIcon.SetActive(false);
     }
@@ -255,7 +255,7 @@ public class ChallengeFriendsView : BaseUiView {
 
     void OnClose(GameObject go) {
         Hide();
-        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventId.Evt_OnShowStore);
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.ShowMainMenu);
         AnalyzeLogic.LogEvent("ChallengeScreen", "ClickClose", null, null);
     }
 }

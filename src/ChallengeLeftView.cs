@@ -23,13 +23,13 @@ public class ChallengeLeftView : BaseUiView {
         UpdateDiplay();
         UGUIEventListener.Get(WrapView).onClick += OnPKClick;
         UGUIEventListener.Get(PKBtn).onClick += OnPKClick;
-        AppMgr.Instance.EventMgr.AddListener(EventId.Evt_OnShowStore, OnShow);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.ShowMainMenu, OnShow);
     }
 
     void OnPKClick(GameObject go) {
         AnalyzeLogic.LogEvent("HomeScreen", "ClickPK", GameData.IsFBLogin ? "login" : "unlogin", null);
 
-        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventId.Id_OnShowChallengeFriends);
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.ChallengeFriends);
     }
 
     void LoadFriend() {

@@ -9,7 +9,7 @@ public class ChangeNameView : BaseUiView {
     public GameObject CloseBtn;
 
     void Awake() {
-        AppMgr.Instance.EventMgr.AddListener(EventId.EvenetNameShow, OnShow);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.ShowChangeName, OnShow);
         UGUIEventListener.Get(ConfirmBtn).onClick += OnConfirm;
         UGUIEventListener.Get(CancleBtn).onClick += OnCancle;
         UGUIEventListener.Get(CloseBtn).onClick += OnCancle;
@@ -36,6 +36,6 @@ public class ChangeNameView : BaseUiView {
     /// </summary>
     void Back() {
         Hide();
-        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventId.Id_OnShowStoreOnFPS);
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.ShowMainMenu);
     }
 }

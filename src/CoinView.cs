@@ -7,7 +7,7 @@ public class CoinView : BaseUiView {
     public UITweener AddCoinTween;
 
     void Awake() {
-        AppMgr.Instance.EventMgr.AddListener(EventId.Evt_OnCoinChange, OnCoinChange);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.CoinNumChange, OnCoinChange);
     }
 
     /// <summary>

@@ -51,11 +51,11 @@ public class FacebookNativeView : BaseUiView
     {
         Debug.Log("FacebookNativeView awake");
         UGUIEventListener.Get(LocalAdBtn).onClick += OnClickLocal;
-        AppMgr.Instance.EventMgr.AddListener(EventDefs.LocalPlayerDead, OnLocalPlayerDead);
-        AppMgr.Instance.EventMgr.AddListener(EventDefs.StartGame, OnStartGame);
-        AppMgr.Instance.EventMgr.AddListener(EventDefs.ShowResult,OnShowResult);
-        AppMgr.Instance.EventMgr.AddListener(EventDefs.Close, OnClose);
-        AppMgr.Instance.EventMgr.AddListener(EventDefs.LimitClose, OnLimitClose);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.LocalPlayerDead, OnLocalPlayerDead);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.StartGame, OnStartGame);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.GameOver,OnShowResult);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.ResultViewClosed, OnClose);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.LimitGameResultViewClosed, OnLimitClose);
     }
 
     private void OnLimitClose(IEventData obj)

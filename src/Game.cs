@@ -333,15 +333,15 @@ public class Game : MonoBehaviour
         Application.targetFrameRate = 60;
         LoadBotNames();
 
-        AppMgr.Instance.EventMgr.AddListener(EventDefine.GameStart, OnGameStart);
-        AppMgr.Instance.EventMgr.AddListener(EventDefine.BoomInArea, OnBoomInArea);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.StartGame, OnGameStart);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.BoomInArea, OnBoomInArea);
 
-        AppMgr.Instance.EventMgr.AddListener(EventDefine.LimitGameBegin, OnLimitGameBegin);
-        AppMgr.Instance.EventMgr.AddListener(EventDefine.LimitGameEnd, OnLimitGameEnd);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.LimitTimeGameBegin, OnLimitGameBegin);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.LimitTimeGameEnd, OnLimitGameEnd);
 
-        AppMgr.Instance.EventMgr.AddListener(EventDefine.ItemGameStart, OnItemGameStart);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.ItemGameStart, OnItemGameStart);
 
-        AppMgr.Instance.EventMgr.AddListener(EventDefine.ForceQuitLimitGame, OnForceQuitLimitGame);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.PlayerForceExitLimitTimeGame, OnForceQuitLimitGame);
     }
 
     private void OnForceQuitLimitGame(IEventData obj)
@@ -361,11 +361,11 @@ public class Game : MonoBehaviour
         }
         OnItemGameStop();
         _inLimitTimeGame = false;
-        AppMgr.Instance.EventMgr.RemoveListener(EventDefine.LocalPlayerDied, OnImmediateSpawn);
+        AppMgr.Instance.EventMgr.RemoveListener(EventEnums.PlayerImmediateSpawn, OnImmediateSpawn);
         
         this.JoystickUI.SetActive(false);
         GameUI.SetActive(false);
-        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventDefine.UIShowTitle);
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.ShowMainMenu);
         RestartOneRound();
     }
 
@@ -373,7 +373,7 @@ public class Game : MonoBehaviour
     {
         OnItemGameStop();
         _inLimitTimeGame = false;
-        AppMgr.Instance.EventMgr.RemoveListener(EventDefine.LocalPlayerDied, OnImmediateSpawn);
+        AppMgr.Instance.EventMgr.RemoveListener(EventEnums.PlayerImmediateSpawn, OnImmediateSpawn);
         FromGameToTitleUI(true);
         RestartOneRound();
     }
@@ -383,7 +383,7 @@ public class Game : MonoBehaviour
         // In the timed mode a local death triggers an immediate respawn through LocalPlayerDied.
         // The listener is removed when the mode ends or is abandoned.
         _inLimitTimeGame = true;
-        AppMgr.Instance.EventMgr.AddListener(EventDefine.LocalPlayerDied, OnImmediateSpawn);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.PlayerImmediateSpawn, OnImmediateSpawn);
         RestartOneRound();
     }
 
@@ -528,7 +528,7 @@ public class Game : MonoBehaviour
         // Listeners hear RestartOneRound before the players are destroyed. Players, map and bots
         // are then rebuilt in that order, since bots need both the player array and fresh Place
         // objects to build their bases.
-        AppMgr.Instance.EventMgr.TriggerEvent(new SimpleEventData(EventDefine.RestartOneRound));
+        AppMgr.Instance.EventMgr.TriggerEvent(new SimpleEventData(EventEnums.ItemGameStop));
         // 清除玩家
         for (int i = 0; i < Settings.PlayersCount; i++)
         {
@@ -558,7 +558,7 @@ public class Game : MonoBehaviour
             return;
         }
         _inItemGame = false;
-        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventDefine.RestartOneRound);
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.ItemGameStop);
     }
     private void LoadMaterials()
     {
@@ -679,7 +679,7 @@ public class Game : MonoBehaviour
 
         if (Input.GetKeyDown(KeyCode.Escape))
         {
-            AppMgr.Instance.EventMgr.QueueSimpleEvent(EventDefine.QuitCheck);
+            AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.ShowQuitGame);
         }
     }
 
@@ -2363,7 +2363,7 @@ public class Game : MonoBehaviour
 
             if (_inLimitTimeGame)
             {
-                AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent(EventDefine.LimitTimeRoundFinish,
+                AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent(EventEnums.LocalPlayerDead,
                     CurrentScore, KilledCount, _curGameType));
             }
             else
@@ -2384,17 +2384,17 @@ public class Game : MonoBehaviour
         // Respawn countdown for the timed mode. It reports the round result, sends 5, 4, 3, 2, 1
         // and 0 one second apart, then respawns.
         var leftTime = 5;
-        AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent(EventDefine.LimitTimeRoundFinish,
+        AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent(EventEnums.LocalPlayerDead,
             CurrentScore, KilledCount, _curGameType));
 
         // Notify time starts
-        AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<int>(EventDefine.WaitRespawnTimeChange, leftTime));
+        AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<int>(EventEnums.LocalPlayerAutoSpawnTime, leftTime));
         while (leftTime > 0)
         {
             yield return new WaitForSeconds(1);
             leftTime -= 1;
             // Notify time changes
-            AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<int>(EventDefine.WaitRespawnTimeChange, leftTime));
+            AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<int>(EventEnums.LocalPlayerAutoSpawnTime, leftTime));
         }
         RespwanLocalPlayer();
     }
@@ -4365,7 +4365,7 @@ public class Game : MonoBehaviour
     #region UI
     public void ShowTitleUI()
     {
-        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventDefine.UIShowTitle);
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.ShowMainMenu);
     }
 
     public void ShowAchievement(int amount)
@@ -4421,7 +4421,7 @@ public class Game : MonoBehaviour
         SavePlayerInfo();
 
         Debug.Log("GameOver");
-        AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<GameType>(EventDefine.GameOver, _curGameType));
+        AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<GameType>(EventEnums.GameOver, _curGameType));
     }
 
     IEnumerator IAddCounter(int score, Text text, float execTime = 1.0f, float startingDelay = 0.0f)

@@ -55,7 +55,7 @@ public static class GameData
                 // that, the id is saved without any event.
                 if (Version != string.Empty)
                 {
-                    AppMgr.Instance.EventMgr.QueueSimpleEvent((uint)EventType.ChangeHeadID);
+                    AppMgr.Instance.EventMgr.QueueSimpleEvent((uint)EventEnums.ChooseSkinChange);
                 }
 
             }
@@ -198,7 +198,7 @@ public static class GameData
             if (value != LocalPlayerName)
             {
                 PlayerPrefs.SetString("LocalPlayerName", value);
-                AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<string>((uint)EventType.ChangeUserName, value));
+                AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<string>((uint)EventEnums.PlayerNameChange, value));
             }
         }
         get
@@ -377,7 +377,7 @@ public static class GameData
             if(originCoins != value)
             {
                 PlayerPrefs.SetInt("Coins", value);
-                AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<int>((uint)EventType.UpdateCoin, value));
+                AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<int>((uint)EventEnums.CoinNumChange, value));
             }
             
         }
@@ -403,7 +403,7 @@ public static class GameData
         {
             // UpdateBgmSwitch is raised on every write, even when the value is unchanged.
             PlayerPrefs.SetInt("BgmSwitch", value == true ? TrueValue : FalseValue);
-            AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<bool>((uint)EventType.UpdateBgmSwitch, value));
+            AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<bool>((uint)EventEnums.BGMSwitch, value));
         }
         get
         {
@@ -424,7 +424,7 @@ public static class GameData
         {
             // As with BgmSwitch, the event is raised on every write.
             PlayerPrefs.SetInt("SoundEffectSwitch", value == true ? TrueValue : FalseValue);
-            AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<bool>((uint)EventType.UpdateSoundEffectSwitch, value));
+            AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<bool>((uint)EventEnums.EffectSoundSwitch, value));
         }
         get
         {
@@ -450,7 +450,7 @@ public static class GameData
             if(originValue < value)
             {
                 PlayerPrefs.SetFloat("InfiniteBestScore", value);
-                AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent((uint)EventType.OnGetNewBestScore, new object[] { GameType.Infinite, value, originValue }));
+                AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent((uint)EventEnums.UserBestScore, new object[] { GameType.Infinite, value, originValue }));
             }
         }
         get
@@ -475,7 +475,7 @@ public static class GameData
             if(originValue < value)
             {
                 PlayerPrefs.SetFloat("LimitTimeBestScore", value);
-                AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent((uint)EventType.OnGetNewBestScore, new object[] { GameType.LimitTime, value, originValue }));
+                AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent((uint)EventEnums.UserBestScore, new object[] { GameType.LimitTime, value, originValue }));
             }
         }
         get
@@ -500,7 +500,7 @@ public static class GameData
             if(originValue < value)
             {
                 PlayerPrefs.SetFloat("ItemGameBestScore", value);
-                AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent((uint)EventType.OnGetNewBestScore, new object[] { GameType.Item, value, originValue }));
+                AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent((uint)EventEnums.UserBestScore, new object[] { GameType.Item, value, originValue }));
             }
         }
         get
@@ -527,7 +527,7 @@ public static class GameData
             {
                 PlayerPrefs.SetInt("InfiniteTotalKill", value);
 
-                AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent((uint)EventType.UpdateTotalKill, new object[] { GameType.Infinite, value, originValue }));
+                AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent((uint)EventEnums.UserTotalKill, new object[] { GameType.Infinite, value, originValue }));
             }
         }
         get
@@ -553,7 +553,7 @@ public static class GameData
             {
                 PlayerPrefs.SetInt("LimitTimeTotalKill", value);
 
-                AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent((uint)EventType.UpdateTotalKill, new object[] { GameType.LimitTime, value, originValue }));
+                AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent((uint)EventEnums.UserTotalKill, new object[] { GameType.LimitTime, value, originValue }));
             }
         }
         get
@@ -578,7 +578,7 @@ public static class GameData
             if(originValue != value)
             {
                 PlayerPrefs.SetInt("ItemGameTotalKill", value);
-                AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent((uint)EventType.UpdateTotalKill, new object[] { GameType.Item, value, originValue }));
+                AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent((uint)EventEnums.UserTotalKill, new object[] { GameType.Item, value, originValue }));
             }
         }
         get
@@ -603,7 +603,7 @@ public static class GameData
             if(originValue != value)
             {
                 PlayerPrefs.SetInt("GameWinTotalCoin", value);
-                AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent((uint)EventType.AddGameWinTotalCoin, new object[] { value, originValue }));
+                AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent((uint)EventEnums.GameWinTotalCoin, new object[] { value, originValue }));
             }
            
         }
@@ -629,7 +629,7 @@ public static class GameData
             if(originValue != value)
             {
                 PlayerPrefs.SetInt("SkinNum", value);
-                AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent((uint)EventType.UpdateSkinNum, new object[]
+                AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent((uint)EventEnums.GetSkinNum, new object[]
                 {
                     value,
                     originValue,
@@ -850,7 +850,7 @@ public static class GameData
             // flag is written. Setting false stores 0 with no event.
             if(!NoAds && value)
             {
-                AppMgr.Instance.EventMgr.QueueSimpleEvent((uint)EventType.RemoveAds);
+                AppMgr.Instance.EventMgr.QueueSimpleEvent((uint)EventEnums.RemoveAds);
             }
 
             PlayerPrefs.SetInt("NoAds", value == true ? TrueValue : FalseValue);
@@ -1020,7 +1020,7 @@ public static class GameData
             if(originalVal != value && value.Length >= 0 && AllowLang.Contains(value))
             {
                 PlayerPrefs.SetString("Lang", value);
-                AppMgr.Instance.EventMgr.TriggerEvent(new SimpleEventData((uint)EventType.ChangeLang, 0f));
+                AppMgr.Instance.EventMgr.TriggerEvent(new SimpleEventData((uint)EventEnums.ChangeLanguage, 0f));
             }
         }
         get

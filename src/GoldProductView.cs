@@ -30,7 +30,7 @@ public class GoldProductView : MonoBehaviour, IPointerClickHandler
         {
             return;
         }
-        AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<ProductData>(EventDefs.ShopProductClick, _curData));
+        AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<ProductData>(EventEnums.BuyProduct, _curData));
     }
 
     #endregion

@@ -9,8 +9,8 @@ public class GoldShopView : BaseUiView
 
     private void Awake()
     {
-        AppMgr.Instance.EventMgr.AddListener(EventDefs.ShowGoldShop, ShowMenu);
-        AppMgr.Instance.EventMgr.AddListener(EventDefs.OutGoldShop, OnHide);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.ShowGemShop, ShowMenu);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.HideGemShop, OnHide);
 
         var num = GameConfig.GoogleStoreProducts.Count;
         var res = Resources.Load("GoldProduct");

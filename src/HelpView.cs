@@ -18,7 +18,7 @@ public class HelpView : BaseUiView
     {
         UGUIEventListener.Get(CloseBtn).onClick += OnClose;
         UGUIEventListener.Get(NextBtn).onClick += OnNext;
-        AppMgr.Instance.EventMgr.AddListener(EventDefs.OpenHelp, OnShow);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.ShowHelpMenu, OnShow);
     }
 
     private void Start()

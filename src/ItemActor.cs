@@ -22,7 +22,7 @@ public class ItemActor {
 
     void OnOnHitPlayer(Player player)
     {
-        AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<ItemActor>(GameEvent.OnItemDestroy, this));
+        AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<ItemActor>(EventEnums.DestroyItem, this));
     }
 
     public void Init(ItemConfig config,Vector3 position, Vector3 diretion) {

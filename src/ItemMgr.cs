@@ -17,9 +17,9 @@ public static class ItemMgr {
         _itemPool = new ItemPool();
         _items = new List<ItemActor>();
 
-        AppMgr.Instance.EventMgr.AddListener(GameEvent.OnItemGameStart, OnItemGameStart);
-        AppMgr.Instance.EventMgr.AddListener(GameEvent.OnItemGameStop, OnItemGameStop);
-        AppMgr.Instance.EventMgr.AddListener(GameEvent.OnItemDestroy, OnItemDestroy);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.ItemGameStart, OnItemGameStart);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.ItemGameStop, OnItemGameStop);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.DestroyItem, OnItemDestroy);
 
 
         float[] xOffsets = new float[3] { -Settings.WorldSize / 6, 0, Settings.WorldSize / 3 };
@@ -100,7 +100,7 @@ public static class ItemMgr {
                 }
             }
             //刷新完随机特质
-            AppMgr.Instance.EventMgr.QueueSimpleEvent(GameEvent.OnRefreshRandomItem);
+            AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.ItemOccured);
 
             int leftTime = 30;
             while (leftTime > 0)
@@ -109,7 +109,7 @@ public static class ItemMgr {
                 leftTime--;
                 if (0 < leftTime && leftTime <= 5)
                 {
-                    AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<int>(GameEvent.OnItemWaveCdChange, leftTime));
+                    AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<int>(EventEnums.ItemOccurTimeLeft, leftTime));
                 }
             }
         }

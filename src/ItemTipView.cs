@@ -21,9 +21,9 @@ public class ItemTipView : BaseUiView
     {
         _waitHalf = new WaitForSeconds(0.5f);
         TipText.text = OccureText;
-        AppMgr.Instance.EventMgr.AddListener(EventDefs.ItemOccured, OnItemOccured);
-        AppMgr.Instance.EventMgr.AddListener(EventDefs.ItemLeft, OnItemItemLeft);
-        AppMgr.Instance.EventMgr.AddListener(EventDefs.StartGame, OnGameStart);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.ItemOccured, OnItemOccured);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.ItemOccurTimeLeft, OnItemItemLeft);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.StartGame, OnGameStart);
         Hide();
     }
 

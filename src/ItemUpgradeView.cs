@@ -28,10 +28,10 @@ public class ItemUpgradeView : BaseUiView
         }
 
         UGUIEventListener.Get(CloseBtn).onClick += OnClose;
-        AppMgr.Instance.EventMgr.AddListener(EventDefs.OpenItemUpgrade, OnShow);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.ShowItemUpgrade, OnShow);
 
         Hide();
-        AppMgr.Instance.EventMgr.AddListener(EventDefs.Lang, OnChangeLanguage);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.ChangeLanguage, OnChangeLanguage);
     }
 
     private void OnChangeLanguage(IEventData obj)
@@ -43,7 +43,7 @@ public class ItemUpgradeView : BaseUiView
 
     private void OnClose(GameObject go)
     {
-        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventDefs.CloseItemUpgrade);
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.ShowMainMenu);
         Hide();
     }
 
@@ -78,7 +78,7 @@ public class ItemUpgradeView : BaseUiView
         var cost = config.InitCost + config.LvAddCost * curLv;
         if (cost > GameData.Coins)
         {
-            AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<string>(EventDefs.FlyTips, GameData.LangNotEnoughGold));
+            AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<string>(EventEnums.ShowTip, GameData.LangNotEnoughGold));
             return;
         }
         var data = GameData.UserItemUpgradeData;

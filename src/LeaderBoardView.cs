@@ -41,8 +41,8 @@ public class LeaderBoardView : BaseUiView
 
         ChooseTag.Init(OnChooseTag);
 
-        AppMgr.Instance.EventMgr.AddListener(EventId.ShowRank, OnShowRank);
-        AppMgr.Instance.EventMgr.AddListener(EventId.LeaderboardDataLoaded, OnDataLoaded);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.ShowRankView, OnShowRank);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.LeaderboardDataLoded, OnDataLoaded);
 
         UGUIEventListener.Get(CloseBtn).onClick += OnClose;
 
@@ -57,14 +57,14 @@ public class LeaderBoardView : BaseUiView
 
     void OnClose(GameObject go)
     {
-        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventId.ShowMainMenu);
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.ShowMainMenu);
         Hide();
     }
 
     //加载数据完成。
     void OnDataLoaded(IEventData obj)
     {
-        AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<bool>(EventId.ShowLoading, false));
+        AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<bool>(EventEnums.NetLoading, false));
 
         var msgObj = obj as ParamEvent<List<LeaderboardData>>;
         var msgList = msgObj.GetParam();
@@ -124,14 +124,14 @@ public class LeaderBoardView : BaseUiView
 
         //选择排行课程的时候，要加入之前 排行课程id的设置。
 
-        AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<GameType>(EventId.GameTypeChange,curType));
+        AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<GameType>(EventEnums.ClickLeaderboard,curType));
 
         string levId = GameConfig.LeaderBoardIdMap[curType];
 
         //请求数据
-        AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<bool>(EventId.ShowLoading, true));
+        AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<bool>(EventEnums.NetLoading, true));
 
-        AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent(EventId.ShowSocialLeaderboard, new object[] { levId, 200 }));
+        AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent(EventEnums.LoadLeaderboardData, new object[] { levId, 200 }));
     }
 
     void OnShowRank(IEventData obj)

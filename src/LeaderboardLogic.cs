@@ -13,11 +13,11 @@ public static class LeaderboardLogic {
         string leaderBoardId = GameConfig.LeaderBoardIdMap[type];
         float value = pEvent.GetParam<float>(1);
         ///上传成绩到 google play
-        AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent(GameEvent.OnReportLeaderboardScore, leaderBoardId, value));
+        AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent(EventEnums.UpdateLeaderboardScore, leaderBoardId, value));
     }
 
     public static void Init()
     {
-        AppMgr.Instance.EventMgr.AddListener(GameEvent.OnBestScoreChange, OnBestScoreChange);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.UserBestScore, OnBestScoreChange);
     }
 }

@@ -12,8 +12,8 @@ public static class LimitTimeGameLogic {
         _waitOneSecond = new WaitForSeconds(1f);
         _isStart = false;
         _leftTime = 0;
-        AppMgr.Instance.EventMgr.AddListener(GameEvent.OnTimeBegin, OnTimeBegin);
-        AppMgr.Instance.EventMgr.AddListener(GameEvent.OnForceExit, OnForceEnd);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.LimitTimeGameBegin, OnTimeBegin);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.PlayerForceExitLimitTimeGame, OnForceEnd);
     }
 
 
@@ -50,7 +50,7 @@ public static class LimitTimeGameLogic {
     static void SetLeftTime(int leftTime)
     {
         _leftTime = leftTime;
-        AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<int>(GameEvent.OnLimitTimeChange, leftTime));
+        AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<int>(EventEnums.LimitTimeGameTimeChange, leftTime));
     }
 
     static IEnumerator CountDownProcess(int totalTime)
@@ -68,7 +68,7 @@ public static class LimitTimeGameLogic {
     static void StopLimitGame()
     {
         _isStart = false;
-        AppMgr.Instance.EventMgr.QueueSimpleEvent(GameEvent.OnLimitTimeOver);
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.LimitTimeGameEnd);
         _countDownCoroutine = null;
     }
 

@@ -38,8 +38,8 @@ public class LimitTimeGameResultView : BaseUiView
 
     void Awake()
     {
-        AppMgr.Instance.EventMgr.AddListener(EventId.LocalPlayerDead, OnLocalPlayerDead);
-        AppMgr.Instance.EventMgr.AddListener(EventId.GameEnd, OnGameEnd);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.LocalPlayerDead, OnLocalPlayerDead);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.LimitTimeGameEnd, OnGameEnd);
 
         UGUIEventListener.Get(ExitBtn).onClick += OnExit;
         UGUIEventListener.Get(RespawnBtn).onClick += OnRespawn;
@@ -50,13 +50,13 @@ public class LimitTimeGameResultView : BaseUiView
 
     void OnRespawn(GameObject go)
     {
-        AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<GameType>(EventId.TriggerRespawn,_curGameType));
+        AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<GameType>(EventEnums.PlayerImmediateSpawn,_curGameType));
         Hide();
     }
 
     void OnExit(GameObject go)
     {
-        AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<GameType>(EventId.ExitBattle,_curGameType));
+        AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<GameType>(EventEnums.PlayerForceExitLimitTimeGame,_curGameType));
         Hide();
     }
 
@@ -65,7 +65,7 @@ public class LimitTimeGameResultView : BaseUiView
     /// </summary>
     protected override void Hide()
     {
-        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventId.PlayerSpawn);
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.LimitGameResultViewClosed);
         base.Hide();
     }
 

@@ -13,10 +13,10 @@ public class LimitTimeGameView : BaseUiView
     // Use this for initialization
     void Awake()
     {
-        AppMgr.Instance.EventMgr.AddListener(EventId.StartGameLimitTime, OnTimeGameBegin);
-        AppMgr.Instance.EventMgr.AddListener(EventId.GameEnd, OnTimeGameEnd);
-        AppMgr.Instance.EventMgr.AddListener(EventId.ExitBattle, OnTimeGameEnd);
-        AppMgr.Instance.EventMgr.AddListener(EventId.RefreshGameLimitTimeView, OnTimeGameChange);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.LimitTimeGameBegin, OnTimeGameBegin);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.LimitTimeGameEnd, OnTimeGameEnd);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.PlayerForceExitLimitTimeGame, OnTimeGameEnd);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.LimitTimeGameTimeChange, OnTimeGameChange);
 
         Hide();
     }

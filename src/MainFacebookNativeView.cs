@@ -21,8 +21,8 @@ public class MainFacebookNativeView : BaseUiView
     // Use this for initialization
     void Awake()
     {
-        AppMgr.Instance.EventMgr.AddListener(EventId.GameBegin, OnStartGame);
-        AppMgr.Instance.EventMgr.AddListener(EventId.ShowResultFinSingle, OnShowResult);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.StartGame, OnStartGame);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.GameOver, OnShowResult);
 
         // base.Hide, so startup skips the override's dispose-and-reload; LoadNativeAd follows
         // explicitly.

@@ -178,16 +178,16 @@ public class MainMenu : BaseUiView
 
         // Starts hidden; shown only through ShowMainMenu.
         Hide();
-        AppMgr.Instance.EventMgr.AddListener(EventId.ShowMainMenu, OnShowMainMenu);
-        AppMgr.Instance.EventMgr.AddListener(EventId.SkinChange, OnSkinChange);
-        AppMgr.Instance.EventMgr.AddListener(EventId.HideMainMenu, OnHideMainMenu);
-        AppMgr.Instance.EventMgr.AddListener(EventId.CoinNumChange, OnCoinNumChange);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.ShowMainMenu, OnShowMainMenu);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.ChooseSkinChange, OnSkinChange);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.HideMainMenu, OnHideMainMenu);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.CoinNumChange, OnCoinNumChange);
 
-        AppMgr.Instance.EventMgr.AddListener(EventId.RemoveAds, OnRemoveAds);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.RemoveAds, OnRemoveAds);
 
-        AppMgr.Instance.EventMgr.AddListener(EventId.FBLoginSuccess, OnFBLoginSuccess);
-        AppMgr.Instance.EventMgr.AddListener(EventId.FaceBookLogin, OnFaceBookLogin);
-        AppMgr.Instance.EventMgr.AddListener(EventId.ChallengeFriends, OnChallengeFriends);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.FBLoginSuccess, OnFBLoginSuccess);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.FBLogin, OnFaceBookLogin);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.ChallengeFriends, OnChallengeFriends);
 
         //开始游戏。
         UGUIEventListener.Get(StartGameBtn).onClick += OnStartGame;
@@ -251,7 +251,7 @@ public class MainMenu : BaseUiView
         // nothing; the path below clears cached friend data and requests login instead.
         if (GameData.Version != string.Empty) {
             if (GameData.IsFBLogin) {
-                AppMgr.Instance.EventMgr.QueueSimpleEvent(EventId.ShowChallengeFriendsView);
+                AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.ShowChallengeFriends);
                 Hide();
             }
             return;
@@ -262,7 +262,7 @@ public class MainMenu : BaseUiView
         PlayerPrefs.SetString("lastgetme", "0".ToString());
         GameData.LocalPlayerAvatorId = 0;
         GameData.MyFBImage = string.Empty;
-        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventId.FaceBookLogin);
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.FBLogin);
 
         // Lets OnFBLoginSuccess open the friends view once login completes.
         isChallengeClicked = true;
@@ -311,7 +311,7 @@ public class MainMenu : BaseUiView
         // Set only by the challenge path; reset so a later plain login does not open the view.
         if (isChallengeClicked) {
 
-            AppMgr.Instance.EventMgr.QueueSimpleEvent(EventId.ShowChallengeFriendsView);
+            AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.ShowChallengeFriends);
 
             Hide();
 
@@ -408,7 +408,7 @@ public class MainMenu : BaseUiView
             return;
         }
 
-        AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<ProductData>(EventId.BuyProuct, GameConfig.NoAdProductData));
+        AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<ProductData>(EventEnums.BuyProduct, GameConfig.NoAdProductData));
     }
 
     void OnCoinNumChange(IEventData obj)
@@ -420,7 +420,7 @@ public class MainMenu : BaseUiView
     void OnShowItemUpgrade(GameObject go)
     {
         Hide();
-        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventId.ShowItemUpgrade);
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.ShowItemUpgrade);
     }
 
     void ShowRank(GameObject go)
@@ -443,9 +443,9 @@ public class MainMenu : BaseUiView
         Hide();
 
         //触发正常的计时赛开始的逻辑。
-        AppMgr.Instance.EventMgr.TriggerEvent(new ParamEvent<int>(EventId.StartGameLimitTime,180));
+        AppMgr.Instance.EventMgr.TriggerEvent(new ParamEvent<int>(EventEnums.LimitTimeGameBegin,180));
 
-        AppMgr.Instance.EventMgr.TriggerEvent(new ParamEvent<GameType>(EventId.GameBegin,GameType.LimitTime));
+        AppMgr.Instance.EventMgr.TriggerEvent(new ParamEvent<GameType>(EventEnums.StartGame,GameType.LimitTime));
 
         Game.Instance.ChangePlayerName();
     }
@@ -456,12 +456,12 @@ public class MainMenu : BaseUiView
         Hide();
         // Item mode also raises StartGameLimitTime with 180, so the timed-mode countdown view
         // shows here too.
-        AppMgr.Instance.EventMgr.TriggerEvent(new ParamEvent<int>(EventId.StartGameLimitTime, 180));
-        AppMgr.Instance.EventMgr.TriggerEvent(new ParamEvent<GameType>(EventId.GameBegin, GameType.Item));
+        AppMgr.Instance.EventMgr.TriggerEvent(new ParamEvent<int>(EventEnums.LimitTimeGameBegin, 180));
+        AppMgr.Instance.EventMgr.TriggerEvent(new ParamEvent<GameType>(EventEnums.StartGame, GameType.Item));
 
         //玩家死亡后，触发开始游戏的时候，重置所有触发器。
 
-        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventId.GameInitPlayerEffect);
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.ItemGameStart);
 
         Game.Instance.ChangePlayerName();
     }
@@ -491,7 +491,7 @@ public class MainMenu : BaseUiView
 
         UpdateTrailImage();
 
-        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventId.ChangeTrail);
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.ClickChangeTrail);
     }
 
     void OnNameChange(string newName)
@@ -501,24 +501,24 @@ public class MainMenu : BaseUiView
 
     void ShowHelp(GameObject go)
     {
-        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventId.ShowHelp);
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.ShowHelpMenu);
     }
 
     void ShowShop(GameObject go)
     {
         Hide();
-        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventId.ShowShop);
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.ShowShopMenu);
     }
 
     void ShowRewardAd(GameObject go)
     {
-        AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<int>(EventId.ShowRewardedVideoAd,1));
+        AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<int>(EventEnums.ShowRewardAd,1));
     }
 
     void ShowControlSelect(GameObject go)
     {
         Hide();
-        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventId.ShowControlSelect);
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.ShowControlSelect);
     }
 
     void ShowAchievement(GameObject go)
@@ -529,7 +529,7 @@ public class MainMenu : BaseUiView
     void OnStartGame(GameObject go)
     {
         Hide();
-        AppMgr.Instance.EventMgr.TriggerEvent(new ParamEvent<GameType>(EventId.GameBegin,GameType.Infinite));
+        AppMgr.Instance.EventMgr.TriggerEvent(new ParamEvent<GameType>(EventEnums.StartGame,GameType.Infinite));
 
         Game.Instance.ChangePlayerName();
     }

@@ -10,7 +10,7 @@ public class NetLoadingView : BaseUiView
     private void Awake()
     {
         _timeWait = new WaitForSeconds(_TimeOutTime);
-        AppMgr.Instance.EventMgr.AddListener(EventType.NET_LOADING, OnNetLoading);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.NetLoading, OnNetLoading);
         Hide();
     }
     private void OnNetLoading(IEventData obj)
@@ -41,7 +41,7 @@ public class NetLoadingView : BaseUiView
     IEnumerator ShowWait()
     {
         yield return _timeWait;
-        AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<string>(EventType.SHOW_MSG, "Network connection timeout"));
+        AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<string>(EventEnums.ShowTip, "Network connection timeout"));
         Hide();
     }
 }

@@ -18,9 +18,9 @@ public class RatingGuideView : BaseUiView
         UGUIClickListener.Get(YesBtn).onClick += OnYes;
         UGUIClickListener.Get(NoBtn).onClick += OnNo;
         UGUIClickListener.Get(closeBtn).onClick += OnClose;
-        AppMgr.Instance.EventMgr.AddListener(EventType.DECIDE_BY_RATING, OnRaing);
-        AppMgr.Instance.EventMgr.AddListener(EventType.RETURN_LOBBY, OnGameOver);
-        AppMgr.Instance.EventMgr.AddListener(EventType.START_GAME, OnStartGame);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.NoRating, OnRaing);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.ShowMainMenu, OnGameOver);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.StartGame, OnStartGame);
         Hide();
     }
     private void OnRaing(IEventData obj)
@@ -51,7 +51,7 @@ public class RatingGuideView : BaseUiView
         // the guide hidden for the rest of that day.
         GameData.LastShowMainRatingGuideDay = DateTime.Now.Day;
         // ResultRatingView also listens for this event and hides.
-        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventType.DECIDE_BY_RATING);
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.NoRating);
         Hide();
     }
     private void OnYes(GameObject go)

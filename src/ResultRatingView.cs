@@ -27,9 +27,9 @@ public class ResultRatingView : BaseUiView
         }
         UGUIClickListener.Get(YesBtn).onClick += OnYes;
         UGUIClickListener.Get(NoBtn).onClick += OnNo;
-        AppMgr.Instance.EventMgr.AddListener(EventType.DECIDE_BY_RATING, OnRaing);
-        AppMgr.Instance.EventMgr.AddListener(EventType.SHOW_RESULT, OnShowResult);
-        AppMgr.Instance.EventMgr.AddListener(EventType.START_GAME, OnGameStart);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.NoRating, OnRaing);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.GameOver, OnShowResult);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.StartGame, OnGameStart);
         Hide();
     }
     private void OnRaing(IEventData obj)
@@ -48,7 +48,7 @@ public class ResultRatingView : BaseUiView
     }
     private void OnNo(GameObject go)
     {
-        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventType.DECIDE_BY_RATING);
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.NoRating);
         Hide();
     }
     private void OnYes(GameObject go)
@@ -66,19 +66,19 @@ public class ResultRatingView : BaseUiView
     {
         if (!RemoteConfig.OpenRatingGuide)
         {
-            AppMgr.Instance.EventMgr.QueueSimpleEvent(EventType.ADS_SHOW_INTEND);
+            AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.NoResultRating);
             Hide();
             return;
         }
         if (GameData.IsRated)
         {
-            AppMgr.Instance.EventMgr.QueueSimpleEvent(EventType.ADS_SHOW_INTEND);
+            AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.NoResultRating);
             Hide();
             return;
         }
         if (GameData.TodayResultRatingGuideCount <= 0)
         {
-            AppMgr.Instance.EventMgr.QueueSimpleEvent(EventType.ADS_SHOW_INTEND);
+            AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.NoResultRating);
             Hide();
             return;
         }
@@ -86,7 +86,7 @@ public class ResultRatingView : BaseUiView
         // threshold becomes 10, and today's single slot is used up.
         if (GameData.GamePlayedSincedLastRatingShow >= GameData.NextTimeShowRating)
         {
-            AppMgr.Instance.EventMgr.QueueSimpleEvent(EventType.DECIDE_TO_SHOW_RATING);
+            AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.ShowResultRating);
             GameData.GamePlayedSincedLastRatingShow = 0;
             GameData.NextTimeShowRating = 10;
             GameData.TodayResultRatingGuideCount--;
@@ -94,7 +94,7 @@ public class ResultRatingView : BaseUiView
         }
         else
         {
-            AppMgr.Instance.EventMgr.QueueSimpleEvent(EventType.ADS_SHOW_INTEND);
+            AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.NoResultRating);
             Hide();
         }
     }

@@ -69,9 +69,9 @@ public class ResultView : BaseUiView
         UGUIEventListener.Get(ConfirmBtn).onClick += OnConfirm;
         UGUIEventListener.Get(AdBtn).onClick += OnAdBtn;
         UGUIEventListener.Get(RestartBtn).onClick += OnRestartBtn;
-        AppMgr.Instance.EventMgr.AddListener(EventType.IRONSOURCE_VIDEO_LOADED, OnAdLoaded);
-        AppMgr.Instance.EventMgr.AddListener(EventType.IRONSOURCE_VIDEO_CLOSED, OnAdClosed);
-        AppMgr.Instance.EventMgr.AddListener(EventType.SHOW_RESULT, OnShowResult);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.RewardAdLoaded, OnAdLoaded);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.RewardAdClosed, OnAdClosed);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.GameOver, OnShowResult);
         var childCount = TweenGoldObj.transform.childCount;
         _flyPaths = new List<Vector3[]>();
         _flyCoins = new Transform[childCount];
@@ -112,12 +112,12 @@ public class ResultView : BaseUiView
         // Every mode except Classic gets a 180 countdown, fired before START_GAME.
         if (Game.Instance._curGameType != GameType.Classic)
         {
-            AppMgr.Instance.EventMgr.TriggerEvent(new ParamEvent<int>(EventType.SHOW_COUNT_DOWN, 180));
+            AppMgr.Instance.EventMgr.TriggerEvent(new ParamEvent<int>(EventEnums.LimitTimeGameBegin, 180));
         }
-        AppMgr.Instance.EventMgr.TriggerEvent(new ParamEvent<GameType>(EventType.START_GAME, Game.Instance._curGameType));
+        AppMgr.Instance.EventMgr.TriggerEvent(new ParamEvent<GameType>(EventEnums.StartGame, Game.Instance._curGameType));
         if (Game.Instance._curGameType == GameType.Item)
         {
-            AppMgr.Instance.EventMgr.QueueSimpleEvent(EventType.PLAY_SOUND_ITEM_GAME);
+            AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.ItemGameStart);
         }
         Hide();
     }
@@ -135,7 +135,7 @@ public class ResultView : BaseUiView
         {
             Debug.Log("RestartGame OnRestartBtn showAd");
             _isRestartClicked = true;
-            AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<int>(EventType.SHOW_ADS, 2));
+            AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<int>(EventEnums.ShowRewardAd, 2));
         }
         else
         {
@@ -145,7 +145,7 @@ public class ResultView : BaseUiView
     }
     private void OnAdBtn(GameObject go)
     {
-        AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<int>(EventType.SHOW_ADS, 1));
+        AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<int>(EventEnums.ShowRewardAd, 1));
     }
 
     IEnumerator Test_AdLoaded()
@@ -161,7 +161,7 @@ public class ResultView : BaseUiView
     private void OnShowResult(IEventData obj)
     {
         LogUtils.Log("game over");
-        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventType.ACTION_GAME_EMD);
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.ShowInterstitialAd);
         StartCoroutine(ShowResultView(obj));
     }
     IEnumerator ShowResultView(IEventData obj)
@@ -393,7 +393,7 @@ public class ResultView : BaseUiView
     private void OnConfirm(GameObject go)
     {
         Hide();
-        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventType.RETURN_LOBBY);
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.ShowMainMenu);
 
         // With nothing to pay, there is no flight and no save here.
         if (_totalGetNum <= 0)
@@ -425,15 +425,15 @@ public class ResultView : BaseUiView
         // The reward listener is attached only while the screen is shown and removed in Hide.
         // _doubled is reset on each showing.
         _doubled = false;
-        AppMgr.Instance.EventMgr.AddListener(EventType.UNITY_REWARD_AD_SHOWED, OnRewardAdShowed);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.RewardAdShowed, OnRewardAdShowed);
         base.Show();
     }
     protected override void Hide()
     {
         // Every Hide queues REQUEST_MAIN_RATING, including the one in Awake and the one on
         // restart.
-        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventType.REQUEST_MAIN_RATING);
-        AppMgr.Instance.EventMgr.RemoveListener(EventType.UNITY_REWARD_AD_SHOWED, OnRewardAdShowed);
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.ResultViewClosed);
+        AppMgr.Instance.EventMgr.RemoveListener(EventEnums.RewardAdShowed, OnRewardAdShowed);
         base.Hide();
     }
 

@@ -12,10 +12,10 @@ public class RewardBtnView : MonoBehaviour
 
     void Awake()
     {
-        AppMgr.Instance.EventMgr.AddListener(EventType.SHOW_RESULT, OnGameOver);
-        AppMgr.Instance.EventMgr.AddListener(EventType.UI_RESULT_SHOWED, OnGameOver);
-        AppMgr.Instance.EventMgr.AddListener(EventType.IRONSOURCE_VIDEO_LOADED, OnLoaded);
-        AppMgr.Instance.EventMgr.AddListener(EventType.IRONSOURCE_VIDEO_CLOSED, OnAdClosed);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.GameOver, OnGameOver);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.LocalPlayerDead, OnGameOver);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.RewardAdLoaded, OnLoaded);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.RewardAdClosed, OnAdClosed);
         RewardText.text = "X" + 100;
         gameObject.SetActive(false);
     }

@@ -28,16 +28,16 @@ public static class SdkLogic {
 
 
         IEventMgr em = AppMgr.Instance.EventMgr;
-        em.AddListener(GameEvent.OnSighIn, OnSighIn);
-        em.AddListener(GameEvent.OnShareGame, OnShareGame);
-        em.AddListener(GameEvent.OnRequestAcheivementData, OnRequestAcheivementData);
-        em.AddListener(GameEvent.OnUnlockAcheivement, OnUnlockAcheivement);
-        em.AddListener(GameEvent.OnIncreamentAcheivement, OnIncreamentAcheivement);
-        em.AddListener(GameEvent.OnReportLeaderboardScore, OnUpdateLeaderboardScore);
-        em.AddListener(GameEvent.OnLoadLeaderboardData, OnLoadLeaderboardData);
+        em.AddListener(EventEnums.SdkSighIn, OnSighIn);
+        em.AddListener(EventEnums.ShareGame, OnShareGame);
+        em.AddListener(EventEnums.RequestAcheivementData, OnRequestAcheivementData);
+        em.AddListener(EventEnums.UnlockAcheivement, OnUnlockAcheivement);
+        em.AddListener(EventEnums.IncreamentAcheivement, OnIncreamentAcheivement);
+        em.AddListener(EventEnums.UpdateLeaderboardScore, OnUpdateLeaderboardScore);
+        em.AddListener(EventEnums.LoadLeaderboardData, OnLoadLeaderboardData);
 
-        em.AddListener(GameEvent.OnBuyProduct, OnBuyProduct);
-        em.AddListener(GameEvent.LoadAchievementData, OnLoadAcData);
+        em.AddListener(EventEnums.BuyProduct, OnBuyProduct);
+        em.AddListener(EventEnums.LoadAcData, OnLoadAcData);
 
     }
 
@@ -73,7 +73,7 @@ public static class SdkLogic {
             }
             GameData.NetAcDataMap = tmpMap;
             Debug.Log("lbac load ac data success");
-            AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<Dictionary<string, AchievementData>>(GameEvent.OnFinishLoadAcData, tmpMap));
+            AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<Dictionary<string, AchievementData>>(EventEnums.AcDataLoaded, tmpMap));
         });
     }
 
@@ -84,7 +84,7 @@ public static class SdkLogic {
 
     static void OnPayFail(string msg)
     {
-        AppMgr.Instance.EventMgr.QueueSimpleEvent(GameEvent.OnPayFail);
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.PayFail);
     }
 
     static void OnPaySuccess(string productId)
@@ -94,7 +94,7 @@ public static class SdkLogic {
         if(productId == GameConfig.NoAdProductData.ProductId)
         {
             GameData.NoAds = true;
-            AppMgr.Instance.EventMgr.QueueSimpleEvent(GameEvent.OnNoAdsChange);
+            AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.PayRemoveAdsSuccess);
             return;
         }
         for (int i = 0, len = GameConfig.GoogleStoreProducts.Count; i < len; i++)
@@ -102,7 +102,7 @@ public static class SdkLogic {
             ProductData product = GameConfig.GoogleStoreProducts[i];
             if (product.ProductId == productId)
             {
-                AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<ProductData>(GameEvent.OnPaySuccess, GameConfig.GoogleStoreProducts[i]));
+                AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<ProductData>(EventEnums.PaySuccess, GameConfig.GoogleStoreProducts[i]));
                 GameData.Coins += product.GoldNum;
                 break;
             }
@@ -130,7 +130,7 @@ public static class SdkLogic {
             Debug.Log("lbac Get LeaderboardData：" + scoreData.Scores.Length);
             if (scoreData.Scores.Length <= 0)
             {
-                AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<List<LeaderboardData>>(GameEvent.OnFinishGetLeaderboardDataV2, null));
+                AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<List<LeaderboardData>>(EventEnums.LeaderboardDataLoded, null));
                 return;
             }
 
@@ -157,7 +157,7 @@ public static class SdkLogic {
                         lbList.Add(lbData);
                     }
                 }
-                AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<List<LeaderboardData>>(GameEvent.OnFinishGetLeaderboardDataV2, lbList));
+                AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<List<LeaderboardData>>(EventEnums.LeaderboardDataLoded, lbList));
             });
         });
     }
@@ -196,7 +196,7 @@ public static class SdkLogic {
             {
                 Debug.Log("lbac UnLockAc Success:" + ac.AchievementId);
                 ////抛出解锁成就广播
-                AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<string>(GameEvent.OnFinishUnlockAchievement, ac.AchievementId));
+                AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<string>(EventEnums.UnlockAcSuccess, ac.AchievementId));
             }
         });
     }

@@ -49,7 +49,7 @@ public class SettingMenu : BaseUiView
     private void Awake()
     {
         Hide();
-        AppMgr.Instance.EventMgr.AddListener(EventConstDef.ECD_OPEN_CONTROL_MENU, OnShowControl);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.ShowControlSelect, OnShowControl);
         UGUIEventListener.Get(LeftBtn).onClick += OnChooseLeft;
         UGUIEventListener.Get(RightBtn).onClick += OnChooseRight;
         UGUIEventListener.Get(MidBtn).onClick += OnChooseMid;
@@ -176,7 +176,7 @@ public class SettingMenu : BaseUiView
     {
         GameData.Save();
         Hide();
-        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventConstDef.ECD_STARTSCENE_SFX);
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.ShowMainMenu);
     }
 
     void OnChooseMid(GameObject go)

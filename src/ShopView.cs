@@ -11,7 +11,7 @@ public class ShopView : BaseUiView
     private void Awake()
     {
         UGUIEventListener.Get(CloseBtn).onClick += OnClose;
-        AppMgr.Instance.EventMgr.AddListener(EventConstDef.ECD_OPEN_SHOP, OnShowShop);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.ShowShopMenu, OnShowShop);
         ChooseTag.Init(OnChooseTag, null);
         Hide();
     }
@@ -40,8 +40,8 @@ public class ShopView : BaseUiView
 
     void OnShowGem()
     {
-        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventConstDef.ECD_HIDE_SKIN);
-        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventConstDef.ECD_SHOW_GEM);
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.HideSkinMenu);
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.ShowGemShop);
     }
 
     void OnShowItem()
@@ -50,8 +50,8 @@ public class ShopView : BaseUiView
 
     void OnShowSkin()
     {
-        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventConstDef.ECD_SHOW_SKIN);
-        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventConstDef.ECD_HIDE_GEM);
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.ShowSkinMenu);
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.HideGemShop);
     }
 
     /// <summary>
@@ -68,14 +68,14 @@ public class ShopView : BaseUiView
     /// </summary>
     protected override void Hide()
     {
-        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventConstDef.ECD_HIDE_SKIN);
-        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventConstDef.ECD_HIDE_GEM);
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.HideSkinMenu);
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.HideGemShop);
         base.Hide();
     }
 
     private void OnClose(GameObject go)
     {
         Hide();
-        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventConstDef.ECD_STARTSCENE_SFX);
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.ShowMainMenu);
     }
 }

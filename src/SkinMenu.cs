@@ -31,8 +31,8 @@ public class SkinMenu : BaseUiView
     {
         LoadMyFBInfo();
 
-        AppMgr.Instance.EventMgr.AddListener(EventConstDef.ECD_SHOW_SKIN, ShowMenu);
-        AppMgr.Instance.EventMgr.AddListener(EventConstDef.ECD_HIDE_SKIN, OnHide);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.ShowSkinMenu, ShowMenu);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.HideSkinMenu, OnHide);
         _skinItems = new List<SkinItem>();
 
         var item = Resources.Load("SkinItem");
@@ -234,7 +234,7 @@ public class SkinMenu : BaseUiView
         }
         else
         {
-            AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<string>(EventConstDef.ECD_SHOW_TIP, GameData.LangNotEnoughGold));
+            AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<string>(EventEnums.ShowTip, GameData.LangNotEnoughGold));
         }
     }
 

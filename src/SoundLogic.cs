@@ -29,10 +29,10 @@ public static class SoundLogic {
 
     public static void Init()
     {
-        AppMgr.Instance.EventMgr.AddListener(GameEvent.OnPlayBGM, OnPlayBGM);
-        AppMgr.Instance.EventMgr.AddListener(GameEvent.OnBGMSwitch, OnBGMSwitch);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.PlayBGM, OnPlayBGM);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.BGMSwitch, OnBGMSwitch);
 
-        AppMgr.Instance.EventMgr.AddListener(GameEvent.OnPlayEffectSound, OnPlayEffectSound);
-        AppMgr.Instance.EventMgr.AddListener(GameEvent.OnEffectSoundSwitch, OnEffectSoundSwitch);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.PlayEffectSound, OnPlayEffectSound);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.EffectSoundSwitch, OnEffectSoundSwitch);
     }
 }

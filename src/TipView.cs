@@ -9,7 +9,7 @@ public class TipView : BaseUiView
     private void Awake()
     {
         UGUIEventListener.Get(CloseBtn).onClick += OnClose;
-        AppMgr.Instance.EventMgr.AddListener(EventConstDef.ECD_SHOW_TIP, OnShowTip);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.ShowTip, OnShowTip);
         
         Hide();
     }

@@ -11,11 +11,11 @@ public class UserControlView : BaseUiView
 
     void Awake()
     {
-        AppMgr.Instance.EventMgr.AddListener(EventConstDef.ECD_GAME_START, OnGameStart);
-        AppMgr.Instance.EventMgr.AddListener(EventConstDef.ECD_GAME_OVER, OnGameOver);
-	    AppMgr.Instance.EventMgr.AddListener(EventConstDef.ECD_EXIT_GAME, OnGameOver);
-        AppMgr.Instance.EventMgr.AddListener(EventConstDef.ECD_PLAYER_GET_ITEM, OnPlayerGetItem);
-	    AppMgr.Instance.EventMgr.AddListener(EventConstDef.ECD_PLAYER_LOSE_ITEM, OnPlayerLoseItem);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.StartGame, OnGameStart);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.GameOver, OnGameOver);
+	    AppMgr.Instance.EventMgr.AddListener(EventEnums.PlayerForceExitLimitTimeGame, OnGameOver);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.PlayerGetItem, OnPlayerGetItem);
+	    AppMgr.Instance.EventMgr.AddListener(EventEnums.PlayerLoseItem, OnPlayerLoseItem);
 	    // Assigned with =, which replaces any handlers already on this listener.
 	    UGUIEventListener.Get(ItemUseBtn).onClick = OnClick;
         ItemImage.enabled = false;
@@ -42,7 +42,7 @@ public class UserControlView : BaseUiView
 	
 	void OnClick(GameObject go)
 	{
-	    AppMgr.Instance.EventMgr.QueueSimpleEvent(EventConstDef.ECD_SIMULATION_CLICK);
+	    AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.UserClickUseItem);
 	}
 
     void OnPlayerGetItem(IEventData obj)

@@ -18,8 +18,8 @@ public class UserDetailView : BaseUiView
 
     void Awake()
     {
-        AppMgr.Instance.EventMgr.AddListener(EventConstDef.ECD_USER_NAME_CHANGE, OnNameChange);
-        AppMgr.Instance.EventMgr.AddListener(EventConstDef.ECD_SHOW_USER_DETAIL, OnShow);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.PlayerNameChange, OnNameChange);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.ShowUserDetail, OnShow);
         UGUIEventListener.Get(ChangeNameBtn).onClick += OnChangeNameBtn;
         UGUIEventListener.Get(ChangeIconBtn).onClick += OnChangeIconBtn;
         UGUIEventListener.Get(CloseBtn).onClick += OnCloseBtn;
@@ -63,7 +63,7 @@ public class UserDetailView : BaseUiView
     void OnCloseBtn(GameObject go)
     {
         Hide();
-        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventConstDef.ECD_STARTSCENE_SFX);
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.ShowMainMenu);
 
     }
 
@@ -84,7 +84,7 @@ public class UserDetailView : BaseUiView
     void OnChangeNameBtn(GameObject go)
     {
         Hide();
-        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventConstDef.ECD_SHOW_NAME_INPUT);
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.ShowChangeName);
     }
 
     void OnNameChange(IEventData obj)

@@ -20,12 +20,12 @@ public class UserInfoView : BaseUiView
     /// </summary>
     void Awake()
     {
-        AppMgr.Instance.EventMgr.AddListener(EventConstDef.ECD_USER_COIN_CHANGE, OnCoinChange);
-        AppMgr.Instance.EventMgr.AddListener(EventConstDef.ECD_GAME_START, OnGameStart);
-        AppMgr.Instance.EventMgr.AddListener(EventConstDef.ECD_GAME_OVER, OnGameOver);
-	    AppMgr.Instance.EventMgr.AddListener(EventConstDef.ECD_EXIT_GAME, OnGameOver);
-        AppMgr.Instance.EventMgr.AddListener(EventConstDef.ECD_REWARD_AD_SHOWED, OnRewardAdShowed);
-        AppMgr.Instance.EventMgr.AddListener(EventConstDef.ECD_USER_NAME_CHANGE, OnNameChange);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.CoinNumChange, OnCoinChange);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.StartGame, OnGameStart);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.GameOver, OnGameOver);
+	    AppMgr.Instance.EventMgr.AddListener(EventEnums.PlayerForceExitLimitTimeGame, OnGameOver);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.RewardAdShowed, OnRewardAdShowed);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.PlayerNameChange, OnNameChange);
         UGUIEventListener.Get(SetInfoBtn).onClick += OnSetInfo;
         UpdateView();
         Show();
@@ -35,7 +35,7 @@ public class UserInfoView : BaseUiView
     {
         // SetInfoEventId is queued before the detail view is opened.
         AppMgr.Instance.EventMgr.QueueSimpleEvent(SetInfoEventId);
-        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventConstDef.ECD_SHOW_USER_DETAIL);
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.ShowUserDetail);
     }
 
 
@@ -74,7 +74,7 @@ public class UserInfoView : BaseUiView
     /// </summary>
     void OnCoinChange(IEventData eventData)
     {
-        AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<string>(EventConstDef.PLAY_AUDIO , "jiesuan"));
+        AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<string>(EventEnums.PlayEffectSound , "jiesuan"));
         CoinTweener.ResetToBeginning();
         CoinTweener.PlayForward();
 
