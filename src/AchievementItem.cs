@@ -18,7 +18,7 @@ public class AchievementItem : MonoBehaviour {
     public void Init(System.Action<string> onGetReward) {
         RewardText.text = Lang.getReward[GameData.CurrentLang];
         _onGetReward = onGetReward;
-        UGUIClickListener.Get(GetRewardBtn).onClick += OnGetRewardBtn;
+        UGUIEventListener.Get(GetRewardBtn).onClick += OnGetRewardBtn;
     }
 
     /// <summary>

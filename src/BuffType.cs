@@ -9,4 +9,6 @@ public enum BuffType
     Magnet = 4, //磁铁
     Boom = 5, //炸弹
     IceArea = 6,//冰冻区域
+    Shield = 7, //护盾，与磁铁互斥
+    Small = 8, //缩小
 }

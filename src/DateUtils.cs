@@ -51,4 +51,12 @@ public static class DateUtils
         long timeSecond = (int)(DateTime.UtcNow - _unixStartTime).TotalSeconds;
         return timeSecond;
     }
+
+    /// <summary>
+    /// Seconds as minutes and seconds, e.g. 180 gives "03:00".
+    /// </summary>
+    public static string SToMMSS(int seconds)
+    {
+        return string.Format("{0:D2}:{1:D2}", seconds / 60, seconds % 60);
+    }
 }

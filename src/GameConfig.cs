@@ -156,7 +156,7 @@ public static class GameConfig
 
     /// <summary>
     /// Two-level lookup of a BuffRelation by an ordered pair of BuffTypes. Only Shield, Small,
-    /// SpeedUp, Big and Unbeatable have outer entries, each with exactly one inner entry. Any other
+    /// SpeedChange, HeadBigger and Unbeatable have outer entries, each with exactly one inner entry. Any other
     /// pair is absent and the indexer throws for it. Shield then Magnet exists, but Magnet then
     /// Shield does not.
     /// </summary>
@@ -177,14 +177,14 @@ public static class GameConfig
             }
         },
         {
-            BuffType.SpeedUp,
+            BuffType.SpeedChange,
             new Dictionary<BuffType, BuffRelation>()
             {
                 { BuffType.SpeedChange, BuffRelation.Replace }
             }
         },
         {
-            BuffType.Big,
+            BuffType.HeadBigger,
             new Dictionary<BuffType, BuffRelation>()
             {
                  { BuffType.HeadBigger, BuffRelation.Replace }

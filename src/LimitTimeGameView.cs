@@ -28,7 +28,7 @@ public class LimitTimeGameView : BaseUiView
         int leftTime = msgObj.GetParam();
 
         // Holds no timer itself; the text changes only on RefreshGameLimitTimeView.
-        TimeText.text = TimeUtils.SToMMSS(leftTime);
+        TimeText.text = DateUtils.SToMMSS(leftTime);
     }
 
     void OnTimeGameEnd(IEventData obj)

@@ -15,9 +15,9 @@ public class RatingGuideView : BaseUiView
             Destroy(gameObject);
             return;
         }
-        UGUIClickListener.Get(YesBtn).onClick += OnYes;
-        UGUIClickListener.Get(NoBtn).onClick += OnNo;
-        UGUIClickListener.Get(closeBtn).onClick += OnClose;
+        UGUIEventListener.Get(YesBtn).onClick += OnYes;
+        UGUIEventListener.Get(NoBtn).onClick += OnNo;
+        UGUIEventListener.Get(closeBtn).onClick += OnClose;
         AppMgr.Instance.EventMgr.AddListener(EventEnums.NoRating, OnRaing);
         AppMgr.Instance.EventMgr.AddListener(EventEnums.ShowMainMenu, OnGameOver);
         AppMgr.Instance.EventMgr.AddListener(EventEnums.StartGame, OnStartGame);

@@ -25,8 +25,8 @@ public class ResultRatingView : BaseUiView
             GameData.TodayResultRatingGuideCount = 1;
             GameData.LastShowResultRatingGuideDay = DateTime.Today.Day;
         }
-        UGUIClickListener.Get(YesBtn).onClick += OnYes;
-        UGUIClickListener.Get(NoBtn).onClick += OnNo;
+        UGUIEventListener.Get(YesBtn).onClick += OnYes;
+        UGUIEventListener.Get(NoBtn).onClick += OnNo;
         AppMgr.Instance.EventMgr.AddListener(EventEnums.NoRating, OnRaing);
         AppMgr.Instance.EventMgr.AddListener(EventEnums.GameOver, OnShowResult);
         AppMgr.Instance.EventMgr.AddListener(EventEnums.StartGame, OnGameStart);

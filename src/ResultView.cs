@@ -110,7 +110,7 @@ public class ResultView : BaseUiView
     {
         _isRestartClicked = false;
         // Every mode except Classic gets a 180 countdown, fired before START_GAME.
-        if (Game.Instance._curGameType != GameType.Classic)
+        if (Game.Instance._curGameType != GameType.Infinite)
         {
             AppMgr.Instance.EventMgr.TriggerEvent(new ParamEvent<int>(EventEnums.LimitTimeGameBegin, 180));
         }
