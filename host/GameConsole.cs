@@ -12,7 +12,7 @@ public class GameConsole
     const string Help =
         "frames N            run N frames (1/60 s each)\n" +
         "wait SECONDS        run the game for that long\n" +
-        "click NAME          press the active UI object NAME (or a path A/B)\n" +
+        "click NAME          press the active UI object NAME (or a path A/B; NAME#N the N-th of a list)\n" +
         "send NAME METHOD [ARG]  call METHOD on NAME's components, as a scene-wired button does\n" +
         "type NAME TEXT      enter TEXT in the input field NAME and end the edit\n" +
         "swipe X1 Y1 X2 Y2   drag a finger over the screen (720x1280); or swipe up|down|left|right\n" +
@@ -68,13 +68,23 @@ public class GameConsole
     /// <summary>The one active object with that name or path; says why when there is none or several.</summary>
     GameObject FindActive(string path)
     {
+        // NAME#N picks the N-th of several active objects of that name (list rows).
+        int nth = 0, hash = path.LastIndexOf('#');
+        if (hash > 0 && int.TryParse(path.Substring(hash + 1), out nth)) path = path.Substring(0, hash);
         var parts = path.Split('/');
         var named = EngineLoop.SceneObjects.Where(g => Matches(g.transform, parts)).ToList();
         var active = named.Where(g => g.activeInHierarchy).ToList();
+        if (nth > 0) return nth <= active.Count ? active[nth - 1] : Report(path + " has only " + active.Count + " active");
         if (active.Count == 1) return active[0];
-        if (active.Count > 1) output.WriteLine(path + " is ambiguous: " + string.Join(", ", active.Select(PathOf)));
+        if (active.Count > 1) output.WriteLine(path + " is ambiguous (use " + path + "#N): " + string.Join(", ", active.Select(PathOf)));
         else if (named.Count > 0) output.WriteLine(path + " is not active");
         else output.WriteLine("nothing named " + path);
+        return null;
+    }
+
+    GameObject Report(string message)
+    {
+        output.WriteLine(message);
         return null;
     }
 

@@ -1,19 +1,236 @@
-// What the Unity scene and prefab files would hold, built as far as the game's code needs it.
+// What the Unity scene and prefab files would hold, built as far as the game's code needs it: the
+// camera, the canvas with every view, Game and the prefabs that Resources.Load asks for. Fields left
+// empty here get blank placeholders when the load ends (see the engine stand-in).
+using System.Collections.Generic;
+using System.Linq;
+using HedgehogTeam.EasyTouch;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class Scene
 {
+    /// <summary>Loads the scene as the program starts; AppMgr creates itself in the first Awake.</summary>
     public static void Load(int seed = 1)
     {
         Random.InitState(seed);
         EngineLoop.BeginLoad();
+
         var camera = new GameObject("Main Camera") { tag = "MainCamera" };
         camera.AddComponent<Camera>();
+        new GameObject("EasyTouch").AddComponent<EasyTouch>();
+
+        BuildGame();
+        var canvas = new GameObject("Canvas").transform;
+        BuildViews(canvas);
+        BuildPrefabs();
+
         EngineLoop.EndLoad();
     }
 
     public static void Unload()
     {
         EngineLoop.Unload();
+    }
+
+    static GameObject Child(Transform parent, string name)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent, false);
+        return go;
+    }
+
+    static T Add<T>(Transform parent, string name) where T : Component
+    {
+        return Child(parent, name).AddComponent<T>();
+    }
+
+    static T View<T>(Transform canvas, string name) where T : BaseUiView
+    {
+        var view = Add<T>(canvas, name);
+        view.ViewObject = Child(view.transform, "ViewObject");
+        return view;
+    }
+
+    static GameObject[] Sprites(Transform parent, string prefix, int count)
+    {
+        return Enumerable.Range(1, count).Select(i =>
+        {
+            var renderer = Add<SpriteRenderer>(parent, prefix + i);
+            renderer.sprite = new Sprite { name = prefix + i };
+            return renderer.gameObject;
+        }).ToArray();
+    }
+
+    static void BuildGame()
+    {
+        var game = new GameObject("Game").AddComponent<Game>();
+        var t = game.transform;
+
+        // The round's UI: score panels, kills, the player's name; and the joystick.
+        game.GameUI = Child(t, "GameUI");
+        for (int i = 1; i <= Settings.ScorePanelsCount; i++)
+        {
+            Add<Image>(game.GameUI.transform, "ScoreValue" + i);
+            Add<Text>(game.GameUI.transform, "ScoreValueText" + i);
+            Add<Text>(game.GameUI.transform, "ScorePct" + i);
+        }
+        game.KillsText = Add<Text>(game.GameUI.transform, "KillsText");
+        game.ScoreValueLocalText = Add<Text>(game.GameUI.transform, "ScoreValueLocalText");
+        game.LocalNameObject = Add<Text>(game.GameUI.transform, "LocalNameObject");
+        game.KilledByMessage = Add<Text>(game.GameUI.transform, "KilledByMessage");
+
+        game.JoystickUI = Child(t, "JoystickUI");
+        Child(game.JoystickUI.transform, "JoystickArrow");
+        var analog = Child(game.JoystickUI.transform, "JoystickAnalog");
+        Child(analog.transform, "JoystickHandler");
+
+        // World art: one hex and one plash sprite per colour.
+        game.Hexes = Sprites(Child(t, "Hexes").transform, "Hex", Settings.MaterialsCount);
+        game.Plashes = Sprites(Child(t, "Plashes").transform, "Plash", Settings.MaterialsCount);
+        game.CostItems = Enumerable.Range(1, 4).Select(i => Add<Text>(t, "CostItem" + i)).ToArray();
+
+        game.TrailLine = new GameObject("TrailLine");
+        game.TrailLine.AddComponent<TrailRenderer>();
+        Resources.Register("TrailLine", game.TrailLine);
+        game.NamePrefab = new GameObject("NamePrefab");
+        game.NamePrefab.AddComponent<TextMesh>();
+        Resources.Register("NamePrefab", game.NamePrefab);
+    }
+
+    static void BuildViews(Transform canvas)
+    {
+        var menu = View<MainMenu>(canvas, "MainMenu");
+        menu.RewardAdBtn = Child(menu.ViewObject.transform, "RewardAdBtn");
+        var reward = menu.RewardAdBtn.AddComponent<RewardBtnView>();
+        reward.Shake = menu.RewardAdBtn.AddComponent<UITweener>();
+
+        View<UserInfoView>(canvas, "UserInfoView");
+        View<CoinView>(canvas, "CoinView");
+        View<ChallengeLeftView>(canvas, "ChallengeLeftView");
+        Add<FBFriends>(canvas, "FBFriends");
+
+        var result = View<ResultView>(canvas, "ResultView");
+        result.LoadTime = 2f;
+        result.ProgressTime = 1f;
+        result.TweenGoldObj = Child(result.ViewObject.transform, "TweenGoldObj");
+        for (int i = 1; i <= 5; i++)
+        {
+            Child(result.TweenGoldObj.transform, "Coin" + i);
+        }
+
+        View<LimitTimeGameView>(canvas, "LimitTimeGameView");
+        var limitResult = View<LimitTimeGameResultView>(canvas, "LimitTimeGameResultView");
+        limitResult.LoadTime = 2f;
+        limitResult.ProgressTime = 1f;
+        View<ItemTipView>(canvas, "ItemTipView");
+        View<UserControlView>(canvas, "UserControlView");
+
+        var shop = View<ShopView>(canvas, "ShopView");
+        shop.ChooseTag = Tabs(shop.ViewObject.transform, "ShopTabs", "SkinTab", "GoldTab", "ItemTab");
+        View<SkinMenu>(canvas, "SkinMenu");
+        View<GoldShopView>(canvas, "GoldShopView");
+        View<ItemUpgradeView>(canvas, "ItemUpgradeView");
+        View<SettingMenu>(canvas, "SettingMenu");
+        var lang = Add<LangView>(canvas, "LangView");
+        View<UserDetailView>(canvas, "UserDetailView");
+        View<ChangeNameView>(canvas, "ChangeNameView");
+        View<AchievementView>(canvas, "AchievementView");
+        var rank = View<LeaderBoardView>(canvas, "LeaderBoardView");
+        rank.ChooseTag = Tabs(rank.ViewObject.transform, "RankTabs", "EndlessRankTab", "TimeRankTab", "ItemRankTab");
+        View<ChallengeFriendsView>(canvas, "ChallengeFriendsView");
+
+        var help = View<HelpView>(canvas, "HelpView");
+        help.HelpDisplays = Enumerable.Range(1, 3).Select(i => Child(help.ViewObject.transform, "HelpPage" + i)).ToArray();
+
+        View<RatingGuideView>(canvas, "RatingGuideView");
+        View<ResultRatingView>(canvas, "ResultRatingView");
+        View<BgView>(canvas, "BgView");
+
+        var native = View<FacebookNativeView>(canvas, "FacebookNativeView");
+        native.gameObject.AddComponent<AudienceNetwork.NativeAdHandler>();
+        native.CallToActionButton = new[] { Add<Button>(native.ViewObject.transform, "CallToActionButton") };
+        var mainNative = View<MainFacebookNativeView>(canvas, "MainFacebookNativeView");
+        mainNative.gameObject.AddComponent<AudienceNetwork.NativeAdHandler>();
+
+        View<TipView>(canvas, "TipView");
+        View<NetLoadingView>(canvas, "NetLoadingView");
+        PlaceLabels(lang, canvas);
+    }
+
+    /// <summary>The labels that LangView translates stand on the panels of the views they name.</summary>
+    static readonly Dictionary<string, string> LabelViews = new Dictionary<string, string>
+    {
+        { "MainMenu", "endlessMode timeMode propsMode store achievement option challengeFriends bestScore" },
+        { "ResultView", "settlingNow restart" },
+        { "LimitTimeGameResultView", "settlingNowLimit exit retry" },
+        { "ShopView", "skin gold props" },
+        { "LeaderBoardView", "rankProps rankEndless rankTime leaderBoard ranking myRank" },
+        { "ItemUpgradeView", "upgradeProps" },
+        { "SkinMenu", "use choose" },
+        { "SettingMenu", "soundOpenOn soundOpenOff soundCloseOn soundCloseOff bgmOpenOn bgmOpenOff bgmCloseOn bgmCloseOff joystickLeft joystickRight swipe currentLang" },
+        { "HelpView", "howToPlay growYourTerritory touchAnOpponentTailToKillHim next" },
+        { "ChallengeFriendsView", "challengeFriendsTitle challenge bestscoreChallenge" },
+        { "RatingGuideView", "doYouLikeUsDialog pleaseRate5StarsDialog" },
+        { "UserDetailView", "changeName" },
+    };
+
+    static void PlaceLabels(LangView lang, Transform canvas)
+    {
+        foreach (var pair in LabelViews)
+        {
+            var panel = canvas.Find(pair.Key + "/ViewObject");
+            foreach (var field in pair.Value.Split(' '))
+            {
+                typeof(LangView).GetField(field).SetValue(lang, Add<Text>(panel, field));
+            }
+        }
+    }
+
+    /// <summary>A tab bar whose tabs have the indices 1, 2, 3...</summary>
+    static TagMenu Tabs(Transform parent, string name, params string[] tabs)
+    {
+        var menu = Add<TagMenu>(parent, name);
+        for (int i = 0; i < tabs.Length; i++)
+        {
+            var tab = Add<TagMenuItem>(menu.transform, tabs[i]);
+            tab.Index = i + 1;
+            tab.SelectedObj = Child(tab.transform, "Selected");
+        }
+        return menu;
+    }
+
+    static GameObject Prefab(string path)
+    {
+        var go = new GameObject(path);
+        Resources.Register(path, go);
+        return go;
+    }
+
+    static void BuildPrefabs()
+    {
+        var wall = Prefab("Wall");
+        wall.tag = GameConfig.WallTag;
+        wall.AddComponent<BoxCollider>().isTrigger = true;
+
+        var item = Prefab("ItemPrefab");
+        item.AddComponent<Rigidbody>();
+        item.AddComponent<SpriteRenderer>();
+        item.AddComponent<BoxCollider>().isTrigger = true;
+        item.AddComponent<ItemView>();
+
+        Prefab("BombExplode").AddComponent<ParticleSystem>();
+        Prefab("AchievementItem").AddComponent<AchievementItem>();
+        Prefab("FriendItem").AddComponent<ChallengeFriendsItem>();
+        Prefab("GoldProduct").AddComponent<GoldProductView>();
+        Prefab("ItemUpgradeSlot").AddComponent<ItemUpgradeSlot>();
+        var skin = Prefab("SkinItem").AddComponent<SkinItem>();
+        skin.UsingObj = Child(skin.transform, "UsingObj");
+        skin.usingTxt = Add<Text>(skin.UsingObj.transform, "usingTxt");
+        skin.ChooseObj = Child(skin.transform, "ChooseObj");
+        skin.chooseTxt = Add<Text>(skin.ChooseObj.transform, "chooseTxt");
+        skin.UnlockObj = Child(skin.transform, "UnlockObj");
+        skin.CostText = Add<Text>(skin.UnlockObj.transform, "CostText");
+        var row = Prefab("LeaderboardItem").AddComponent<LeaderBoardItem>();
+        row.RankSprites = Enumerable.Range(1, 3).Select(i => new Sprite { name = "rank" + i }).ToArray();
     }
 }

@@ -33,6 +33,7 @@ public class SkinMenu : BaseUiView
 
         AppMgr.Instance.EventMgr.AddListener(EventEnums.ShowSkinMenu, ShowMenu);
         AppMgr.Instance.EventMgr.AddListener(EventEnums.HideSkinMenu, OnHide);
+        Hide();
         _skinItems = new List<SkinItem>();
 
         var item = Resources.Load("SkinItem");
@@ -60,7 +61,6 @@ public class SkinMenu : BaseUiView
             _unlockSkinIds.Add(unlockId, unlockId);
         }
 
-        Hide();
     }
 
     void LoadMyFBInfo()

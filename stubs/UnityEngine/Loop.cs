@@ -472,6 +472,17 @@ namespace UnityEngine
             return go;
         }
 
+        /// <summary>What a placeholder gives for a component it lacks: the component, its own object fields
+        /// filled as a scene's are, and a blank sprite for a sprite renderer.</summary>
+        internal static Component AddToPlaceholder(GameObject go, Type type)
+        {
+            BeginLoad();
+            var c = go.AddComponent(type);
+            if (c is SpriteRenderer sr) sr.sprite = new Sprite { name = go.name };
+            EndLoad();
+            return c;
+        }
+
         static readonly Type[] assetTypes = { typeof(Sprite), typeof(Texture2D), typeof(Texture), typeof(Material), typeof(Mesh), typeof(AudioClip) };
 
         /// <summary>A null field of the game's own component that holds a Unity object gets a blank
@@ -494,6 +505,10 @@ namespace UnityEngine
             foreach (var f in fields)
             {
                 var type = f.FieldType;
+                // Unity's serializer never leaves a string, array or list field null.
+                if (f.GetValue(c) == null && type == typeof(string)) f.SetValue(c, "");
+                else if (f.GetValue(c) == null && type.IsArray) f.SetValue(c, Array.CreateInstance(type.GetElementType(), 0));
+                else if (f.GetValue(c) == null && type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(type));
                 if (!typeof(Object).IsAssignableFrom(type) || (Object)f.GetValue(c)) continue;
                 if (f.IsDefined(typeof(HideInInspector), false) || f.IsNotSerialized) continue;
                 object value = null;

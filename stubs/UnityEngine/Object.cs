@@ -99,7 +99,7 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             foreach (var c in components) if (!c.destroyed && type.IsInstanceOfType(c)) return c;
-            if (isPlaceholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) return AddComponent(type);
+            if (isPlaceholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) return EngineLoop.AddToPlaceholder(this, type);
             return null;
         }
         public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
