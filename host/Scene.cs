@@ -104,9 +104,12 @@ public static class Scene
         var reward = menu.RewardAdBtn.AddComponent<RewardBtnView>();
         reward.Shake = menu.RewardAdBtn.AddComponent<UITweener>();
 
-        View<UserInfoView>(canvas, "UserInfoView");
-        View<CoinView>(canvas, "CoinView");
-        View<ChallengeLeftView>(canvas, "ChallengeLeftView");
+        // The home teaser and the menu's native ad stand on the menu; the coin counter in the header.
+        View<ChallengeLeftView>(menu.ViewObject.transform, "ChallengeLeftView");
+        var mainNative = View<MainFacebookNativeView>(menu.ViewObject.transform, "MainFacebookNativeView");
+        mainNative.gameObject.AddComponent<AudienceNetwork.NativeAdHandler>();
+        var header = View<UserInfoView>(canvas, "UserInfoView");
+        View<CoinView>(header.ViewObject.transform, "CoinView");
         Add<FBFriends>(canvas, "FBFriends");
 
         var result = View<ResultView>(canvas, "ResultView");
@@ -146,11 +149,21 @@ public static class Scene
         View<ResultRatingView>(canvas, "ResultRatingView");
         View<BgView>(canvas, "BgView");
 
+        // The death and result screens' ad panel starts hidden: a Facebook ad, or the local cross-promotion.
         var native = View<FacebookNativeView>(canvas, "FacebookNativeView");
         native.gameObject.AddComponent<AudienceNetwork.NativeAdHandler>();
-        native.CallToActionButton = new[] { Add<Button>(native.ViewObject.transform, "CallToActionButton") };
-        var mainNative = View<MainFacebookNativeView>(canvas, "MainFacebookNativeView");
-        mainNative.gameObject.AddComponent<AudienceNetwork.NativeAdHandler>();
+        native.ViewObject.SetActive(false);
+        native.FaceBookViewGameObject = Child(native.ViewObject.transform, "FaceBookViewGameObject");
+        var fbAd = native.FaceBookViewGameObject.transform;
+        native.AdTitle = Add<Text>(fbAd, "AdTitle");
+        native.AdContent = Add<Text>(fbAd, "AdContent");
+        native.AdSocitalText = Add<Text>(fbAd, "AdSocitalText");
+        native.CallToAction = Add<Text>(fbAd, "CallToAction");
+        native.CoverImage = Add<Image>(fbAd, "CoverImage");
+        native.IconImage = Add<Image>(fbAd, "IconImage");
+        native.CallToActionButton = new[] { Add<Button>(fbAd, "CallToActionButton") };
+        native.LocalViewGameObject = Child(native.ViewObject.transform, "LocalViewGameObject");
+        native.LocalAdBtn = Child(native.LocalViewGameObject.transform, "LocalAdBtn");
 
         View<TipView>(canvas, "TipView");
         View<NetLoadingView>(canvas, "NetLoadingView");

@@ -190,7 +190,7 @@ namespace UnityEngine
         public void MovePosition(Vector3 p) { transform.position = p; }
     }
 
-    /// <summary>A real HTTP GET (or a local file); a coroutine that yields it resumes when it is done.
+    /// <summary>A real HTTP GET (or a local file); a coroutine that yields it resumes on the next frame.
     /// Images are not decoded: textures stay blank.</summary>
     public class WWW : CustomYieldInstruction, IDisposable
     {
@@ -200,7 +200,9 @@ namespace UnityEngine
         public string url { get; private set; }
         public string error { get; private set; }
         public bool isDone { get { return task.IsCompleted; } }
-        public override bool keepWaiting { get { return !isDone; } }
+        /// <summary>The download is awaited when a coroutine first asks, so the game resumes on the next frame
+        /// whatever the network's speed: frames are game time.</summary>
+        public override bool keepWaiting { get { task.Wait(); return false; } }
         public byte[] bytes { get { return data; } }
         public string text { get { return System.Text.Encoding.UTF8.GetString(data); } }
         public Texture2D texture { get { return new Texture2D(2, 2); } }
