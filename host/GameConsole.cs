@@ -16,6 +16,7 @@ public class GameConsole
         "send NAME METHOD [ARG]  call METHOD on NAME's components, as a scene-wired button does\n" +
         "type NAME TEXT      enter TEXT in the input field NAME and end the edit\n" +
         "swipe X1 Y1 X2 Y2   drag a finger over the screen (720x1280); or swipe up|down|left|right\n" +
+        "                    (from the on-screen joystick when one is shown, else from the centre)\n" +
         "key KEYCODE         press a key for one frame (key Escape)\n" +
         "screen              print what the screen shows\n" +
         "help                this list\n" +
@@ -149,7 +150,10 @@ public class GameConsole
         {
             var dir = words[1].ToLowerInvariant() == "up" ? Vector2.up : words[1] == "down" ? Vector2.down
                 : words[1] == "left" ? Vector2.left : words[1] == "right" ? Vector2.right : throw new FormatException();
-            from = center; to = center + dir * 200;
+            // The finger starts on the on-screen joystick when one is shown.
+            var stick = EngineLoop.SceneObjects.FirstOrDefault(g => g.name == "JoystickAnalog" && g.activeInHierarchy);
+            from = stick != null ? RectTransformUtility.PixelPosition((RectTransform)stick.transform) : center;
+            to = from + dir * 200;
         }
         else
         {

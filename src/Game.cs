@@ -2825,6 +2825,10 @@ public class Game : MonoBehaviour
                                     if (dist1 < constDist || dist2 < constDist || dist3 < constDist)
                                     {
                                         anotherPlayer.BreakPosition = player.WorldPosition;
+                                        if (anotherPlayer.IsLocal)
+                                        {
+                                            LastKilledByText.text = player.Name;
+                                        }
                                         if (player.IsLocal)
                                         {
                                             IncKills();
@@ -4748,7 +4752,7 @@ public class Game : MonoBehaviour
             // above or below the avatar turns up or down; with vertical travel, it turns left or
             // right.
             Vector2 worldPos = Camera.main.ScreenToWorldPoint(new Vector3(pos.x, pos.y, Camera.main.nearClipPlane));
-            Vector2 curPos = LocalPlayer.WorldPosition;
+            Vector2 curPos = new Vector2(LocalPlayer.WorldPosition.x - deltaX * (LocalPlayer.WorldPosition.x + Settings.WorldSizeHalf), LocalPlayer.WorldPosition.y);
             float threshold = 0.15f;
             float dx = worldPos.x - curPos.x;
             float dy = worldPos.y - curPos.y;

@@ -304,12 +304,17 @@ namespace UnityEngine
 
     public static class RectTransformUtility
     {
-        /// <summary>A screen point in the rectangle's local space; UI positions are screen pixels
-        /// (an overlay canvas, no camera).</summary>
+        /// <summary>A screen point relative to the rectangle's pivot (an overlay canvas, no camera).</summary>
         public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
         {
-            localPoint = rect.InverseTransformPoint(new Vector3(screenPoint.x, screenPoint.y, rect.position.z));
+            localPoint = screenPoint - PixelPosition(rect);
             return true;
+        }
+
+        /// <summary>Where the rectangle's pivot is on the screen, its parent covering the screen.</summary>
+        public static Vector2 PixelPosition(RectTransform rect)
+        {
+            return new Vector2(rect.anchorMin.x * Screen.width, rect.anchorMin.y * Screen.height) + rect.anchoredPosition;
         }
     }
 
