@@ -78,6 +78,8 @@ public static class Scene
         game.ScoreValueLocalText = Add<Text>(game.GameUI.transform, "ScoreValueLocalText");
         game.LocalNameObject = Add<Text>(game.GameUI.transform, "LocalNameObject");
         game.KilledByMessage = Add<Text>(game.GameUI.transform, "KilledByMessage");
+        game.LastKilledByLabel = Child(game.GameUI.transform, "LastKilledByLabel");
+        game.LastKilledByText = Add<Text>(game.LastKilledByLabel.transform, "LastKilledByText");
 
         game.JoystickUI = Child(t, "JoystickUI");
         Child(game.JoystickUI.transform, "JoystickArrow");
@@ -235,7 +237,15 @@ public static class Scene
         Prefab("AchievementItem").AddComponent<AchievementItem>();
         Prefab("FriendItem").AddComponent<ChallengeFriendsItem>();
         Prefab("GoldProduct").AddComponent<GoldProductView>();
-        Prefab("ItemUpgradeSlot").AddComponent<ItemUpgradeSlot>();
+        var slot = Prefab("ItemUpgradeSlot").AddComponent<ItemUpgradeSlot>();
+        slot.ViewObject = Child(slot.transform, "ViewObject");
+        slot.UpgradeObj = Child(slot.ViewObject.transform, "UpgradeObj");
+        var upgrade = slot.UpgradeObj.transform;
+        slot.LvText = Add<Text>(upgrade, "LvText");
+        slot.DurationText = Add<Text>(upgrade, "DurationText");
+        slot.GoldText = Add<Text>(upgrade, "GoldText");
+        slot.GoldIcon = Add<Image>(upgrade, "GoldIcon");
+        slot.LvUpBtn = Child(upgrade, "LvUpBtn");
         var skin = Prefab("SkinItem").AddComponent<SkinItem>();
         skin.UsingObj = Child(skin.transform, "UsingObj");
         skin.usingTxt = Add<Text>(skin.UsingObj.transform, "usingTxt");

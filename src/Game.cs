@@ -371,6 +371,11 @@ public class Game : MonoBehaviour
 
     private void OnLimitGameEnd(IEventData obj)
     {
+        if (_respawnCoroutine != null)
+        {
+            StopCoroutine(_respawnCoroutine);
+            _respawnCoroutine = null;
+        }
         OnItemGameStop();
         _inLimitTimeGame = false;
         AppMgr.Instance.EventMgr.RemoveListener(EventEnums.PlayerImmediateSpawn, OnImmediateSpawn);
@@ -463,7 +468,7 @@ public class Game : MonoBehaviour
                 // bomb's owner gets a kill for every other player, but not for itself.
                 Player player = Players[j];
 
-                if (player.Unbeatable && !player.IsAlive)
+                if (player.Unbeatable || !player.IsAlive)
                 {
                     continue;
                 }
@@ -2363,8 +2368,7 @@ public class Game : MonoBehaviour
 
             if (_inLimitTimeGame)
             {
-                AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent(EventEnums.LocalPlayerDead,
-                    CurrentScore, KilledCount, _curGameType));
+                _respawnCoroutine = StartCoroutine(RestartLocalProcess());
             }
             else
             {

@@ -40,6 +40,7 @@ public class LimitTimeGameResultView : BaseUiView
     {
         AppMgr.Instance.EventMgr.AddListener(EventEnums.LocalPlayerDead, OnLocalPlayerDead);
         AppMgr.Instance.EventMgr.AddListener(EventEnums.LimitTimeGameEnd, OnGameEnd);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.LocalPlayerAutoSpawnTime, OnAutoSpawanTime);
 
         UGUIEventListener.Get(ExitBtn).onClick += OnExit;
         UGUIEventListener.Get(RespawnBtn).onClick += OnRespawn;
@@ -98,7 +99,7 @@ public class LimitTimeGameResultView : BaseUiView
         // One decimal, e.g. 37.46 becomes 37.5.
         lastScore = (float)( System.Math.Round((double)lastScore, 1));
         LastScoreText.text = lastScore + "%";
-        ScoreProgress.Value = lastScore / 100;
+        ScoreProgress.Value = Mathf.Clamp(lastScore * 3, 30, 90);
         int lastKill = paramList.GetParam<int>(1);
         LastKillText.text = lastKill.ToString();
         // Parameter order is score (float), kills (int), game type.

@@ -51,7 +51,9 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfValue = true;
-        internal bool asset;
+        internal bool assetRoot;
+        /// <summary>Part of a prefab or other asset: outside the scene's loop.</summary>
+        internal bool asset { get { return assetRoot || (transform.parentValue != null && transform.parentValue.gameObject.asset); } }
         /// <summary>A blank object made in place of missing scene content: GetComponent adds what is asked.</summary>
         public bool isPlaceholder;
         public string tag { get; set; } = "Untagged";

@@ -184,7 +184,7 @@ namespace UnityEngine
 
         public static void Register(string path, Object asset)
         {
-            if (asset is GameObject go) EngineLoop.Walk(go, g => g.asset = true);
+            if (asset is GameObject go) go.assetRoot = true;
             registered[path] = asset;
         }
 
