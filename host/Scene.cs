@@ -117,6 +117,9 @@ public static class Scene
         var result = View<ResultView>(canvas, "ResultView");
         result.LoadTime = 2f;
         result.ProgressTime = 1f;
+        result.LoadDataObj = Child(result.ViewObject.transform, "LoadDataObj");
+        result.LoadDataProgressBar = Add<FilledProgressBar>(result.LoadDataObj.transform, "LoadDataProgressBar");
+        result.LoadDataText = Add<Text>(result.LoadDataObj.transform, "LoadDataText");
         result.TweenGoldObj = Child(result.ViewObject.transform, "TweenGoldObj");
         for (int i = 1; i <= 5; i++)
         {
@@ -127,12 +130,20 @@ public static class Scene
         var limitResult = View<LimitTimeGameResultView>(canvas, "LimitTimeGameResultView");
         limitResult.LoadTime = 2f;
         limitResult.ProgressTime = 1f;
+        limitResult.LoadDataObj = Child(limitResult.ViewObject.transform, "LoadDataObj");
+        limitResult.LoadDataProgressBar = Add<FilledProgressBar>(limitResult.LoadDataObj.transform, "LoadDataProgressBar");
+        limitResult.LoadDataText = Add<Text>(limitResult.LoadDataObj.transform, "LoadDataText");
         View<ItemTipView>(canvas, "ItemTipView");
         View<UserControlView>(canvas, "UserControlView");
 
         var shop = View<ShopView>(canvas, "ShopView");
         shop.ChooseTag = Tabs(shop.ViewObject.transform, "ShopTabs", "SkinTab", "GoldTab", "ItemTab");
-        View<SkinMenu>(canvas, "SkinMenu");
+        // The Facebook photo as a skin shows once the player has logged in.
+        var skins = View<SkinMenu>(canvas, "SkinMenu");
+        var photo = Add<SkinItem>(skins.ViewObject.transform, "fbPhotoItem");
+        SkinItemMarks(photo);
+        skins.fbPhotoItem = photo.gameObject;
+        skins.fbPhotoItem.SetActive(false);
         View<GoldShopView>(canvas, "GoldShopView");
         View<ItemUpgradeView>(canvas, "ItemUpgradeView");
         View<SettingMenu>(canvas, "SettingMenu");
@@ -214,6 +225,17 @@ public static class Scene
         return menu;
     }
 
+    /// <summary>A skin's markers, each with its text: in use, choosable, or locked with its price.</summary>
+    static void SkinItemMarks(SkinItem skin)
+    {
+        skin.UsingObj = Child(skin.transform, "UsingObj");
+        skin.usingTxt = Add<Text>(skin.UsingObj.transform, "usingTxt");
+        skin.ChooseObj = Child(skin.transform, "ChooseObj");
+        skin.chooseTxt = Add<Text>(skin.ChooseObj.transform, "chooseTxt");
+        skin.UnlockObj = Child(skin.transform, "UnlockObj");
+        skin.CostText = Add<Text>(skin.UnlockObj.transform, "CostText");
+    }
+
     static GameObject Prefab(string path)
     {
         var go = new GameObject(path);
@@ -246,13 +268,7 @@ public static class Scene
         slot.GoldText = Add<Text>(upgrade, "GoldText");
         slot.GoldIcon = Add<Image>(upgrade, "GoldIcon");
         slot.LvUpBtn = Child(upgrade, "LvUpBtn");
-        var skin = Prefab("SkinItem").AddComponent<SkinItem>();
-        skin.UsingObj = Child(skin.transform, "UsingObj");
-        skin.usingTxt = Add<Text>(skin.UsingObj.transform, "usingTxt");
-        skin.ChooseObj = Child(skin.transform, "ChooseObj");
-        skin.chooseTxt = Add<Text>(skin.ChooseObj.transform, "chooseTxt");
-        skin.UnlockObj = Child(skin.transform, "UnlockObj");
-        skin.CostText = Add<Text>(skin.UnlockObj.transform, "CostText");
+        SkinItemMarks(Prefab("SkinItem").AddComponent<SkinItem>());
         var row = Prefab("LeaderboardItem").AddComponent<LeaderBoardItem>();
         row.RankSprites = Enumerable.Range(1, 3).Select(i => new Sprite { name = "rank" + i }).ToArray();
     }

@@ -30,11 +30,9 @@ public class ModeTests
         Local.Put(new Vector2((at.x + squeeze * Settings.WorldSizeHalf) / (1 - squeeze), at.y));
     }
 
-    /// <summary>Runs up until the player leaves the world.</summary>
     static void DieAtTheEdge(Play play)
     {
-        Local.Direction = Local.NextDirection = Vector2.up;
-        for (int i = 0; i < 60 && Local.IsAlive; i++) play.Do("frames 10");
+        play.DieAtTheEdge();
         Assert.False(Local.IsAlive);
     }
 

@@ -86,6 +86,14 @@ public sealed class Play : IDisposable
         return (T)typeof(Game).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(Game.Instance);
     }
 
+    /// <summary>Runs the local player up until it leaves the world.</summary>
+    public void DieAtTheEdge()
+    {
+        var local = GameField<Player>("LocalPlayer");
+        local.Direction = local.NextDirection = Vector2.up;
+        for (int i = 0; i < 60 && local.IsAlive; i++) Do("frames 10");
+    }
+
     public void Dispose()
     {
         Scene.Unload();
