@@ -91,6 +91,18 @@ public static class Scene
         game.Plashes = Sprites(Child(t, "Plashes").transform, "Plash", Settings.MaterialsCount);
         game.CostItems = Enumerable.Range(1, 4).Select(i => Add<Text>(t, "CostItem" + i)).ToArray();
 
+        // The older title screen's panels start hidden; the quit popup's buttons are wired as the
+        // scene wires them.
+        foreach (var name in new[] { "QuitPopup", "RatePopup", "NoCoinsPopup", "SkinsUI", "StoreUI", "HelpScreen", "ControlSelectionScreen",
+            "GameWonPanel", "CoinsEarnedPanel", "FlyingCoins", "SingleItemBuy", "AvatarPurchasedAnim", "Demo1", "Demo2" })
+        {
+            var panel = EngineLoop.MakePlaceholder(name, t);
+            panel.SetActive(false);
+            typeof(Game).GetField(name).SetValue(game, panel);
+        }
+        Add<Button>(game.QuitPopup.transform, "QuitYesBtn").onClick.AddListener(game.UIHandleQuitYes);
+        Add<Button>(game.QuitPopup.transform, "QuitNoBtn").onClick.AddListener(game.UIHandleQuitNo);
+
         game.TrailLine = new GameObject("TrailLine");
         game.TrailLine.AddComponent<TrailRenderer>();
         Resources.Register("TrailLine", game.TrailLine);
@@ -146,9 +158,31 @@ public static class Scene
         skins.fbPhotoItem.SetActive(false);
         View<GoldShopView>(canvas, "GoldShopView");
         View<ItemUpgradeView>(canvas, "ItemUpgradeView");
-        View<SettingMenu>(canvas, "SettingMenu");
+        var settings = View<SettingMenu>(canvas, "SettingMenu");
+        var panel = settings.ViewObject.transform;
+        settings.BGMSetBtn = Add<StateBtn>(panel, "BGMSetBtn");
+        settings.BGMOpenObj = Child(settings.BGMSetBtn.transform, "BGMOpenObj");
+        settings.BGMCloseObj = Child(settings.BGMSetBtn.transform, "BGMCloseObj");
+        settings.SoundEffectBtn = Add<StateBtn>(panel, "SoundEffectBtn");
+        settings.SoundOpenObj = Child(settings.SoundEffectBtn.transform, "SoundOpenObj");
+        settings.SoundCloseObj = Child(settings.SoundEffectBtn.transform, "SoundCloseObj");
+        settings.LangSelectPanel = Child(panel, "LangSelectPanel");
+        foreach (var button in new[] { "LangEnBtn", "LangJpBtn", "LangZhtwBtn", "LangPtBtn", "LangDeBtn", "LangSvBtn", "LangRuBtn", "LangKoBtn", "LangFrBtn" })
+        {
+            typeof(SettingMenu).GetField(button).SetValue(settings, Child(settings.LangSelectPanel.transform, button));
+        }
+        settings.LangSelectPanel.SetActive(false);
+        // The marker of the chosen control layout.
+        foreach (var marker in new[] { "LeftSelected", "RightSelected", "MidSelected" })
+        {
+            var image = Add<Image>(panel, marker);
+            image.sprite = new Sprite { name = "selected" };
+            typeof(SettingMenu).GetField(marker).SetValue(settings, image);
+        }
         var lang = Add<LangView>(canvas, "LangView");
-        View<UserDetailView>(canvas, "UserDetailView");
+        var profile = View<UserDetailView>(canvas, "UserDetailView");
+        profile.Icon = Add<Image>(profile.ViewObject.transform, "Icon");
+        profile.Icon.sprite = new Sprite { name = "photo" };
         View<ChangeNameView>(canvas, "ChangeNameView");
         View<AchievementView>(canvas, "AchievementView");
         var rank = View<LeaderBoardView>(canvas, "LeaderBoardView");
@@ -156,7 +190,12 @@ public static class Scene
         View<ChallengeFriendsView>(canvas, "ChallengeFriendsView");
 
         var help = View<HelpView>(canvas, "HelpView");
-        help.HelpDisplays = Enumerable.Range(1, 3).Select(i => Child(help.ViewObject.transform, "HelpPage" + i)).ToArray();
+        help.HelpDisplays = Enumerable.Range(1, 3).Select(i =>
+        {
+            var page = Add<Image>(help.ViewObject.transform, "HelpPage" + i);
+            page.sprite = new Sprite { name = "help" + i };
+            return page.gameObject;
+        }).ToArray();
 
         View<RatingGuideView>(canvas, "RatingGuideView");
         View<ResultRatingView>(canvas, "ResultRatingView");
@@ -179,7 +218,10 @@ public static class Scene
         native.LocalAdBtn = Child(native.LocalViewGameObject.transform, "LocalAdBtn");
 
         View<TipView>(canvas, "TipView");
-        View<NetLoadingView>(canvas, "NetLoadingView");
+        var loading = View<NetLoadingView>(canvas, "NetLoadingView");
+        loading.LoadingImage = Add<LoopFillImage>(loading.ViewObject.transform, "LoadingImage");
+        loading.LoadingImage.FillImage = loading.LoadingImage.gameObject.AddComponent<Image>();
+        loading.LoadingImage.FillImage.sprite = new Sprite { name = "loading" };
         PlaceLabels(lang, canvas);
     }
 
@@ -193,7 +235,11 @@ public static class Scene
         { "LeaderBoardView", "rankProps rankEndless rankTime leaderBoard ranking myRank" },
         { "ItemUpgradeView", "upgradeProps" },
         { "SkinMenu", "use choose" },
-        { "SettingMenu", "soundOpenOn soundOpenOff soundCloseOn soundCloseOff bgmOpenOn bgmOpenOff bgmCloseOn bgmCloseOff joystickLeft joystickRight swipe currentLang" },
+        { "SettingMenu", "joystickLeft joystickRight swipe currentLang" },
+        { "SettingMenu/ViewObject/BGMSetBtn/BGMOpenObj", "bgmOpenOn bgmOpenOff" },
+        { "SettingMenu/ViewObject/BGMSetBtn/BGMCloseObj", "bgmCloseOn bgmCloseOff" },
+        { "SettingMenu/ViewObject/SoundEffectBtn/SoundOpenObj", "soundOpenOn soundOpenOff" },
+        { "SettingMenu/ViewObject/SoundEffectBtn/SoundCloseObj", "soundCloseOn soundCloseOff" },
         { "HelpView", "howToPlay growYourTerritory touchAnOpponentTailToKillHim next" },
         { "ChallengeFriendsView", "challengeFriendsTitle challenge bestscoreChallenge" },
         { "RatingGuideView", "doYouLikeUsDialog pleaseRate5StarsDialog" },
@@ -204,7 +250,7 @@ public static class Scene
     {
         foreach (var pair in LabelViews)
         {
-            var panel = canvas.Find(pair.Key + "/ViewObject");
+            var panel = canvas.Find(pair.Key.Contains("/") ? pair.Key : pair.Key + "/ViewObject");
             foreach (var field in pair.Value.Split(' '))
             {
                 typeof(LangView).GetField(field).SetValue(lang, Add<Text>(panel, field));

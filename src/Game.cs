@@ -342,6 +342,7 @@ public class Game : MonoBehaviour
         AppMgr.Instance.EventMgr.AddListener(EventEnums.ItemGameStart, OnItemGameStart);
 
         AppMgr.Instance.EventMgr.AddListener(EventEnums.PlayerForceExitLimitTimeGame, OnForceQuitLimitGame);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.ShowQuitGame, obj => QuitPopup.SetActive(true));
     }
 
     private void OnForceQuitLimitGame(IEventData obj)
@@ -2032,6 +2033,10 @@ public class Game : MonoBehaviour
 
     public void UIOpenSkins()
     {
+        if (avatorCanvas == null)
+        {
+            CreateAvatarImages();
+        }
         UpdateAvatorItems();
         SkinsUI.SetActive(true);
     }
