@@ -63,6 +63,7 @@ public class AppMgr : MonoBehaviour
         // Queued, not dispatched: these run from Update once the event manager ticks.
         Instance.EventMgr.QueueEvent(new ParamEvent<string>((uint) EventEnums.PlayBGM, "bgm"));
         Instance.EventMgr.QueueSimpleEvent((uint) EventEnums.ShowMainMenu);
+        Instance.EventMgr.QueueSimpleEvent(EventEnums.SdkSighIn);
 
         InitAppsFlyer();
     }

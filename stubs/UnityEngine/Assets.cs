@@ -41,7 +41,7 @@ namespace UnityEngine
         public Sprite() { texture = new Texture2D(2, 2); }
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { texture = texture, rect = rect, name = texture != null ? texture.name : "sprite" };
+            return new Sprite { texture = texture, rect = rect, name = texture != null && !string.IsNullOrEmpty(texture.name) ? texture.name : "sprite" };
         }
     }
 
@@ -194,7 +194,6 @@ namespace UnityEngine
     /// Images are not decoded: textures stay blank.</summary>
     public class WWW : CustomYieldInstruction, IDisposable
     {
-        static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         readonly Task task;
         byte[] data = new byte[0];
         public string url { get; private set; }
@@ -221,6 +220,8 @@ namespace UnityEngine
                 if (address.StartsWith("file://")) data = File.ReadAllBytes(new Uri(address).LocalPath);
                 else
                 {
+                    // A client per request, so the machine's proxy setting at that moment applies.
+                    using (var client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) })
                     using (var response = await client.GetAsync(address).ConfigureAwait(false))
                     {
                         data = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);

@@ -1,0 +1,216 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+using Xunit;
+
+/// <summary>Ads, achievements, leaderboards, sign-in, Facebook, friends' challenges and remote config.</summary>
+public class ServiceTests
+{
+    static Player Local { get { return Play.GameField<Player>("LocalPlayer"); } }
+
+    static void Round(Play play)
+    {
+        play.Do("click StartGameBtn", "frames 2", "send Game UIMoveRight", "wait 1.2", "send Game UIMoveDown", "wait 1.2",
+            "send Game UIMoveLeft", "wait 1.3", "send Game UIMoveUp", "wait 0.8");
+        play.DieAtTheEdge();
+        play.Do("wait 8");
+    }
+
+    /// <summary>A Facebook graph file with the player and six friends, named by FACEBOOK_GRAPH.</summary>
+    static string WriteGraph()
+    {
+        var path = Path.Combine(Path.GetTempPath(), "graph-" + Guid.NewGuid().ToString("N") + ".json");
+        var photo = "file://" + path;
+        var friends = string.Join(",", new[] { "Ana", "Bo", "Cy", "Di", "Ed", "Flo" }.Select((n, i) =>
+            "{\"id\":\"f" + i + "\",\"name\":\"" + n + "\",\"picture\":{\"data\":{\"url\":\"" + photo + "\"}}}"));
+        File.WriteAllText(path, "{\"me\":{\"id\":\"1001\",\"name\":\"Robin Fairweather\",\"picture\":{\"data\":{\"url\":\"" + photo + "\"}}}," +
+            "\"me/invitable_friends\":{\"data\":[" + friends + "]}}");
+        Environment.SetEnvironmentVariable("FACEBOOK_GRAPH", path);
+        return path;
+    }
+
+    [Fact]
+    public void ResultAdButtonPaysItsRewardAndRestartWithAVideoDoublesTheRoundOnce()
+    {
+        using (var play = new Play())
+        {
+            Round(play);
+            int round = int.Parse(play.Text("TotalCoin").TrimStart('+'));
+            play.Do("click AdBtn", "frames 3");
+            Assert.Equal(100, GameData.Coins);
+            play.Do("click RestartBtn", "frames 3", "wait 1");
+            Assert.Equal(100 + Math.Max(50, round * 2), GameData.Coins);
+            Assert.True(Local.IsAlive);
+            Assert.True(play.Shows("GameUI"));
+        }
+    }
+
+    [Fact]
+    public void ResultShowsAnInterstitialAndTheNativeAdUnlessAdsAreRemoved()
+    {
+        using (var play = new Play())
+        {
+            Round(play);
+            Assert.Contains("[ad] interstitial", play.Log);
+            Assert.Contains("CoverImage: [image: native-cover]", play.Screen());
+            play.Do("click ConfirmBtn", "wait 2");
+            Assert.Contains("MainFacebookNativeView", play.Screen());
+        }
+    }
+
+    [Fact]
+    public void ProgressPastAThresholdUnlocksItsAchievementForTheSignedInPlayer()
+    {
+        using (var play = new Play())
+        {
+            Assert.True(Social.localUser.authenticated);
+            Assert.NotNull(GameData.NetAcDataMap);
+            GameData.InfiniteBestScore = 6;
+            GameData.InfiniteTotalKill = GameConfig.TotalKillAchievementMap[GameType.Infinite][0].Require;
+            GameData.GameWinTotalCoin = GameConfig.CoinAchievementList[0].Require;
+            GameData.SkinNum = GameConfig.SkinAchievementList[0].Require;
+            play.Do("frames 3");
+            var shown = play.Do("click AchievementBtn");
+            foreach (var config in new[] { GameConfig.ScoreAchievementMap[GameType.Infinite][0], GameConfig.TotalKillAchievementMap[GameType.Infinite][0],
+                GameConfig.CoinAchievementList[0], GameConfig.SkinAchievementList[0] })
+                Assert.Contains(config.AchievementId + " (unlocked)", shown);
+            Assert.DoesNotContain(GameConfig.ScoreAchievementMap[GameType.Infinite][1].AchievementId, shown);
+        }
+    }
+
+    [Fact]
+    public void NewBestScoreIsReportedToItsModesBoard()
+    {
+        using (var play = new Play())
+        {
+            GameData.LimitTimeBestScore = 12.3f;
+            play.Do("frames 3");
+            Assert.Contains(GameConfig.LeaderBoardIdMap[GameType.LimitTime] + ": 12", play.Do("click RankBtn"));
+        }
+    }
+
+    [Fact]
+    public void FacebookLoginPaysShowsTheNameNamesTheBotsAndCachesTheFriends()
+    {
+        var graph = WriteGraph();
+        try
+        {
+            using (var play = new Play())
+            {
+                play.Do("click FaceBookLoginBtn", "frames 3");
+                Assert.Equal(30, GameData.Coins);
+                Assert.Equal("Robin F...", play.Text("MeNameText"));
+                Assert.False(play.Shows("FaceBookLoginBtn"));
+                play.Do("click StartGameBtn", "frames 2");
+                var names = Enumerable.Range(1, Settings.ScorePanelsCount).Select(i => play.Text("ScoreValueText" + i)).ToList();
+                var bots = Play.GameField<Player[]>("Players").Where(p => p != null && !p.IsLocal).Select(p => p.Name).ToList();
+                Assert.Contains(bots, n => new[] { "Ana", "Bo", "Cy", "Di", "Ed", "Flo" }.Contains(n));
+                Environment.SetEnvironmentVariable("FACEBOOK_GRAPH", null);
+                play.Restart();
+                Assert.Equal(6, FBFriends.myFriends.Count);
+            }
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("FACEBOOK_GRAPH", null);
+            File.Delete(graph);
+        }
+    }
+
+    [Fact]
+    public void FacebookLoginWithoutAnAccountIsCancelled()
+    {
+        using (var play = new Play())
+        {
+            play.Do("click FaceBookLoginBtn", "frames 3");
+            Assert.Equal(0, GameData.Coins);
+            Assert.True(play.Shows("FaceBookLoginBtn"));
+            Assert.False(GameData.IsFBLogin);
+        }
+    }
+
+    [Fact]
+    public void ChallengeFriendsRewardsTheChosenFriendsAndCoolsThemDown()
+    {
+        var graph = WriteGraph();
+        try
+        {
+            using (var play = new Play())
+            {
+                play.Do("click FaceBookLoginBtn", "frames 3");
+                play.Restart();
+                play.Do("click ChallengeFriendsBtn", "frames 3");
+                Assert.Equal("+60", play.Text("CoinValue"));
+                play.Do("click RemoveBtn#1", "frames 1");
+                Assert.Equal("+50", play.Text("CoinValue"));
+                play.Do("click SelectAllBtn", "frames 1");
+                Assert.Equal("+60", play.Text("CoinValue"));
+                play.Do("click UnSelectAllBtn", "frames 1");
+                Assert.Equal("", play.Text("CoinValue"));
+                play.Do("click SelectBtn#1", "click SelectBtn#2", "frames 1");
+                Assert.Equal("+20", play.Text("CoinValue"));
+                int coins = GameData.Coins;
+                play.Do("click InviteFriendBtn", "frames 3");
+                Assert.Contains("[facebook request] I Just got 25.6% points! Can you beat it? to f0,f2", play.Log);
+                Assert.Equal(coins + 20, GameData.Coins);
+                play.Do("click ChallengeFriendsBtn", "frames 3");
+                Assert.Equal(4, EngineLoop.SceneObjects.Count(g => g.name == "FriendItem(Clone)" && g.activeInHierarchy && g.GetComponent<ChallengeFriendsItem>().isShow));
+                Assert.Contains("ChallengeLeftView", play.Do("click ChallengeFriendsView/ViewObject/CloseBtn", "frames 2", "screen"));
+            }
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("FACEBOOK_GRAPH", null);
+            File.Delete(graph);
+        }
+    }
+
+    [Fact]
+    public void RemoteConfigFallsBackWithNoServerAndTakesTheServersSwitches()
+    {
+        using (var play = new Play())
+        {
+            Assert.True(RemoteConfig.OpenRatingGuide);
+            Assert.True(GameData.Invite);
+        }
+        // A config server on this machine, reached as the device's web proxy.
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        var server = Task.Run(() =>
+        {
+            using (var client = listener.AcceptTcpClient())
+            using (var stream = client.GetStream())
+            {
+                var buffer = new byte[4096];
+                stream.Read(buffer, 0, buffer.Length);
+                var body = "{\"comments\":0,\"invite\":0,\"restartmc\":1,\"efbnpr\":3}";
+                var reply = "HTTP/1.1 200 OK\r\nContent-Type: application/json\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n" + body;
+                stream.Write(Encoding.ASCII.GetBytes(reply));
+            }
+        });
+        var proxy = System.Net.Http.HttpClient.DefaultProxy;
+        System.Net.Http.HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
+        try
+        {
+            using (var play = new Play())
+            {
+                Assert.True(server.Wait(5000));
+                Assert.False(RemoteConfig.OpenRatingGuide);
+                Assert.False(GameData.Invite);
+                Assert.True(GameData.RestartMC);
+                Assert.Equal(3, RemoteConfig.MissNativeClick);
+            }
+        }
+        finally
+        {
+            System.Net.Http.HttpClient.DefaultProxy = proxy;
+            listener.Stop();
+        }
+    }
+}
