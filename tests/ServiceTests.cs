@@ -161,7 +161,8 @@ public class ServiceTests
                 Assert.Equal(coins + 20, GameData.Coins);
                 play.Do("click ChallengeFriendsBtn", "frames 3");
                 Assert.Equal(4, EngineLoop.SceneObjects.Count(g => g.name == "FriendItem(Clone)" && g.activeInHierarchy && g.GetComponent<ChallengeFriendsItem>().isShow));
-                Assert.Contains("ChallengeLeftView", play.Do("click ChallengeFriendsView/ViewObject/CloseBtn", "frames 2", "screen"));
+                var home = play.Do("click ChallengeFriendsView/ViewObject/CloseBtn", "frames 3", "screen");
+                foreach (var photo in new[] { "photoOne", "photoTwo", "photoThree" }) Assert.Contains(photo + ": [image: sprite]", home);
             }
         }
         finally
