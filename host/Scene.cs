@@ -25,6 +25,8 @@ public static class Scene
         BuildPrefabs();
 
         EngineLoop.EndLoad();
+        // The first frames: every Start runs and the menu is shown before the player acts.
+        EngineLoop.RunFrames(2);
     }
 
     public static void Unload()

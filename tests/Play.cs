@@ -32,7 +32,6 @@ public sealed class Play : IDisposable
         Application.quitRequested = false;
         Scene.Load(seed);
         console = new GameConsole(output);
-        Do("frames 2");
     }
 
     static void Reset(Type type, params string[] fields)
