@@ -24,8 +24,6 @@ namespace SimpleJSON
             get { int v; double d; return int.TryParse(Value, out v) ? v : double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? (int)d : 0; }
             set { Value = value.ToString(CultureInfo.InvariantCulture); }
         }
-        public float AsFloat { get { float v; return float.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : 0; } }
-        public bool AsBool { get { bool v; return bool.TryParse(Value, out v) ? v : AsInt != 0; } }
 
         public static implicit operator string(JSONNode d) { return d == null ? null : d.Value; }
         public static implicit operator JSONNode(string s) { return new JSONData(s); }

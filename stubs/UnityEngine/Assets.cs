@@ -29,8 +29,6 @@ namespace UnityEngine
             return pixels[y * width + x];
         }
         public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = c; }
-        public Color[] GetPixels() { return (Color[])pixels.Clone(); }
-        public void SetPixels(Color[] colors) { Array.Copy(colors, pixels, Math.Min(colors.Length, pixels.Length)); }
         public void Apply() { }
     }
 
@@ -71,7 +69,6 @@ namespace UnityEngine
         public Material material { get; set; } = new Material();
         public Material sharedMaterial { get { return material; } set { material = value; } }
         public string sortingLayerName { get; set; }
-        public int sortingOrder { get; set; }
     }
 
     public class SpriteRenderer : Renderer
@@ -79,8 +76,6 @@ namespace UnityEngine
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
     }
-
-    public class MeshRenderer : Renderer { }
 
     public class TrailRenderer : Renderer
     {
@@ -122,20 +117,16 @@ namespace UnityEngine
         public void SetParticles(Particle[] particles, int size) { }
     }
 
-    public class AudioListener : Behaviour { }
-
     public class AudioSource : Behaviour
     {
         public AudioClip clip { get; set; }
         public bool loop { get; set; }
         public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
-        public float volume { get; set; } = 1;
-        public bool isPlaying { get; private set; }
-        public AudioClip lastShot { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
-        public void PlayOneShot(AudioClip c) { lastShot = c; }
+        public void Play() { }
+        public void Stop() { }
+        public void PlayOneShot(AudioClip c) { }
+
     }
 
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
@@ -183,9 +174,6 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public bool isKinematic { get; set; }
-        public bool useGravity { get; set; }
-        public Vector3 velocity { get; set; }
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
         public void MovePosition(Vector3 p) { transform.position = p; }
     }

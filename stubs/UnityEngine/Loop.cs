@@ -47,7 +47,7 @@ namespace UnityEngine
         internal static readonly List<Object> destroyQueue = new List<Object>();
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        static readonly List<Tuple<double, Action, MonoBehaviour>> scheduled = new List<Tuple<double, Action, MonoBehaviour>>();
+        static readonly List<Tuple<double, Action>> scheduled = new List<Tuple<double, Action>>();
         static readonly Dictionary<string, MethodInfo> messageCache = new Dictionary<string, MethodInfo>();
         static readonly HashSet<Tuple<Collider, Collider>> touching = new HashSet<Tuple<Collider, Collider>>();
         static int deferDepth;
@@ -275,12 +275,10 @@ namespace UnityEngine
             return Time.frameCount >= c.resumeFrame;
         }
 
-        internal static void Schedule(float delay, Action action, MonoBehaviour owner = null)
+        internal static void Schedule(float delay, Action action)
         {
-            scheduled.Add(Tuple.Create(Time.timeValue + delay, action, owner));
+            scheduled.Add(Tuple.Create(Time.timeValue + delay, action));
         }
-
-        internal static void CancelInvokes(MonoBehaviour owner) { scheduled.RemoveAll(s => ReferenceEquals(s.Item3, owner)); }
 
         // ---- the frame ----
         /// <summary>One frame: Start, FixedUpdate, Update, coroutines, Invoke, tweens and input,

@@ -29,8 +29,6 @@ namespace UnityEngine
         public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 
         public static void Destroy(Object obj) { if (!IsNull(obj)) EngineLoop.destroyQueue.Add(obj); }
-        public static void Destroy(Object obj, float t) { if (!IsNull(obj)) EngineLoop.Schedule(t, () => Destroy(obj)); }
-        public static void DestroyImmediate(Object obj) { EngineLoop.DestroyNow(obj); }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)EngineLoop.Clone(original, null); }
         public static Object Instantiate(Object original, Transform parent) { return EngineLoop.Clone(original, parent); }
@@ -43,8 +41,6 @@ namespace UnityEngine
             if (t != null) { t.position = position; t.rotation = rotation; }
             return clone;
         }
-
-        public static void DontDestroyOnLoad(Object target) { }
     }
 
     public sealed class GameObject : Object
@@ -105,25 +101,12 @@ namespace UnityEngine
             return null;
         }
         public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
-        public T GetComponentInChildren<T>()
-        {
-            var own = components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault();
-            if (own != null) return own;
-            foreach (var child in transform.children)
-            {
-                var found = child.gameObject.GetComponentInChildren<T>();
-                if (found != null) return found;
-            }
-            return default(T);
-        }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var list = new List<T>();
             EngineLoop.Walk(this, g => { if (includeInactive || g.activeInHierarchy) list.AddRange(g.GetComponents<T>()); });
             return list.ToArray();
         }
-
-        public bool CompareTag(string t) { return tag == t; }
 
         public void SendMessage(string methodName) { SendMessage(methodName, null); }
         public void SendMessage(string methodName, object value)
@@ -147,11 +130,6 @@ namespace UnityEngine
             var made = new GameObject(path[path.Length - 1]) { isPlaceholder = true };
             return made;
         }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return EngineLoop.objects.FirstOrDefault(g => !g.asset && g.activeInHierarchy && g.tag == tag);
-        }
     }
 
     public class Component : Object
@@ -165,9 +143,7 @@ namespace UnityEngine
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
         public Component GetComponent(Type type) { return owner.GetComponent(type); }
         public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
-        public bool CompareTag(string t) { return owner.tag == t; }
         public void SendMessage(string methodName, object value = null) { owner.SendMessage(methodName, value); }
     }
 
@@ -185,7 +161,6 @@ namespace UnityEngine
                     EngineLoop.EnabledChanged(m, value);
             }
         }
-        public bool isActiveAndEnabled { get { return enabledValue && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -195,10 +170,7 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) { return EngineLoop.StartCoroutine(this, routine); }
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.stopped = true; }
         public void StopCoroutine(IEnumerator routine) { EngineLoop.StopCoroutine(this, routine); }
-        public void StopAllCoroutines() { EngineLoop.StopCoroutines(this); }
-        public void Invoke(string methodName, float time) { var self = this; EngineLoop.Schedule(time, () => { if (self) EngineLoop.Send(self, methodName, null); }, this); }
-        public void CancelInvoke() { EngineLoop.CancelInvokes(this); }
-        public static void print(object message) { Debug.Log(message); }
+        public void Invoke(string methodName, float time) { var self = this; EngineLoop.Schedule(time, () => { if (self) EngineLoop.Send(self, methodName, null); }); }
     }
 
     public class Transform : Component, IEnumerable
@@ -211,7 +183,6 @@ namespace UnityEngine
 
         public Transform parent { get { return parentValue; } set { SetParent(value, true); } }
         public int childCount { get { return children.Count; } }
-        public Transform root { get { return parentValue == null ? this : parentValue.root; } }
 
         public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
@@ -241,8 +212,6 @@ namespace UnityEngine
             get { return parentValue == null ? localPosition : parentValue.TransformPoint(localPosition); }
             set { localPosition = parentValue == null ? value : parentValue.InverseTransformPoint(value); }
         }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
         public Vector3 InverseTransformPoint(Vector3 p)
@@ -259,7 +228,6 @@ namespace UnityEngine
             position = point + q * (position - point);
             rotation = q * rotation;
         }
-        public void Translate(Vector3 v) { localPosition += v; }
 
         /// <summary>A child by name or "a/b" path, inactive ones included; placeholders make missing children.</summary>
         public Transform Find(string path)
@@ -283,9 +251,6 @@ namespace UnityEngine
             while (gameObject.isPlaceholder && children.Count <= index) EngineLoop.MakePlaceholder("Child" + children.Count, this);
             return children[index];
         }
-        public int GetSiblingIndex() { return parentValue == null ? 0 : parentValue.children.IndexOf(this); }
-        public void SetAsLastSibling() { if (parentValue != null) { parentValue.children.Remove(this); parentValue.children.Add(this); } }
-        public void SetAsFirstSibling() { if (parentValue != null) { parentValue.children.Remove(this); parentValue.children.Insert(0, this); } }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
     }
 
@@ -322,12 +287,6 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string t) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float a, float b) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute { public RequireComponent(Type requiredComponent) { } }
-    [AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public class DisallowMultipleComponent : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu(string m) { } }
 }

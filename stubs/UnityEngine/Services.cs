@@ -19,11 +19,9 @@ namespace UnityEngine
         static double unscaled;
         public static float timeScale { get; set; } = 1;
         public static float deltaTime { get { return EngineLoop.FrameTime * timeScale; } }
-        public static float unscaledDeltaTime { get { return EngineLoop.FrameTime; } }
         public static float fixedDeltaTime { get; set; } = EngineLoop.FrameTime;
         public static float time { get { return (float)timeValue; } }
         public static float unscaledTime { get { return (float)unscaled; } }
-        public static float realtimeSinceStartup { get { return (float)unscaled; } }
         public static int frameCount { get; private set; }
         internal static void Advance() { frameCount++; timeValue += deltaTime; unscaled += EngineLoop.FrameTime; }
         internal static void Reset() { timeValue = 0; unscaled = 0; frameCount = 0; timeScale = 1; }
@@ -36,7 +34,6 @@ namespace UnityEngine
         public static void LogWarning(object message) { Console.WriteLine("[warning] " + message); }
         public static void LogError(object message) { Console.WriteLine("[error] " + message); }
         public static void LogException(Exception ex) { Console.WriteLine("[exception] " + ex); }
-        public static void DrawLine(Vector3 a, Vector3 b) { }
     }
 
     /// <summary>Key-value store kept in a JSON file under Application.persistentDataPath.</summary>
@@ -239,13 +236,10 @@ namespace UnityEngine
             get { return Path.GetFullPath(Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH") ?? "save"); }
         }
         public static string identifier { get { return "com.example.territory"; } }
-        public static string version { get { return "1.0"; } }
         public static bool isMobilePlatform { get { return false; } }
-        public static bool isEditor { get { return true; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxEditor; } }
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
         public static int targetFrameRate { get; set; }
-        public static bool runInBackground { get; set; }
         /// <summary>Set once Quit is called; the host ends the program.</summary>
         public static bool quitRequested;
 
@@ -272,14 +266,11 @@ namespace UnityEngine
     {
         public static int width { get { return 720; } }
         public static int height { get { return 1280; } }
-        public static float dpi { get { return 320; } }
-        public static int sleepTimeout { get; set; }
     }
 
     public static class SystemInfo
     {
         public static string deviceUniqueIdentifier { get { return "console-device"; } }
-        public static string deviceModel { get { return "console"; } }
     }
 
     public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, Mouse0 = 323 }
@@ -287,7 +278,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
         public Vector2 deltaPosition;
         public TouchPhase phase;
@@ -314,10 +304,8 @@ namespace UnityEngine
         internal static void Reset() { pressed.Clear(); next.Clear(); fingerDown = fingerWasDown = fingerNext = false; }
 
         public static bool GetKeyDown(KeyCode key) { return pressed.Contains(key); }
-        public static bool GetKey(KeyCode key) { return pressed.Contains(key); }
         public static bool GetMouseButton(int button) { return fingerDown; }
         public static bool GetMouseButtonDown(int button) { return fingerDown && !fingerWasDown; }
-        public static bool GetMouseButtonUp(int button) { return !fingerDown && fingerWasDown; }
         public static Vector3 mousePosition { get { return fingerDown || !fingerWasDown ? fingerPos : fingerPrev; } }
         public static int touchCount { get { return fingerDown || fingerWasDown ? 1 : 0; } }
         public static Touch GetTouch(int index)
@@ -335,8 +323,6 @@ namespace UnityEngine
         public bool orthographic { get; set; } = true;
         public float aspect { get; set; } = Screen.width / (float)Screen.height;
         public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000;
-        public Color backgroundColor { get; set; }
 
         public static Camera main
         {
@@ -352,13 +338,6 @@ namespace UnityEngine
             float unit = orthographicSize / (Screen.height / 2f);
             var c = transform.position;
             return new Vector3(c.x + (p.x - Screen.width / 2f) * unit, c.y + (p.y - Screen.height / 2f) * unit, c.z + p.z);
-        }
-
-        public Vector3 WorldToScreenPoint(Vector3 p)
-        {
-            float unit = orthographicSize / (Screen.height / 2f);
-            var c = transform.position;
-            return new Vector3((p.x - c.x) / unit + Screen.width / 2f, (p.y - c.y) / unit + Screen.height / 2f, p.z - c.z);
         }
     }
 }

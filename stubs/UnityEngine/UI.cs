@@ -34,10 +34,6 @@ namespace UnityEngine.EventSystems
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
-    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
-    public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
-    public interface IUpdateSelectedHandler : IEventSystemHandler { void OnUpdateSelected(BaseEventData eventData); }
 
     public class BaseEventData { }
 
@@ -45,16 +41,12 @@ namespace UnityEngine.EventSystems
     {
         public Vector2 position { get; set; }
         public GameObject pointerPress { get; set; }
-        public int clickCount { get; set; } = 1;
     }
 
     public class UIBehaviour : MonoBehaviour
     {
         public bool IsDestroyed() { return destroyed; }
-        public virtual bool IsActive() { return isActiveAndEnabled; }
     }
-
-    public class EventSystem : UIBehaviour { }
 }
 
 namespace UnityEngine.UI
@@ -89,8 +81,6 @@ namespace UnityEngine.UI
         public Type type { get; set; }
     }
 
-    public class RawImage : MaskableGraphic { public Texture texture { get; set; } }
-
     public class Selectable : UIBehaviour { public bool interactable { get; set; } = true; }
 
     public class Button : Selectable
@@ -104,12 +94,11 @@ namespace UnityEngine.UI
         public class SubmitEvent : UnityEvent<string> { }
         public string text { get; set; } = "";
         public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
-        public int characterLimit { get; set; }
     }
 
-    public class ScrollRect : UIBehaviour { public RectTransform content { get; set; } }
 
+
+    public class ScrollRect : UIBehaviour { }
     public class LayoutGroup : UIBehaviour { }
     public class GridLayoutGroup : LayoutGroup { public Vector2 cellSize { get; set; } = new Vector2(100, 100); }
-    public class Mask : UIBehaviour { }
 }
