@@ -105,6 +105,7 @@ public static class Scene
         Add<Button>(game.QuitPopup.transform, "QuitYesBtn").onClick.AddListener(game.UIHandleQuitYes);
         Add<Button>(game.QuitPopup.transform, "QuitNoBtn").onClick.AddListener(game.UIHandleQuitNo);
 
+        // Prefabs the inspector hands in: registered as assets, so they stay out of the scene's loop.
         game.TrailLine = new GameObject("TrailLine");
         game.TrailLine.AddComponent<TrailRenderer>();
         Resources.Register("TrailLine", game.TrailLine);

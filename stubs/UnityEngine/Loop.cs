@@ -17,8 +17,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -36,7 +34,6 @@ namespace UnityEngine
         internal double resumeTime;
         internal Coroutine waitFor;
         internal CustomYieldInstruction waitCustom;
-        internal IEnumerator root;
     }
 
     /// <summary>The loop that Unity's player runs; the host drives it frame by frame.</summary>
@@ -225,16 +222,11 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = owner, root = routine };
+            var c = new Coroutine { owner = owner };
             c.stack.Push(routine);
             coroutines.Add(c);
             Step(c);
             return c;
-        }
-
-        internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (var c in coroutines) if (c.owner == (object)owner && c.root == routine) c.stopped = true;
         }
 
         internal static void StopCoroutines(MonoBehaviour owner)

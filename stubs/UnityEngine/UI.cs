@@ -13,8 +13,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> calls = new List<UnityAction>();
         public void AddListener(UnityAction call) { calls.Add(call); }
-        public void RemoveListener(UnityAction call) { calls.Remove(call); }
-        public void RemoveAllListeners() { calls.Clear(); }
         public void Invoke() { foreach (var c in calls.ToArray()) c(); }
     }
 
@@ -22,8 +20,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) { calls.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
-        public void RemoveAllListeners() { calls.Clear(); }
         public void Invoke(T0 arg) { foreach (var c in calls.ToArray()) c(arg); }
     }
 }
@@ -59,7 +55,6 @@ namespace UnityEngine.UI
     public class Graphic : UIBehaviour
     {
         public Color color { get; set; } = Color.white;
-        public bool raycastTarget { get; set; } = true;
         protected bool useLegacyMeshGeneration { get; set; }
         protected virtual void OnPopulateMesh(VertexHelper vh) { vh.Clear(); }
     }
@@ -74,11 +69,9 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
         public Sprite sprite { get; set; }
         public Sprite overrideSprite { get; set; }
         public float fillAmount { get; set; } = 1;
-        public Type type { get; set; }
     }
 
     public class Selectable : UIBehaviour { public bool interactable { get; set; } = true; }
@@ -100,5 +93,5 @@ namespace UnityEngine.UI
 
     public class ScrollRect : UIBehaviour { }
     public class LayoutGroup : UIBehaviour { }
-    public class GridLayoutGroup : LayoutGroup { public Vector2 cellSize { get; set; } = new Vector2(100, 100); }
+    public class GridLayoutGroup : LayoutGroup { }
 }
