@@ -13,7 +13,7 @@ public class GameConsole
         "frames N            run N frames (1/60 s each)\n" +
         "wait SECONDS        run the game for that long\n" +
         "click NAME          press the active UI object NAME (or a path A/B; NAME#N the N-th of a list)\n" +
-        "send NAME METHOD [ARG]  call METHOD on NAME's components, as a scene-wired button does\n" +
+        "send NAME METHOD [ARG]  call a button's UI* METHOD on NAME's components, as the scene wires it\n" +
         "type NAME TEXT      enter TEXT in the input field NAME and end the edit\n" +
         "swipe X1 Y1 X2 Y2   drag a finger over the screen (720x1280); or swipe up|down|left|right\n" +
         "                    (from the on-screen joystick when one is shown, else from the centre)\n" +
@@ -48,7 +48,7 @@ public class GameConsole
                 default: output.WriteLine("unknown command: " + words[0] + " (help lists the commands)"); break;
             }
         }
-        catch (Exception ex) when (ex is IndexOutOfRangeException || ex is FormatException || ex is ArgumentException)
+        catch (Exception ex) when (ex is IndexOutOfRangeException || ex is FormatException || ex is ArgumentException || ex is InvalidCastException || ex is OverflowException)
         {
             output.WriteLine("bad command: " + line.Trim() + " (help lists the commands)");
         }
@@ -125,6 +125,8 @@ public class GameConsole
 
     void Send(string[] words)
     {
+        // Only what a scene-wired button calls: the UI* methods.
+        if (!words[2].StartsWith("UI")) { output.WriteLine("send passes on only a button's UI* method, not " + words[2]); return; }
         var target = FindActive(words[1]);
         if (target == null) return;
         target.SendMessage(words[2], words.Length > 3 ? words[3] : null);

@@ -82,6 +82,7 @@ public static class Scene
         game.KilledByMessage = Add<Text>(game.GameUI.transform, "KilledByMessage");
         game.LastKilledByLabel = Child(game.GameUI.transform, "LastKilledByLabel");
         game.LastKilledByText = Add<Text>(game.LastKilledByLabel.transform, "LastKilledByText");
+        View<ItemTipView>(game.GameUI.transform, "ItemTipView");
 
         game.JoystickUI = Child(t, "JoystickUI");
         Child(game.JoystickUI.transform, "JoystickArrow");
@@ -112,6 +113,14 @@ public static class Scene
         game.NamePrefab = new GameObject("NamePrefab");
         game.NamePrefab.AddComponent<TextMesh>();
         Resources.Register("NamePrefab", game.NamePrefab);
+        // The older skin strip's item, its children in the order Game reads them (child 2 is the lock).
+        game.AvatorScrollImagePrefab = new GameObject("AvatorScrollImagePrefab");
+        var strip = game.AvatorScrollImagePrefab.transform;
+        Add<Image>(strip, "SkinObject");
+        Add<Image>(strip, "SelectedBg");
+        Add<Text>(Add<Text>(Child(strip, "Lock").transform, "CostShad").transform, "Cost");
+        Add<Text>(strip, "AvatorId");
+        Resources.Register("AvatorScrollImagePrefab", game.AvatorScrollImagePrefab);
     }
 
     static void BuildViews(Transform canvas)
@@ -148,7 +157,6 @@ public static class Scene
         limitResult.LoadDataObj = Child(limitResult.ViewObject.transform, "LoadDataObj");
         limitResult.LoadDataProgressBar = Add<FilledProgressBar>(limitResult.LoadDataObj.transform, "LoadDataProgressBar");
         limitResult.LoadDataText = Add<Text>(limitResult.LoadDataObj.transform, "LoadDataText");
-        View<ItemTipView>(canvas, "ItemTipView");
         View<UserControlView>(canvas, "UserControlView");
 
         var shop = View<ShopView>(canvas, "ShopView");
@@ -156,6 +164,7 @@ public static class Scene
         // The Facebook photo as a skin shows once the player has logged in.
         var skins = View<SkinMenu>(canvas, "SkinMenu");
         var photo = Add<SkinItem>(skins.ViewObject.transform, "fbPhotoItem");
+        skins.photoImage = photo.SkinImage = photo.gameObject.AddComponent<Image>();
         SkinItemMarks(photo);
         skins.fbPhotoItem = photo.gameObject;
         skins.fbPhotoItem.SetActive(false);

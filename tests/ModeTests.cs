@@ -135,6 +135,8 @@ public class ModeTests
         {
             play.Do("click StartItemGameBtn", "send Game UIMoveLeft", "frames 20", "send Game UIMoveDown", "wait 26");
             Assert.Contains("4", play.Text("TipText"));
+            play.Do("wait 160");
+            Assert.False(play.Shows("TipText"));
         }
     }
 

@@ -107,6 +107,9 @@ public class ServiceTests
                 Assert.Equal(30, GameData.Coins);
                 Assert.Equal("Robin F...", play.Text("MeNameText"));
                 Assert.False(play.Shows("FaceBookLoginBtn"));
+                play.Do("click ShopBtn", "frames 2");
+                Assert.Contains("fbPhotoItem: [image: sprite]", play.Screen());
+                play.Do("click ShopView/ViewObject/CloseBtn", "frames 2");
                 play.Do("click StartGameBtn", "frames 2");
                 var names = Enumerable.Range(1, Settings.ScorePanelsCount).Select(i => play.Text("ScoreValueText" + i)).ToList();
                 var bots = Play.GameField<Player[]>("Players").Where(p => p != null && !p.IsLocal).Select(p => p.Name).ToList();

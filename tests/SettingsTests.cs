@@ -174,6 +174,7 @@ public class SettingsTests
             Assert.True(play.Shows("SingleItemBuy"));
             play.Do("send Game UIDoUnlockAvator", "frames 1");
             Assert.True(play.Shows("AvatarPurchasedAnim"));
+            Assert.False(Play.GameField<GameObject[]>("avatorCanvas")[0].transform.Find("Lock").gameObject.activeSelf);
             Assert.False(play.Shows("SingleItemBuy"));
             play.Do("send Game UIShowControlSelection", "send Game UISwipeSelected", "send Game UIHideControlSelection", "frames 1");
             Assert.Equal(GameConfig.SwipeControl, GameData.ControlType);

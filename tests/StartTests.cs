@@ -15,6 +15,28 @@ public class StartTests
             Assert.DoesNotContain("[exception]", play.Log);
         }
     }
+
+    [Fact]
+    public void SendReachesOnlyAButtonsUIMethods()
+    {
+        using (var play = new Play())
+        {
+            Assert.Contains("only a button's UI* method", play.Do("send Game AddCoins 5000", "send MainMenu OnFBLoginSuccess", "frames 2"));
+            Assert.Equal(0, GameData.Coins);
+            play.Do("send Game UIOpenStore");
+            Assert.True(play.Shows("StoreUI"));
+        }
+    }
+
+    [Fact]
+    public void AWrongArgumentAnswersALineAndTheNextCommandRuns()
+    {
+        using (var play = new Play())
+        {
+            Assert.Contains("bad command", play.Do("send Game UIPurchaseItem 99999999999"));
+            Assert.Contains("frames N", play.Do("help"));
+        }
+    }
 }
 
 public class EventChainTests
