@@ -454,6 +454,7 @@ public class Game : MonoBehaviour
                 target.ZombieRenderedAmount = 1.0f;
                 target.ZombieType = 1;
                 target.ZombieSkinId = target.Owner.TrailColorId;
+                target.Owner.InvalidateBounds();
             }
             else
             {
@@ -3540,10 +3541,13 @@ public class Game : MonoBehaviour
             if (player.PlayerId % 2 == 0)
             {
                 player.Bot.IsAttacker = true;
+                // The reach is the drawn view's half-size around the player (RecViewportSize): a bot acts on what the player sees.
+                player.Bot.AttackRange = visSizeH;
             }
             if (player.PlayerId % 2 == 0)
             {
                 player.Bot.IsThief = true;
+                player.Bot.StealRange = visSizeH;
             }
         }
 
@@ -4730,9 +4734,9 @@ public class Game : MonoBehaviour
                 Vector2 worldPos = Camera.main.ScreenToWorldPoint(new Vector3(pos.x, pos.y, Camera.main.nearClipPlane));
                 Vector2 curPos = Camera.main.ScreenToWorldPoint(new Vector3(this.startPos.x, this.startPos.y, Camera.main.nearClipPlane));
 
-                // Swipes shorter than 0.45 world units on both axes are ignored. The swipe handler
-                // moves startPos to the last accepted point, so each direction is measured from
-                // there.
+                // Swipes shorter than 0.45 world units on both axes are ignored. A swipe starts at
+                // the finger's first point, and the swipe handler moves startPos to the last
+                // accepted point, so each direction is measured from there.
                 if (ControlType == 0)
                 {
                     // 防止出现滑动方向歪歪
@@ -4820,6 +4824,7 @@ public class Game : MonoBehaviour
 
     private void EasyTouchOnOnSwipeStart(Gesture gesture)
     {
+        startPos = gesture.startPosition;
     }
 
     void CheckSwipe()

@@ -297,8 +297,9 @@ public class Player
         _item = null;
         AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent(EventEnums.PlayerLoseItem, this));
 
+        // Upgrades are the user's: a bot's item lasts the base duration.
         int level;
-        if (!GameData.UserItemUpgradeData.UpgradMap.TryGetValue(config.Id, out level))
+        if (!IsLocal || !GameData.UserItemUpgradeData.UpgradMap.TryGetValue(config.Id, out level))
         {
             level = 1;
         }

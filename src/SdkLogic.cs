@@ -184,7 +184,7 @@ public static class SdkLogic {
         ParamListEvent pEvent = obj as ParamListEvent;
         long score = (long)(pEvent.GetParam<float>(1) * 10f);
         Debug.Log("lbac Update LeadBoardScore:" + score);
-        _googleSdk.UpdateLeadboardScore(pEvent.GetParam<string>(0), (long)pEvent.GetParam<float>(1), null);
+        _googleSdk.UpdateLeadboardScore(pEvent.GetParam<string>(0), score, null);
     }
     static void OnUnlockAcheivement(IEventData obj)
     {

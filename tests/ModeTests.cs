@@ -18,16 +18,16 @@ public class ModeTests
     {
         var config = ItemConfig.AllConfigs.First(c => c.Type == type);
         foreach (var view in Items()) view.Item.Init(config, view.transform.position, Vector3.zero);
-        MeetItem(Items().First().transform.position);
+        MeetItem(Local, Items().First().transform.position);
         play.Do("frames 3");
         Local.Direction = Local.NextDirection = Vector2.zero;
     }
 
-    /// <summary>Puts the local player where its drawn avatar meets the given point.</summary>
-    static void MeetItem(Vector3 at)
+    /// <summary>Puts a player where its drawn avatar meets the given point.</summary>
+    static void MeetItem(Player player, Vector3 at)
     {
         float squeeze = Game.Instance.GetDeltaX();
-        Local.Put(new Vector2((at.x + squeeze * Settings.WorldSizeHalf) / (1 - squeeze), at.y));
+        player.Put(new Vector2((at.x + squeeze * Settings.WorldSizeHalf) / (1 - squeeze), at.y));
     }
 
     static void DieAtTheEdge(Play play)
@@ -150,7 +150,12 @@ public class ModeTests
             GameData.UserItemUpgradeData = upgrades;
             play.Do("click StartItemGameBtn", "frames 3");
             PickUp(play, BuffType.Unbeatable);
-            play.Do("click ItemUseBtn", "wait 5.5");
+            // A bot uses its shield at once, for the base duration: the upgrade is the user's.
+            var bot = Players.First(p => !p.IsLocal && p.IsAlive);
+            MeetItem(bot, Items().First().transform.position);
+            play.Do("click ItemUseBtn", "wait 5.1");
+            Assert.True(bot.IsAlive && !bot.Unbeatable);
+            play.Do("wait 0.4");
             Assert.True(Local.Unbeatable);
             play.Do("wait 0.6");
             Assert.False(Local.Unbeatable);
@@ -229,7 +234,7 @@ public class ModeTests
             // Another wave point, three units away: its items fly to the standing player.
             int before = Items().Length;
             var other = Items().First().transform.position;
-            MeetItem(other + new Vector3(3, 0, 0));
+            MeetItem(Local, other + new Vector3(3, 0, 0));
             Local.Direction = Local.NextDirection = Vector2.zero;
             play.Do("wait 1");
             Assert.True(Items().Length < before);

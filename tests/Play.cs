@@ -90,7 +90,7 @@ public sealed class Play : IDisposable
     {
         var local = GameField<Player>("LocalPlayer");
         local.Direction = local.NextDirection = Vector2.up;
-        for (int i = 0; i < 60 && local.IsAlive; i++) Do("frames 10");
+        for (int i = 0; i < 150 && local.IsAlive; i++) Do("frames 10");
     }
 
     public void Dispose()

@@ -51,6 +51,10 @@ public class RoundTests
             Assert.True(Local.Direction == Vector2.right);
             play.Do("swipe down", "frames 20");
             Assert.True(Local.Direction == Vector2.down);
+            // A new swipe is measured from where its finger goes down: a small one turns nothing.
+            if (controlType != GameConfig.SwipeControl) return;
+            play.Do("swipe 360 640 365 640", "frames 20");
+            Assert.True(Local.Direction == Vector2.down);
         }
     }
 
@@ -143,15 +147,23 @@ public class RoundTests
     {
         using (var play = new Play())
         {
-            play.Do("click StartGameBtn", "frames 10", "send Game UIMoveRight", "wait 0.8");
+            play.Do("click StartGameBtn", "frames 2");
+            // A bot away from home loses all its land to the player's bomb: a kill too.
+            var homeless = Players.Last(p => !p.IsLocal);
+            homeless.Put(homeless.WorldPosition * 0.5f);
+            play.Do("frames 20");
+            AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent(EventEnums.BoomInArea, homeless.StartPosition, 3f, Local));
+            play.Do("frames 1");
+            Assert.False(homeless.IsAlive);
+            Assert.Equal("1", play.Text("KillsText"));
+            play.Do("send Game UIMoveRight", "wait 0.8");
             var bot = Players.First(p => !p.IsLocal && p.IsAlive);
-            var center = Local.MapPosition;
             AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent(EventEnums.BoomInArea, bot.MapPosition, 3f, Local));
             AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent(EventEnums.BoomInArea, new Point(Local.TailX[0], Local.TailY[0]), 2f, bot));
             play.Do("frames 2");
             Assert.False(bot.IsAlive);
             Assert.False(Local.IsAlive);
-            Assert.Equal("1", play.Text("KillsText"));
+            Assert.Equal("2", play.Text("KillsText"));
             for (int i = -3; i < 3; i++)
                 for (int j = -3; j < 3; j++)
                     Assert.Null(Map[bot.StartPosition.X + i, bot.StartPosition.Y + j].Owner);
@@ -202,6 +214,23 @@ public class RoundTests
             Assert.True(Local.IsAlive);
             Assert.True(play.Shows("GameUI"));
             Assert.False(play.Shows("ResultView/ViewObject"));
+        }
+    }
+
+    [Fact]
+    public void EvenBotsRaidTheLandAndAttackTheTailThatThePlayerSees()
+    {
+        using (var play = new Play())
+        {
+            GameData.GamePlayed = 6;
+            play.Do("click StartGameBtn", "frames 2");
+            var bots = Players.Where(p => !p.IsLocal && p.PlayerId % 2 == 0).ToArray();
+            bots[0].Put(Local.WorldPosition + new Vector2(0, 4));
+            play.Do("frames 4");
+            Assert.True(bots[0].Bot.IsStealing);
+            Local.Put(bots[1].WorldPosition + new Vector2(4, 0));
+            play.Do("frames 10");
+            Assert.True(bots[1].Bot.IsAttacking);
         }
     }
 }

@@ -48,6 +48,7 @@ public class ServiceTests
             Assert.Equal(100 + Math.Max(50, round * 2), GameData.Coins);
             Assert.True(Local.IsAlive);
             Assert.True(play.Shows("GameUI"));
+            Assert.DoesNotContain("[exception]", play.Log);
         }
     }
 
@@ -91,7 +92,7 @@ public class ServiceTests
         {
             GameData.LimitTimeBestScore = 12.3f;
             play.Do("frames 3");
-            Assert.Contains(GameConfig.LeaderBoardIdMap[GameType.LimitTime] + ": 12", play.Do("click RankBtn"));
+            Assert.Contains(GameConfig.LeaderBoardIdMap[GameType.LimitTime] + ": 123", play.Do("click RankBtn"));
         }
     }
 

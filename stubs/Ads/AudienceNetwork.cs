@@ -1,6 +1,6 @@
-// Stand-in for Facebook Audience Network (AudienceNetwork): not rebuilt. Every load succeeds at once
-// with empty texts and blank images; showing an ad fires its impression, reward and close callbacks
-// at once.
+// Stand-in for Facebook Audience Network (AudienceNetwork): not rebuilt. Every load succeeds with
+// empty texts and blank images, at once (a native ad after half a second of network time, and never once disposed);
+// showing an ad fires its impression, reward and close callbacks at once.
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
@@ -97,9 +97,10 @@ namespace AudienceNetwork
         public FBNativeAdBridgeCallback NativeAdDidClick { get; set; }
         public NativeAd(string placementId) { PlacementId = placementId; }
         public void RegisterGameObjectForImpression(GameObject gameObject, params Button[] clickableButtons) { }
-        public void LoadAd() { if (NativeAdDidLoad != null) NativeAdDidLoad(); }
+        bool disposed;
+        public void LoadAd() { EngineLoop.Schedule(0.5f, () => { if (!disposed && NativeAdDidLoad != null) NativeAdDidLoad(); }); }
         public IEnumerator LoadIconImage(string url) { IconImage = new Sprite { name = "native-icon" }; yield break; }
         public IEnumerator LoadCoverImage(string url) { CoverImage = new Sprite { name = "native-cover" }; yield break; }
-        public void Dispose() { }
+        public void Dispose() { disposed = true; }
     }
 }
