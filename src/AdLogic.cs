@@ -8,7 +8,6 @@ using UnityEngine;
 public static class AdLogic
 {
     static AdmobSdk _admobSdk;
-    static FaceBookAd _faceBookAd;
     static int _rewardStage;
 
     public static void Init()
@@ -19,9 +18,6 @@ public static class AdLogic
         _admobSdk.OnRewardedAd += OnRewardedAd;
         _admobSdk.OnRewardedAdClosed += OnRewardedAdClosed;
         _admobSdk.OnInterAdClosed += OnInterAdClosed;
-
-        _faceBookAd = new FaceBookAd();
-        _faceBookAd.Init(null);
 
         IEventMgr em = AppMgr.Instance.EventMgr;
         em.AddListener(EventEnums.ShowRewardAd, OnShowRewardAd);

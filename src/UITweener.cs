@@ -41,17 +41,3 @@ public class UITweener : MonoBehaviour
     {
     }
 }
-
-/// <summary>
-/// Scales the object from one size to another.
-/// </summary>
-public class TweenScale : UITweener
-{
-    public Vector3 from = Vector3.one;
-    public Vector3 to = Vector3.one;
-
-    protected override void OnUpdate(float factor)
-    {
-        transform.localScale = Vector3.Lerp(from, to, factor);
-    }
-}

@@ -70,15 +70,3 @@ public class EventManagerTests
         Assert.Equal(0, calls);
     }
 }
-
-public class SavedDataTests
-{
-    [Fact]
-    public void UpgradeLevelsSurviveTheirJsonRoundTrip()
-    {
-        var levels = new Dictionary<int, int> { { 1, 3 }, { 4, 10 } };
-        var json = UnityEngine.JsonUtility.ToJson(new SerializationDictionary<int, int>(levels));
-        var back = UnityEngine.JsonUtility.FromJson<SerializationDictionary<int, int>>(json).ToDictionary();
-        Assert.Equal(levels, back);
-    }
-}

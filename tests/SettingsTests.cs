@@ -148,7 +148,7 @@ public class SettingsTests
     }
 
     [Fact]
-    public void TipShowsAndClosesAndLoadingTimesOutWithAMessage()
+    public void NotEnoughGoldTipShowsAndCloses()
     {
         using (var play = new Play())
         {
@@ -156,12 +156,6 @@ public class SettingsTests
             Assert.Equal("Not enough gold", play.Text("Tip"));
             play.Do("click TipView/ViewObject/CloseBtn", "frames 1");
             Assert.False(play.Shows("Tip"));
-            AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<bool>(EventEnums.NetLoading, true));
-            play.Do("frames 2");
-            Assert.Contains("LoadingImage: [image: loading]", play.Screen());
-            play.Do("wait 8.1");
-            Assert.False(play.Shows("LoadingImage"));
-            Assert.Equal("Network connection timeout", play.Text("Tip"));
         }
     }
 

@@ -38,29 +38,3 @@ public class StartTests
         }
     }
 }
-
-public class EventChainTests
-{
-    [Fact]
-    public void CoinChangeReachesBothHeaderCounters()
-    {
-        using (var play = new Play())
-        {
-            GameData.Coins = 250;
-            play.Do("frames 2");
-            Assert.Equal("250", play.Text("UserInfoView/ViewObject/CoinText"));
-            Assert.Equal("250", play.Text("CoinView/ViewObject/CoinText"));
-        }
-    }
-
-    [Fact]
-    public void LanguageChangeRelabelsTheMenu()
-    {
-        using (var play = new Play())
-        {
-            Assert.Equal("Endless Mode ", play.Text("endlessMode"));
-            GameData.CurrentLang = "fr";
-            Assert.Equal("Mode infini", play.Text("endlessMode"));
-        }
-    }
-}

@@ -186,7 +186,6 @@ namespace UnityEngine
         byte[] data = new byte[0];
         public string url { get; private set; }
         public string error { get; private set; }
-        public bool isDone { get { return task.IsCompleted; } }
         /// <summary>The download is awaited when a coroutine first asks, so the game resumes on the next frame
         /// whatever the network's speed: frames are game time.</summary>
         public override bool keepWaiting { get { task.Wait(); return false; } }

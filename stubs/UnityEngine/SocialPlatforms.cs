@@ -56,7 +56,6 @@ namespace UnityEngine.SocialPlatforms
         protected readonly Dictionary<string, long> scores = new Dictionary<string, long>();
         protected readonly Dictionary<string, Achievement> achievements = new Dictionary<string, Achievement>();
         public ILocalUser localUser { get { return user; } }
-        public IEnumerable<string> ReportedAchievements { get { return achievements.Values.Where(a => a.completed).Select(a => a.id); } }
         public long? ScoreOf(string board) { long s; return scores.TryGetValue(board, out s) ? s : (long?)null; }
 
         public void ReportScore(long score, string board, Action<bool> callback)
