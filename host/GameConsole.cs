@@ -48,7 +48,7 @@ public class GameConsole
                 default: output.WriteLine("unknown command: " + words[0] + " (help lists the commands)"); break;
             }
         }
-        catch (Exception ex) when (ex is IndexOutOfRangeException || ex is FormatException || ex is ArgumentException || ex is InvalidCastException || ex is OverflowException)
+        catch (Exception ex) when (ex is IndexOutOfRangeException || ex is FormatException || ex is ArgumentException || ex is OverflowException)
         {
             output.WriteLine("bad command: " + line.Trim() + " (help lists the commands)");
         }

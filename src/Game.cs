@@ -3541,7 +3541,7 @@ public class Game : MonoBehaviour
             if (player.PlayerId % 2 == 0)
             {
                 player.Bot.IsAttacker = true;
-                // The reach is the drawn view's half-size around the player (RecViewportSize): a bot acts on what the player sees.
+                // Reach: the drawn view's half-size (RecViewportSize), so a bot acts on what the player sees.
                 player.Bot.AttackRange = visSizeH;
             }
             if (player.PlayerId % 2 == 0)

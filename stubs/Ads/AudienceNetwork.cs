@@ -1,6 +1,6 @@
 // Stand-in for Facebook Audience Network (AudienceNetwork): not rebuilt. Every load succeeds with
-// empty texts and blank images, at once (a native ad after half a second of network time, and never once disposed);
-// showing an ad fires its impression, reward and close callbacks at once.
+// empty texts and blank images, at once, but a native ad after half a second of network time and
+// never once disposed; showing an ad fires its impression, reward and close callbacks at once.
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
@@ -95,9 +95,9 @@ namespace AudienceNetwork
         public FBNativeAdBridgeErrorCallback NativeAdDidFailWithError { get; set; }
         public FBNativeAdBridgeCallback NativeAdWillLogImpression { get; set; }
         public FBNativeAdBridgeCallback NativeAdDidClick { get; set; }
+        bool disposed;
         public NativeAd(string placementId) { PlacementId = placementId; }
         public void RegisterGameObjectForImpression(GameObject gameObject, params Button[] clickableButtons) { }
-        bool disposed;
         public void LoadAd() { EngineLoop.Schedule(0.5f, () => { if (!disposed && NativeAdDidLoad != null) NativeAdDidLoad(); }); }
         public IEnumerator LoadIconImage(string url) { IconImage = new Sprite { name = "native-icon" }; yield break; }
         public IEnumerator LoadCoverImage(string url) { CoverImage = new Sprite { name = "native-cover" }; yield break; }
