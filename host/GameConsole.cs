@@ -3,6 +3,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -14,6 +15,7 @@ public class GameConsole
         "wait SECONDS        run the game for that long\n" +
         "click NAME          press the active UI object NAME (or a path A/B; NAME#N the N-th of a list)\n" +
         "send NAME METHOD [ARG]  call a button's UI* METHOD on NAME's components, as the scene wires it\n" +
+        "                    (an object ARG is named as click's NAME: A/B, NAME#N)\n" +
         "type NAME TEXT      enter TEXT in the input field NAME and end the edit\n" +
         "swipe X1 Y1 X2 Y2   drag a finger over the screen (720x1280); or swipe up|down|left|right\n" +
         "                    (from the on-screen joystick when one is shown, else from the centre)\n" +
@@ -129,7 +131,18 @@ public class GameConsole
         if (!words[2].StartsWith("UI")) { output.WriteLine("send passes on only a button's UI* method, not " + words[2]); return; }
         var target = FindActive(words[1]);
         if (target == null) return;
-        target.SendMessage(words[2], words.Length > 3 ? words[3] : null);
+        object arg = words.Length > 3 ? words[3] : null;
+        // An object argument names a scene object as click's NAME does, as an inspector reference would.
+        var type = target.GetComponents<MonoBehaviour>().SelectMany(m => m.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            .Where(mi => mi.Name == words[2] && mi.GetParameters().Length == 1).Select(mi => mi.GetParameters()[0].ParameterType).FirstOrDefault();
+        if (arg != null && type != null && typeof(UnityEngine.Object).IsAssignableFrom(type))
+        {
+            var named = FindActive(words[3]);
+            if (named == null) return;
+            arg = type == typeof(GameObject) ? (object)named : named.GetComponent(type);
+            if (arg == null) { output.WriteLine(words[3] + " has no " + type.Name); return; }
+        }
+        target.SendMessage(words[2], arg);
         EngineLoop.Frame();
     }
 

@@ -401,6 +401,14 @@ public class Game : MonoBehaviour
         }
     }
 
+    // A blast that kills the local player names its killer: itself for its own bomb, else the bomber.
+    private void NameBombKiller(Player victim, Player bomber)
+    {
+        if (!victim.IsLocal || bomber == null) return;
+        if (bomber == victim) KilledHimself = 1;
+        else LastKilledByText.text = bomber.Name;
+    }
+
     private void OnBoomInArea(IEventData obj)
     {
         // Clears a square of cells around the blast. With radius r the offsets run from -r to r -
@@ -477,6 +485,7 @@ public class Game : MonoBehaviour
 
                 if (player.Tail[targetX, targetY] > 0)
                 {
+                    NameBombKiller(player, boomInPlayer);
                     Die(player);
                     if (boomInPlayer != null && boomInPlayer.IsLocal && boomInPlayer.PlayerId != player.PlayerId)
                     {
@@ -485,6 +494,7 @@ public class Game : MonoBehaviour
                 }
                 else if (player.MapPosition.X == targetX && player.MapPosition.Y == targetY)
                 {
+                    NameBombKiller(player, boomInPlayer);
                     Die(player);
                     if (boomInPlayer != null && boomInPlayer.IsLocal && boomInPlayer.PlayerId != player.PlayerId)
                     {
@@ -2756,6 +2766,7 @@ public class Game : MonoBehaviour
         // Leaving the grid kills the player, and no further checks run for this step.
         if (i < 0 || j < 0 || i >= Settings.WorldSize || j >= Settings.WorldSize)
         {
+            if (player.IsLocal) KilledHimself = 1;
             player.BreakPosition = player.WorldPosition;
             Die(player);
             return;

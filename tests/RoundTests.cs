@@ -163,6 +163,7 @@ public class RoundTests
             play.Do("frames 2");
             Assert.False(bot.IsAlive);
             Assert.False(Local.IsAlive);
+            Assert.Equal("Killed By " + bot.Name + ". Destroy him and get 50 coins!", play.Text("KilledByMessage"));
             Assert.Equal("2", play.Text("KillsText"));
             for (int i = -3; i < 3; i++)
                 for (int j = -3; j < 3; j++)
@@ -179,7 +180,7 @@ public class RoundTests
             DrawLoop(play);
             play.Do("wait 1.5");
             Assert.False(Local.IsAlive);
-            Assert.StartsWith("Killed By", play.Text("KilledByMessage"));
+            Assert.Equal("Killed himself!", play.Text("KilledByMessage"));
             play.Do("wait 2");
             float score = GameData.LastScoreClassic;
             Assert.Equal(score + "%   x   5", play.Text("LastScore"));

@@ -164,7 +164,7 @@ public class SettingsTests
     {
         using (var play = new Play())
         {
-            play.Do("send Game UIOpenSkins", "send Game UIUnlockAvator AvatorId", "frames 1");
+            play.Do("send Game UIOpenSkins", "send Game UIUnlockAvator AvatorId#1", "frames 1");
             Assert.True(play.Shows("SingleItemBuy"));
             play.Do("send Game UIDoUnlockAvator", "frames 1");
             Assert.True(play.Shows("AvatarPurchasedAnim"));

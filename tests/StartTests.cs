@@ -25,6 +25,13 @@ public class StartTests
             Assert.Equal(0, GameData.Coins);
             play.Do("send Game UIOpenStore");
             Assert.True(play.Shows("StoreUI"));
+            // An object argument takes click's forms; one that names nothing calls nothing.
+            play.Do("send Game UIOpenSkins");
+            var answer = play.Do("send Game UIUnlockAvator AvatorId#99");
+            Assert.Contains("has only 30 active", answer);
+            Assert.DoesNotContain("[exception]", answer);
+            play.Do("send Game UIUnlockAvator AvatorId#4", "send Game UIDoUnlockAvator");
+            Assert.True(play.Shows("NoCoinsPopup"));
         }
     }
 

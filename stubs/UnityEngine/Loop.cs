@@ -202,12 +202,6 @@ namespace UnityEngine
             if (arg is string s)
             {
                 if (type.IsEnum) return Enum.Parse(type, s);
-                // An object argument names a scene object, as an inspector reference would.
-                if (typeof(Object).IsAssignableFrom(type))
-                {
-                    var go = SceneObjects.FirstOrDefault(g => g.name == s && g.activeInHierarchy);
-                    return go == null || type == typeof(GameObject) ? (object)go : go.GetComponent(type);
-                }
                 return Convert.ChangeType(s, type, System.Globalization.CultureInfo.InvariantCulture);
             }
             return arg;
