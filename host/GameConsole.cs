@@ -3,7 +3,6 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -133,8 +132,8 @@ public class GameConsole
         if (target == null) return;
         object arg = words.Length > 3 ? words[3] : null;
         // An object argument names a scene object as click's NAME does, as an inspector reference would.
-        var type = target.GetComponents<MonoBehaviour>().SelectMany(m => m.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-            .Where(mi => mi.Name == words[2] && mi.GetParameters().Length == 1).Select(mi => mi.GetParameters()[0].ParameterType).FirstOrDefault();
+        var type = target.GetComponents<MonoBehaviour>().Select(m => EngineLoop.FindMessage(m.GetType(), words[2]))
+            .Where(mi => mi != null && mi.GetParameters().Length == 1).Select(mi => mi.GetParameters()[0].ParameterType).FirstOrDefault();
         if (arg != null && type != null && typeof(UnityEngine.Object).IsAssignableFrom(type))
         {
             var named = FindActive(words[3]);

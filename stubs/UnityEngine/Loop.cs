@@ -160,7 +160,7 @@ namespace UnityEngine
         }
 
         // ---- messages ----
-        static MethodInfo FindMessage(Type type, string name)
+        public static MethodInfo FindMessage(Type type, string name)
         {
             var key = type.FullName + ":" + name;
             MethodInfo found;
