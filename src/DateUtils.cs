@@ -10,14 +10,14 @@ public static class DateUtils
     /// </summary>
     /// <param name="timeStamp"></param>
     /// <returns></returns>
-    public static DateTime UnixStampToDate(float timeStamp)
+    public static DateTime UnixStampToDate(double timeStamp)
     {
         DateTime dtStart = _unixStartTime;
         DateTime date = dtStart.AddSeconds(timeStamp);
         return date;
     }
 
-    public static float DateToUnixStamp(DateTime dateTime)
+    public static double DateToUnixStamp(DateTime dateTime)
     {
         double timeTemp = (dateTime - _unixStartTime).TotalSeconds;
         // Dates before the epoch are clamped to 0.
@@ -25,12 +25,10 @@ public static class DateUtils
         {
             timeTemp = 0;
         }
-        // A float keeps 24 significant bits, so around 1.7e9 seconds the result moves in steps of
-        // 128 seconds.
-        return (float) timeTemp;
+        return timeTemp;
     }
 
-    public static float GetUnixStampNow()
+    public static double GetUnixStampNow()
     {
         return DateToUnixStamp(DateTime.Now);
     }

@@ -13,7 +13,7 @@ public static class EncryptUtils {
         // Any failure, including a missing file, is rethrown as a plain Exception that carries
         // only the original message.
         try {
-            FileStream file = new FileStream(fileNme, FileMode.Open);
+            FileStream file = new FileStream(fileNme, FileMode.Open, FileAccess.Read);
             MD5 md5 = new MD5CryptoServiceProvider();
             byte[] retVal = md5.ComputeHash(file);
             file.Close();

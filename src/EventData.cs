@@ -4,10 +4,10 @@
         /// <summary>
         /// Set by the caller. ParamEvent and ParamListEvent always pass 0.
         /// </summary>
-        protected float _timeStamp;
+        protected double _timeStamp;
         protected uint _eventType;
         
-        public EventData(float timeStamp = 0)
+        public EventData(double timeStamp = 0)
         {
             _timeStamp = timeStamp;
         }
@@ -30,7 +30,7 @@
         /// Unix Time Stamp
         /// </summary>
         /// <returns></returns>
-        public float GetTimeStamp()
+        public double GetTimeStamp()
         {
             return _timeStamp;
         }

@@ -1268,7 +1268,7 @@ public class Game : MonoBehaviour
 
 
         TextAsset bindBad = (TextAsset)Resources.Load("bad", typeof(TextAsset));
-        string bad = bindData.text;
+        string bad = bindBad.text;
 
         bad = bad.Replace("\r", string.Empty);
         bad = Encoding.UTF8.GetString(Encoding.Default.GetBytes(bad));
@@ -5048,6 +5048,7 @@ public class Game : MonoBehaviour
         WWW localFile = new WWW(url);
         yield return localFile;
         localFile.LoadImageIntoTexture(texture);
+        localFile.Dispose();
         if (texture)
         {
             Sprite image = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), new Vector2(0.5f, 0.5f));
@@ -5070,6 +5071,7 @@ public class Game : MonoBehaviour
         WWW localFile = new WWW(url);
         yield return localFile;
         localFile.LoadImageIntoTexture(texture);
+        localFile.Dispose();
         if (texture)
         {
             Sprite image = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), new Vector2(0.5f, 0.5f));

@@ -19,7 +19,7 @@ public interface IEventData
     /// 获取时间戳。
     /// </summary>
     /// <returns>返回时间戳。</returns>
-    float GetTimeStamp();
+    double GetTimeStamp();
 
     /// <summary>
     /// 获取事件名称。

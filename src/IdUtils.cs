@@ -19,8 +19,8 @@ public static class IdUtils
 
         if (result < 0)
         {
-            // Math.Abs(int.MinValue) throws an OverflowException.
-            result = Math.Abs(result);
+            // int.MinValue has no positive counterpart (Math.Abs would throw): it becomes int.MaxValue.
+            result = result == int.MinValue ? int.MaxValue : Math.Abs(result);
         }
         return result;
     }

@@ -61,15 +61,14 @@ public class ItemView : MonoBehaviour
             var pos = _rigidBody.position;
             var tarPos = _followTarget.position;
             var dir = (tarPos - pos).normalized;
-            // The step uses fixedDeltaTime but runs every Update, so it moves a fixed distance per
-            // frame. With the default 0.02, that is 0.4 units.
-            pos += dir * Time.fixedDeltaTime * 20;
+            // 20 units a second, whatever the frame rate.
+            pos += dir * Time.deltaTime * 20;
             _rigidBody.MovePosition(pos);
         }
         else
         {
             var pos = _rigidBody.position;
-            pos += _direction * Time.fixedDeltaTime * _curConfig.MoveSpeed;
+            pos += _direction * Time.deltaTime * _curConfig.MoveSpeed;
             // z is pinned to -3 only on straight movement. It is not pinned while following a
             // target.
             pos.z = -3;

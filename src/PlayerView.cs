@@ -45,6 +45,12 @@ public class PlayerView : MonoBehaviour
     {
         if (other.tag == "slowdown")
         {
+            // Only an area that slowed the player on entry lets it go.
+            var iceArea = other.gameObject.GetComponent<IceArea>();
+            if (iceArea == null || iceArea.CurPlayer == CurPlayer)
+            {
+                return;
+            }
             CurPlayer.ExitIceArea();
             return;
         }

@@ -1,7 +1,7 @@
 ///不带参数的事件类，主要为了维护队列事件与事件池对象
     public class SimpleEventData : EventData
     {
-        public SimpleEventData(uint eventType, float timeStamp = 0)
+        public SimpleEventData(uint eventType, double timeStamp = 0)
             : base(timeStamp)
         {
             _eventType = eventType;

@@ -115,6 +115,11 @@ public class ModeTests
             play.Do("click StartItemGameBtn", "frames 3");
             Assert.Equal("Props has occured!!!", play.Text("TipText"));
             Assert.Equal(9, Items().Length);
+            // An item drifts at its config speed in units a second.
+            var drifting = Items().First();
+            drifting.Item.Init(drifting.Item.Config, new Vector3(-30, 0, -3), new Vector3(1, 0));
+            play.Do("wait 0.5");
+            Assert.Equal(-30 + drifting.Item.Config.MoveSpeed / 2, drifting.transform.position.x, 2);
             PickUp(play, BuffType.HeadBigger);
             Assert.True(Items().Length < 9);
             Assert.Contains("ItemImage: [image: item_bigger]", play.Screen());

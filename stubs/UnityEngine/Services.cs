@@ -19,7 +19,6 @@ namespace UnityEngine
         static double unscaled;
         public static float timeScale { get; set; } = 1;
         public static float deltaTime { get { return EngineLoop.FrameTime * timeScale; } }
-        public static float fixedDeltaTime { get; set; } = EngineLoop.FrameTime;
         public static float time { get { return (float)timeValue; } }
         public static float unscaledTime { get { return (float)unscaled; } }
         public static int frameCount { get; private set; }
