@@ -101,5 +101,6 @@ public class ChallengeFriendsItem : BaseUiView {
             Sprite mySprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
             PhotoImage.sprite = mySprite;
         }
+        www.Dispose();
     }
 }

@@ -89,11 +89,12 @@ public class ChallengeFriendsView : BaseUiView {
         yield return www;
 		Debug.Log("[FBFriends] ChallengeFriendsView LoadImageIntoTexture");
 		www.LoadImageIntoTexture(texture);
-        if (texture) {
+        if (texture && string.IsNullOrEmpty(www.error)) {
             Sprite mySprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
             MePhotoImage.sprite = mySprite;
 			isLoadMePhoto = true;
         }
+        www.Dispose();
     }
 
     /// <summary>
@@ -151,9 +152,9 @@ public class ChallengeFriendsView : BaseUiView {
     }
 
     private void appRequestCallback(IAppRequestResult result) {
-        // Any result other than a cancel starts a new cooldown for every friend with select set,
-        // visible or not, and adds the pending reward to the coins.
-        if (!result.Cancelled) { //show success
+        // A sent request (neither cancelled nor failed) starts a new cooldown for every friend with
+        // select set, visible or not, and adds the pending reward to the coins.
+        if (!result.Cancelled && string.IsNullOrEmpty(result.Error)) { //show success
             foreach (var item in FBFriends.myFriends) {
                 if(item.select) {
                     GameData.SetFriendInviteTime(item.id);
@@ -221,10 +222,15 @@ public class ChallengeFriendsView : BaseUiView {
             }
         }
         else if (!isSelect && item.select) {
-            // Deselecting subtracts 10 from the shown total. At zero or below, the label is
-            // cleared and the icon is hidden.
-            int coin = int.Parse(CoinValue.text.Replace("+", string.Empty));
-            int addCoin = coin - 10;
+            // Deselecting leaves 10 for each other visible friend still selected, capped at 400
+            // as when selecting. At zero, the label is cleared and the icon is hidden.
+            int addCoin = -10;
+            for (int i = 0; i < FBFriends.myFriends.Count; i++) {
+                if (_itemList[i].isShow && FBFriends.myFriends[i].select) {
+                    addCoin += 10;
+                }
+            }
+            addCoin = Mathf.Min(addCoin, 400);
             if(addCoin > 0) {
                 CoinValue.text = "+" + addCoin;
                 CoinIcon.SetActive(true);

@@ -340,7 +340,7 @@ public class MainMenu : BaseUiView
         Debug.Log("[FBFriends] LoadImageIntoTexture");
         www.LoadImageIntoTexture(texture);
 
-        if (texture) {
+        if (texture && string.IsNullOrEmpty(www.error)) {
 
             Debug.Log("[FBFriends] CreateMyPhotoTexture");
             Texture2D loadedTexture = CreateMyPhotoTexture(photoBg, texture);
@@ -365,6 +365,7 @@ public class MainMenu : BaseUiView
             FaceBookInfoBtn.SetActive(true);
             isLoadFbInfo = true;
         }
+        www.Dispose();
     }
 
     /// <summary>
@@ -387,8 +388,8 @@ public class MainMenu : BaseUiView
             for (int y = 0; y < h; y++) {
                 var bgColor = background.GetPixel(x, y);
                 var topColor = Color.clear;
-                if (x >= posx && x <= w2 + posx && bgColor == Color.black) {
-                    topColor = top.GetPixel(x - posx, y);
+                if (x >= posx && x < w2 + posx && y >= posy && y < h2 + posy && bgColor == Color.black) {
+                    topColor = top.GetPixel(x - posx, y - posy);
                 }
                 // Blend by top alpha: opaque top pixels replace the background, transparent ones
                 // keep it.

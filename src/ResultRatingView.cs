@@ -19,6 +19,7 @@ public class ResultRatingView : BaseUiView
         {
             GameData.TodayResultRatingGuideCount = 1;
             GameData.NextTimeShowRating = 5;
+            GameData.LastShowResultRatingGuideDay = DateTime.Today.Day;
         }
         else if (GameData.LastShowResultRatingGuideDay != DateTime.Today.Day)
         {

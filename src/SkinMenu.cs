@@ -87,7 +87,7 @@ public class SkinMenu : BaseUiView
         yield return www;
         Debug.Log("[FBFriends] SkinMenu LoadImageIntoTexture");
         www.LoadImageIntoTexture(texture);
-        if (texture)
+        if (texture && string.IsNullOrEmpty(www.error))
         {
             Debug.Log("[FBFriends] SkinMenu CreateMyPhotoTexture");
             Texture2D finalTexture = CreateMyPhotoTexture(photoBg, texture);
@@ -102,11 +102,12 @@ public class SkinMenu : BaseUiView
 
             isLoadedFbInfo = true;
         }
+        www.Dispose();
     }
 
     /// <summary>
-    /// Draws top centred horizontally on background, shifted right by 2 pixels, and only where the
-    /// background pixel is exactly black. For example, a background 100 wide and a top 50 wide give
+    /// Draws top centred on background, shifted right by 2 pixels, and only where the background
+    /// pixel is exactly black. For example, a background 100 wide and a top 50 wide give
     /// x = 25 + 2 = 27. Integer division rounds odd widths down.
     /// </summary>
     public Texture2D CreateMyPhotoTexture(Texture2D background, Texture2D top)
@@ -126,9 +127,9 @@ public class SkinMenu : BaseUiView
                 Color bgColor = background.GetPixel(i, j);
                 Color topColor = Color.clear;
 
-                if (i >= x && i <= topWidth + x && bgColor == Color.black)
+                if (i >= x && i < topWidth + x && j >= y && j < topHeight + y && bgColor == Color.black)
                 {
-                    topColor = top.GetPixel(i - x, j);
+                    topColor = top.GetPixel(i - x, j - y);
                 }
 
 

@@ -51,13 +51,14 @@ public class UserDetailView : BaseUiView
         yield return www;
         Debug.Log("[FBFriends] UserDetailView LoadImageIntoTexture");
         www.LoadImageIntoTexture(texture);
-        if (texture)
+        if (texture && string.IsNullOrEmpty(www.error))
         {
             Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
             Icon.sprite = sprite;
 
             isLoadFbInfo = true;
         }
+        www.Dispose();
     }
 
     void OnCloseBtn(GameObject go)

@@ -702,12 +702,12 @@ public static class Lang{
 		{"zh", "挑战\u00A0xx个好友，获取yy个钻石"},
 		{"zh_tw", "挑戰xx朋友，獲得yy個鑽石"},
 		{"pt", "Desafie XX amigos & ganhe yy diamantes"},
-		{"de", "xx Freunde herausfordern & xx Münzen gewinnen"},
-		{"sv", "Utmana xx vänner & Få xx mynt"},
+		{"de", "xx Freunde herausfordern & yy Münzen gewinnen"},
+		{"sv", "Utmana xx vänner & Få yy mynt"},
         {"ru", "Бросить вызов xx друзьям, получить yy алмазов"},
         {"ko","친구 몇 명에게 도전하여 다이아몬드 몇 개를 얻을 수 있다."},
         {"fr","Défiez xx amis & gagnez yy pieces de monnaie"},
-		{"jp", "XXに挑戦、XX個のダイヤを獲得"}
+		{"jp", "XXに挑戦、yy個のダイヤを獲得"}
 	};
 
 	public static Dictionary<string,string> select = new Dictionary<string,string>{
@@ -733,7 +733,7 @@ public static class Lang{
         {"ru", "Убрать"},
         {"ko","삭제"},
         {"fr","Suprimer"},
-		{"jp", "移動"}
+		{"jp", "削除"}
 	};
 
 	public static Dictionary<string,string> sent = new Dictionary<string,string>{

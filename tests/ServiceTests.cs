@@ -22,12 +22,13 @@ public class ServiceTests
         play.Do("wait 8");
     }
 
-    /// <summary>A Facebook graph file with the player and six friends, named by FACEBOOK_GRAPH.</summary>
-    static string WriteGraph()
+    /// <summary>A Facebook graph file with the player and six friends (or more), named by FACEBOOK_GRAPH;
+    /// the photos are the file itself unless another is named.</summary>
+    static string WriteGraph(int count = 6, string photoPath = null)
     {
         var path = Path.Combine(Path.GetTempPath(), "graph-" + Guid.NewGuid().ToString("N") + ".json");
-        var photo = "file://" + path;
-        var friends = string.Join(",", new[] { "Ana", "Bo", "Cy", "Di", "Ed", "Flo" }.Select((n, i) =>
+        var photo = "file://" + (photoPath ?? path);
+        var friends = string.Join(",", new[] { "Ana", "Bo", "Cy", "Di", "Ed", "Flo" }.Concat(Enumerable.Range(6, count - 6).Select(i => "Friend" + i)).Select((n, i) =>
             "{\"id\":\"f" + i + "\",\"name\":\"" + n + "\",\"picture\":{\"data\":{\"url\":\"" + photo + "\"}}}"));
         File.WriteAllText(path, "{\"me\":{\"id\":\"1001\",\"name\":\"Robin Fairweather\",\"picture\":{\"data\":{\"url\":\"" + photo + "\"}}}," +
             "\"me/invitable_friends\":{\"data\":[" + friends + "]}}");
@@ -128,6 +129,44 @@ public class ServiceTests
     }
 
     [Fact]
+    public void APhotoThatFailsToDownloadIsTriedAgainAndDrawnCentredInItsFrame()
+    {
+        var photo = Path.Combine(Path.GetTempPath(), "photo-" + Guid.NewGuid().ToString("N") + ".png");
+        var graph = WriteGraph(6, photo);
+        try
+        {
+            using (var play = new Play())
+            {
+                play.Do("click FaceBookLoginBtn", "frames 3", "click ShopBtn", "frames 2");
+                Assert.DoesNotContain("fbPhotoItem", play.Screen());
+                File.WriteAllText(photo, "");
+                play.Do("click ShopView/ViewObject/CloseBtn", "frames 2");
+                Assert.True(play.Shows("FaceBookInfoBtn"));
+                play.Do("click ShopBtn", "frames 2");
+                Assert.Contains("fbPhotoItem: [image: sprite]", play.Screen());
+                var frame = new Texture2D(8, 8);
+                var top = new Texture2D(2, 2);
+                for (int i = 0; i < 64; i++) frame.SetPixel(i % 8, i / 8, Color.black);
+                for (int i = 0; i < 4; i++) top.SetPixel(i % 2, i / 2, Color.red);
+                var views = EngineLoop.SceneObjects.ToArray();
+                foreach (var drawn in new[] { views.SelectMany(g => g.GetComponents<MainMenu>()).Single().CreateMyPhotoTexture(frame, top),
+                    views.SelectMany(g => g.GetComponents<SkinMenu>()).Single().CreateMyPhotoTexture(frame, top) })
+                {
+                    Assert.Equal(Color.red, drawn.GetPixel(5, 3));
+                    Assert.Equal(Color.black, drawn.GetPixel(5, 0));
+                    Assert.Equal(Color.black, drawn.GetPixel(7, 3));
+                }
+            }
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("FACEBOOK_GRAPH", null);
+            File.Delete(graph);
+            File.Delete(photo);
+        }
+    }
+
+    [Fact]
     public void FacebookLoginWithoutAnAccountIsCancelled()
     {
         using (var play = new Play())
@@ -167,6 +206,32 @@ public class ServiceTests
                 Assert.Equal(4, EngineLoop.SceneObjects.Count(g => g.name == "FriendItem(Clone)" && g.activeInHierarchy && g.GetComponent<ChallengeFriendsItem>().isShow));
                 var home = play.Do("click ChallengeFriendsView/ViewObject/CloseBtn", "frames 3", "screen");
                 foreach (var photo in new[] { "photoOne", "photoTwo", "photoThree" }) Assert.Contains(photo + ": [image: sprite]", home);
+            }
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("FACEBOOK_GRAPH", null);
+            File.Delete(graph);
+        }
+    }
+
+    [Fact]
+    public void ChallengeRewardStopsAt400AndFallsOnlyBelowItsCap()
+    {
+        var graph = WriteGraph(45);
+        try
+        {
+            using (var play = new Play())
+            {
+                play.Do("click FaceBookLoginBtn", "frames 3");
+                play.Restart();
+                play.Do("click ChallengeFriendsBtn", "frames 3");
+                Assert.Equal("+400", play.Text("CoinValue"));
+                play.Do("click RemoveBtn#1", "frames 1");
+                Assert.Equal("+400", play.Text("CoinValue"));
+                play.Do("click SelectAllBtn", "click UnSelectAllBtn", "frames 1");
+                Assert.Equal("", play.Text("CoinValue"));
+                Assert.DoesNotContain("[exception]", play.Log);
             }
         }
         finally
