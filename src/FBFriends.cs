@@ -12,6 +12,11 @@ public class FBFriends : MonoBehaviour
 
     private bool isLoginSuccess = false;
 
+    /// <summary>
+    /// Set once this run's friend list has arrived, even an empty one.
+    /// </summary>
+    private bool isFriendsLoaded = false;
+
     public static void LoadFriendsFromCache()
     {
         myFriends = new List<FriendData>();
@@ -141,8 +146,9 @@ public class FBFriends : MonoBehaviour
             GameData.LocalPlayerAvatorId = -1;
 
             // The friend cache checked here may come from an earlier run, so login can finish
-            // before the new friend list arrives.
-            if (PlayerPrefs.GetString("friends", string.Empty).Length > 0 && !isLoginSuccess)
+            // before the new friend list arrives; with no cache it waits for the list, even an
+            // empty one.
+            if ((PlayerPrefs.GetString("friends", string.Empty).Length > 0 || isFriendsLoaded) && !isLoginSuccess)
             {
                 LoginSucess();
             }
@@ -199,12 +205,13 @@ public class FBFriends : MonoBehaviour
             }
             // The trailing comma leaves an empty last piece, which LoadFriendsFromCache skips.
             PlayerPrefs.SetString("friends", sb+"");
+        }
+        isFriendsLoaded = true;
 
-            // Login finishes here only if the profile callback has already stored a picture URL.
-            if (GameData.MyFBImage.Length > 0 && !isLoginSuccess)
-            {
-                LoginSucess();
-            }
+        // Login finishes here only if the profile callback has already stored a picture URL.
+        if (GameData.MyFBImage.Length > 0 && !isLoginSuccess)
+        {
+            LoginSucess();
         }
     }
 }

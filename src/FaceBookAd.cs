@@ -116,7 +116,7 @@ public class FaceBookAd : IAdMgr
             return;
         _adLoadedNotShow = true;
 
-        _interstitialAd = new InterstitialAd(pId);
+        var interstitialAd = _interstitialAd = new InterstitialAd(pId);
         _interstitialAd.SetHandler(_eventHandler);
         _interstitialAd.InterstitialAdDidLoad = delegate
         {
@@ -140,11 +140,15 @@ public class FaceBookAd : IAdMgr
             Debug.Log("Interstitial ad clicked.");
         };
         _interstitialAd.interstitialAdDidClose = delegate {
-            // OnAdClosed fires before the ad is disposed and the field cleared.
+            // OnAdClosed fires before the closed ad is disposed. The field is cleared only while it
+            // still holds that ad, not a newer one loading.
             if (OnAdClosed != null) OnAdClosed.Invoke();
-                _interstitialAd.Dispose();
-                _interstitialAd = null;
-                _adLoadedNotShow = false;
+                interstitialAd.Dispose();
+                if (_interstitialAd == interstitialAd)
+                {
+                    _interstitialAd = null;
+                    _adLoadedNotShow = false;
+                }
         };
 
         // Initiate a request to load an ad.

@@ -100,12 +100,16 @@ public class FacebookNativeView : BaseUiView
     }
 
     /// <summary>
-    /// Shows the panel one second after the results event, not at once.
+    /// Shows the panel one second after the results event, not at once, unless the results screen
+    /// has closed by then.
     /// </summary>
     private IEnumerator ShowResultView()
     {
         yield return new WaitForSeconds(1f);
-        Show();
+        if (_isInGameOver)
+        {
+            Show();
+        }
     }
 
     /// <summary>
@@ -139,6 +143,10 @@ public class FacebookNativeView : BaseUiView
             return;
         }
 
+        if (_nativeAd != null)
+        {
+            _nativeAd.Dispose();
+        }
         _nativeAd = new NativeAd("YOUR_FACEBOOK_PLACEMENT_ID");
 
         if (_nativeAdListener)
@@ -167,14 +175,15 @@ public class FacebookNativeView : BaseUiView
     }
 
     /// <summary>
-    /// If no callback has cleared _isLoading within 3 seconds, the load counts as failed and a
-    /// Mobvista load starts.
+    /// If no callback has cleared _isLoading within 3 seconds and no newer load has started, the
+    /// load counts as failed and a Mobvista load starts.
     /// </summary>
     private IEnumerator FacebookNativeAdTimeOut()
     {
+        var nativeAd = _nativeAd;
         yield return new WaitForSeconds(3f);
 
-        if (_isLoading)
+        if (_isLoading && nativeAd == _nativeAd)
         {
             Debug.Log("FacebookNativeView FacebookNativeAdTimeOut");
             FacebookNativeAdDidLoadFail("timeout");
@@ -248,8 +257,8 @@ public class FacebookNativeView : BaseUiView
     }
 
     /// <summary>
-    /// Disposing also clears _isLoading, so the LoadNativeAd call at the end starts a new request
-    /// unless ads are off or an ad is waiting.
+    /// Disposing also clears _isLoading and the Facebook ready flag, so the LoadNativeAd call at
+    /// the end starts a new request unless ads are off or a Mobvista ad is waiting.
     /// </summary>
     private void HideNativeAd()
     {
@@ -259,6 +268,7 @@ public class FacebookNativeView : BaseUiView
         if (_nativeAd != null)
         {
             _isLoading = false;
+            _faceBookNativeAdLoadedNotShow = false;
             _nativeAd.Dispose();
             _nativeAd = null;
         }
@@ -311,13 +321,13 @@ public class FacebookNativeView : BaseUiView
     /// </summary>
     void callback_android_data(string json)
     {
-        _mvNativeAdLoadedNotShow = true;
-
         Debug.Log("FacebookNativeView mv load success");
         MVCampaignArrayWrapper wrapper = JsonUtility.FromJson<MVCampaignArrayWrapper>(json);
         MVCampaign[]  campaignList = wrapper.objects;
+        // Ready only with a campaign; an empty list leaves the next load free to run.
         if (campaignList.Length > 0)
         {
+            _mvNativeAdLoadedNotShow = true;
             campaign = campaignList[0];
             CoverImage.sprite = null;
             IconImage.sprite = null;
@@ -356,6 +366,7 @@ public class FacebookNativeView : BaseUiView
 
         yield return www;
         CoverImage.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0, 0));
+        www.Dispose();
     }
 
     private IEnumerator LoadAdIcon(string url)
@@ -364,6 +375,7 @@ public class FacebookNativeView : BaseUiView
 
         yield return www;
         IconImage.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0, 0));
+        www.Dispose();
     }
 
 	/// <summary>
@@ -412,19 +424,27 @@ public class FacebookNativeView : BaseUiView
 
     /// <summary>
     /// Waits one frame, then polls every frame until the SDK has set the cover image and then the
-    /// icon. There is no time limit.
+    /// icon. There is no time limit, but polling ends once Hide has disposed the ad.
     /// </summary>
     private IEnumerator SetNativeAdProcess()
     {
         yield return null;
-        while (_nativeAd.CoverImage == null)
+        while (_nativeAd != null && _nativeAd.CoverImage == null)
         {
             yield return null;
         }
+        if (_nativeAd == null)
+        {
+            yield break;
+        }
         CoverImage.overrideSprite = _nativeAd.CoverImage;
-        while (_nativeAd.IconImage == null)
+        while (_nativeAd != null && _nativeAd.IconImage == null)
         {
             yield return null;
+        }
+        if (_nativeAd == null)
+        {
+            yield break;
         }
         IconImage.overrideSprite = _nativeAd.IconImage;
     }

@@ -163,7 +163,11 @@ public class MainFacebookNativeView : BaseUiView
         AdContent.text = _nativeAd.Body;
 
         //广告已经加载结束了。
-        Show();
+        // Shown at once only on the results screen; during a game it waits for the game's end.
+        if (_isInGameOver)
+        {
+            Show();
+        }
     }
 
     IEnumerator SetNativeAdProcess()
@@ -181,6 +185,7 @@ public class MainFacebookNativeView : BaseUiView
 
     void OnStartGame(IEventData obj)
     {
+        _isInGameOver = false;
         LoadNativeAd();
     }
 }

@@ -40,6 +40,7 @@ public static class RemoteConfig {
         WWW NewUrl = new WWW("http://remote-config.example/api.php/index/config/appid/46");
         yield return NewUrl;
         string configStr = NewUrl.text;
+        NewUrl.Dispose();
         Debug.Log(configStr);
         try {
             JSONNode jsonConfig = JSONNode.Parse(configStr);
@@ -47,7 +48,7 @@ public static class RemoteConfig {
             // Only a value of exactly 1 turns a switch on; anything else leaves it off.
             OpenRatingGuide = val == _OpenValue ? true : false;
             MissNativeClick = jsonConfig[_MissNativeClickKey].AsInt;
-            MissNativeClick = jsonConfig[_MissNativeClickKey].AsInt;
+            MVMissNativeClick = jsonConfig[_MVMissNativeClickKey].AsInt;
             GameData.Invite = jsonConfig[_Invite].AsInt == _OpenValue ? true : false;
             GameData.RestartMC = jsonConfig[_restartmc].AsInt == _OpenValue ? true : false;
             Debug.Log("missclicl:"+MissNativeClick);

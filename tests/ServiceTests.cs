@@ -28,7 +28,7 @@ public class ServiceTests
     {
         var path = Path.Combine(Path.GetTempPath(), "graph-" + Guid.NewGuid().ToString("N") + ".json");
         var photo = "file://" + (photoPath ?? path);
-        var friends = string.Join(",", new[] { "Ana", "Bo", "Cy", "Di", "Ed", "Flo" }.Concat(Enumerable.Range(6, count - 6).Select(i => "Friend" + i)).Select((n, i) =>
+        var friends = string.Join(",", new[] { "Ana", "Bo", "Cy", "Di", "Ed", "Flo" }.Concat(Enumerable.Range(6, Math.Max(0, count - 6)).Select(i => "Friend" + i)).Take(count).Select((n, i) =>
             "{\"id\":\"f" + i + "\",\"name\":\"" + n + "\",\"picture\":{\"data\":{\"url\":\"" + photo + "\"}}}"));
         File.WriteAllText(path, "{\"me\":{\"id\":\"1001\",\"name\":\"Robin Fairweather\",\"picture\":{\"data\":{\"url\":\"" + photo + "\"}}}," +
             "\"me/invitable_friends\":{\"data\":[" + friends + "]}}");
@@ -58,6 +58,9 @@ public class ServiceTests
     {
         using (var play = new Play())
         {
+            // The menu's native ad waits for the game's end.
+            play.Do("frames 60");
+            Assert.DoesNotContain("Main Facebook Native Ad Show", play.Log);
             Round(play);
             Assert.Contains("[ad] interstitial", play.Log);
             Assert.Contains("CoverImage: [image: native-cover]", play.Screen());
@@ -167,6 +170,26 @@ public class ServiceTests
     }
 
     [Fact]
+    public void FacebookLoginWithNoFriendsStillEnds()
+    {
+        var graph = WriteGraph(0);
+        try
+        {
+            using (var play = new Play())
+            {
+                play.Do("click FaceBookLoginBtn", "frames 3");
+                Assert.Equal(30, GameData.Coins);
+                Assert.False(play.Shows("FaceBookLoginBtn"));
+            }
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("FACEBOOK_GRAPH", null);
+            File.Delete(graph);
+        }
+    }
+
+    [Fact]
     public void FacebookLoginWithoutAnAccountIsCancelled()
     {
         using (var play = new Play())
@@ -259,7 +282,7 @@ public class ServiceTests
             {
                 var buffer = new byte[4096];
                 stream.Read(buffer, 0, buffer.Length);
-                var body = "{\"comments\":0,\"invite\":0,\"restartmc\":1,\"efbnpr\":3}";
+                var body = "{\"comments\":0,\"invite\":0,\"restartmc\":1,\"efbnpr\":3,\"emvnpr\":2}";
                 var reply = "HTTP/1.1 200 OK\r\nContent-Type: application/json\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n" + body;
                 stream.Write(Encoding.ASCII.GetBytes(reply));
             }
@@ -275,6 +298,7 @@ public class ServiceTests
                 Assert.False(GameData.Invite);
                 Assert.True(GameData.RestartMC);
                 Assert.Equal(3, RemoteConfig.MissNativeClick);
+                Assert.Equal(2, RemoteConfig.MVMissNativeClick);
             }
         }
         finally
