@@ -36,6 +36,22 @@ public class ServiceTests
         return path;
     }
 
+    /// <summary>Plays with a graph file from WriteGraph, and removes the file and the photo afterwards.</summary>
+    static void PlayWithGraph(int count, string photoPath, Action<Play> steps)
+    {
+        var graph = WriteGraph(count, photoPath);
+        try
+        {
+            using (var play = new Play()) steps(play);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("FACEBOOK_GRAPH", null);
+            File.Delete(graph);
+            if (photoPath != null) File.Delete(photoPath);
+        }
+    }
+
     [Fact]
     public void ResultAdButtonPaysItsRewardAndRestartWithAVideoDoublesTheRoundOnce()
     {
@@ -103,90 +119,62 @@ public class ServiceTests
     [Fact]
     public void FacebookLoginPaysShowsTheNameNamesTheBotsAndCachesTheFriends()
     {
-        var graph = WriteGraph();
-        try
+        PlayWithGraph(6, null, play =>
         {
-            using (var play = new Play())
-            {
-                play.Do("click FaceBookLoginBtn", "frames 3");
-                Assert.Equal(30, GameData.Coins);
-                Assert.Equal("Robin F...", play.Text("MeNameText"));
-                Assert.False(play.Shows("FaceBookLoginBtn"));
-                play.Do("click ShopBtn", "frames 2");
-                Assert.Contains("fbPhotoItem: [image: sprite]", play.Screen());
-                play.Do("click ShopView/ViewObject/CloseBtn", "frames 2");
-                play.Do("click StartGameBtn", "frames 2");
-                var names = Enumerable.Range(1, Settings.ScorePanelsCount).Select(i => play.Text("ScoreValueText" + i)).ToList();
-                var bots = Play.GameField<Player[]>("Players").Where(p => p != null && !p.IsLocal).Select(p => p.Name).ToList();
-                Assert.Contains(bots, n => new[] { "Ana", "Bo", "Cy", "Di", "Ed", "Flo" }.Contains(n));
-                Environment.SetEnvironmentVariable("FACEBOOK_GRAPH", null);
-                play.Restart();
-                Assert.Equal(6, FBFriends.myFriends.Count);
-            }
-        }
-        finally
-        {
+            play.Do("click FaceBookLoginBtn", "frames 3");
+            Assert.Equal(30, GameData.Coins);
+            Assert.Equal("Robin F...", play.Text("MeNameText"));
+            Assert.False(play.Shows("FaceBookLoginBtn"));
+            play.Do("click ShopBtn", "frames 2");
+            Assert.Contains("fbPhotoItem: [image: sprite]", play.Screen());
+            play.Do("click ShopView/ViewObject/CloseBtn", "frames 2");
+            play.Do("click StartGameBtn", "frames 2");
+            var names = Enumerable.Range(1, Settings.ScorePanelsCount).Select(i => play.Text("ScoreValueText" + i)).ToList();
+            var bots = Play.GameField<Player[]>("Players").Where(p => p != null && !p.IsLocal).Select(p => p.Name).ToList();
+            Assert.Contains(bots, n => new[] { "Ana", "Bo", "Cy", "Di", "Ed", "Flo" }.Contains(n));
             Environment.SetEnvironmentVariable("FACEBOOK_GRAPH", null);
-            File.Delete(graph);
-        }
+            play.Restart();
+            Assert.Equal(6, FBFriends.myFriends.Count);
+        });
     }
 
     [Fact]
     public void APhotoThatFailsToDownloadIsTriedAgainAndDrawnCentredInItsFrame()
     {
         var photo = Path.Combine(Path.GetTempPath(), "photo-" + Guid.NewGuid().ToString("N") + ".png");
-        var graph = WriteGraph(6, photo);
-        try
+        PlayWithGraph(6, photo, play =>
         {
-            using (var play = new Play())
+            play.Do("click FaceBookLoginBtn", "frames 3", "click ShopBtn", "frames 2");
+            Assert.DoesNotContain("fbPhotoItem", play.Screen());
+            File.WriteAllText(photo, "");
+            play.Do("click ShopView/ViewObject/CloseBtn", "frames 2");
+            Assert.True(play.Shows("FaceBookInfoBtn"));
+            play.Do("click ShopBtn", "frames 2");
+            Assert.Contains("fbPhotoItem: [image: sprite]", play.Screen());
+            var frame = new Texture2D(8, 8);
+            var top = new Texture2D(2, 2);
+            for (int i = 0; i < 64; i++) frame.SetPixel(i % 8, i / 8, Color.black);
+            for (int i = 0; i < 4; i++) top.SetPixel(i % 2, i / 2, Color.red);
+            var views = EngineLoop.SceneObjects.ToArray();
+            foreach (var drawn in new[] { views.SelectMany(g => g.GetComponents<MainMenu>()).Single().CreateMyPhotoTexture(frame, top),
+                views.SelectMany(g => g.GetComponents<SkinMenu>()).Single().CreateMyPhotoTexture(frame, top) })
             {
-                play.Do("click FaceBookLoginBtn", "frames 3", "click ShopBtn", "frames 2");
-                Assert.DoesNotContain("fbPhotoItem", play.Screen());
-                File.WriteAllText(photo, "");
-                play.Do("click ShopView/ViewObject/CloseBtn", "frames 2");
-                Assert.True(play.Shows("FaceBookInfoBtn"));
-                play.Do("click ShopBtn", "frames 2");
-                Assert.Contains("fbPhotoItem: [image: sprite]", play.Screen());
-                var frame = new Texture2D(8, 8);
-                var top = new Texture2D(2, 2);
-                for (int i = 0; i < 64; i++) frame.SetPixel(i % 8, i / 8, Color.black);
-                for (int i = 0; i < 4; i++) top.SetPixel(i % 2, i / 2, Color.red);
-                var views = EngineLoop.SceneObjects.ToArray();
-                foreach (var drawn in new[] { views.SelectMany(g => g.GetComponents<MainMenu>()).Single().CreateMyPhotoTexture(frame, top),
-                    views.SelectMany(g => g.GetComponents<SkinMenu>()).Single().CreateMyPhotoTexture(frame, top) })
-                {
-                    Assert.Equal(Color.red, drawn.GetPixel(5, 3));
-                    Assert.Equal(Color.black, drawn.GetPixel(5, 0));
-                    Assert.Equal(Color.black, drawn.GetPixel(7, 3));
-                }
+                Assert.Equal(Color.red, drawn.GetPixel(5, 3));
+                Assert.Equal(Color.black, drawn.GetPixel(5, 0));
+                Assert.Equal(Color.black, drawn.GetPixel(7, 3));
             }
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("FACEBOOK_GRAPH", null);
-            File.Delete(graph);
-            File.Delete(photo);
-        }
+        });
     }
 
     [Fact]
     public void FacebookLoginWithNoFriendsStillEnds()
     {
-        var graph = WriteGraph(0);
-        try
+        PlayWithGraph(0, null, play =>
         {
-            using (var play = new Play())
-            {
-                play.Do("click FaceBookLoginBtn", "frames 3");
-                Assert.Equal(30, GameData.Coins);
-                Assert.False(play.Shows("FaceBookLoginBtn"));
-            }
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("FACEBOOK_GRAPH", null);
-            File.Delete(graph);
-        }
+            play.Do("click FaceBookLoginBtn", "frames 3");
+            Assert.Equal(30, GameData.Coins);
+            Assert.False(play.Shows("FaceBookLoginBtn"));
+        });
     }
 
     [Fact]
@@ -204,64 +192,46 @@ public class ServiceTests
     [Fact]
     public void ChallengeFriendsRewardsTheChosenFriendsAndCoolsThemDown()
     {
-        var graph = WriteGraph();
-        try
+        PlayWithGraph(6, null, play =>
         {
-            using (var play = new Play())
-            {
-                play.Do("click FaceBookLoginBtn", "frames 3");
-                play.Restart();
-                play.Do("click ChallengeFriendsBtn", "frames 3");
-                Assert.Equal("+60", play.Text("CoinValue"));
-                play.Do("click RemoveBtn#1", "frames 1");
-                Assert.Equal("+50", play.Text("CoinValue"));
-                play.Do("click SelectAllBtn", "frames 1");
-                Assert.Equal("+60", play.Text("CoinValue"));
-                play.Do("click UnSelectAllBtn", "frames 1");
-                Assert.Equal("", play.Text("CoinValue"));
-                play.Do("click SelectBtn#1", "click SelectBtn#2", "frames 1");
-                Assert.Equal("+20", play.Text("CoinValue"));
-                int coins = GameData.Coins;
-                play.Do("click InviteFriendBtn", "frames 3");
-                Assert.Contains("[facebook request] I Just got 25.6% points! Can you beat it? to f0,f2", play.Log);
-                Assert.Equal(coins + 20, GameData.Coins);
-                play.Do("click ChallengeFriendsBtn", "frames 3");
-                Assert.Equal(4, EngineLoop.SceneObjects.Count(g => g.name == "FriendItem(Clone)" && g.activeInHierarchy && g.GetComponent<ChallengeFriendsItem>().isShow));
-                var home = play.Do("click ChallengeFriendsView/ViewObject/CloseBtn", "frames 3", "screen");
-                foreach (var photo in new[] { "photoOne", "photoTwo", "photoThree" }) Assert.Contains(photo + ": [image: sprite]", home);
-            }
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("FACEBOOK_GRAPH", null);
-            File.Delete(graph);
-        }
+            play.Do("click FaceBookLoginBtn", "frames 3");
+            play.Restart();
+            play.Do("click ChallengeFriendsBtn", "frames 3");
+            Assert.Equal("+60", play.Text("CoinValue"));
+            play.Do("click RemoveBtn#1", "frames 1");
+            Assert.Equal("+50", play.Text("CoinValue"));
+            play.Do("click SelectAllBtn", "frames 1");
+            Assert.Equal("+60", play.Text("CoinValue"));
+            play.Do("click UnSelectAllBtn", "frames 1");
+            Assert.Equal("", play.Text("CoinValue"));
+            play.Do("click SelectBtn#1", "click SelectBtn#2", "frames 1");
+            Assert.Equal("+20", play.Text("CoinValue"));
+            int coins = GameData.Coins;
+            play.Do("click InviteFriendBtn", "frames 3");
+            Assert.Contains("[facebook request] I Just got 25.6% points! Can you beat it? to f0,f2", play.Log);
+            Assert.Equal(coins + 20, GameData.Coins);
+            play.Do("click ChallengeFriendsBtn", "frames 3");
+            Assert.Equal(4, EngineLoop.SceneObjects.Count(g => g.name == "FriendItem(Clone)" && g.activeInHierarchy && g.GetComponent<ChallengeFriendsItem>().isShow));
+            var home = play.Do("click ChallengeFriendsView/ViewObject/CloseBtn", "frames 3", "screen");
+            foreach (var photo in new[] { "photoOne", "photoTwo", "photoThree" }) Assert.Contains(photo + ": [image: sprite]", home);
+        });
     }
 
     [Fact]
     public void ChallengeRewardStopsAt400AndFallsOnlyBelowItsCap()
     {
-        var graph = WriteGraph(45);
-        try
+        PlayWithGraph(45, null, play =>
         {
-            using (var play = new Play())
-            {
-                play.Do("click FaceBookLoginBtn", "frames 3");
-                play.Restart();
-                play.Do("click ChallengeFriendsBtn", "frames 3");
-                Assert.Equal("+400", play.Text("CoinValue"));
-                play.Do("click RemoveBtn#1", "frames 1");
-                Assert.Equal("+400", play.Text("CoinValue"));
-                play.Do("click SelectAllBtn", "click UnSelectAllBtn", "frames 1");
-                Assert.Equal("", play.Text("CoinValue"));
-                Assert.DoesNotContain("[exception]", play.Log);
-            }
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("FACEBOOK_GRAPH", null);
-            File.Delete(graph);
-        }
+            play.Do("click FaceBookLoginBtn", "frames 3");
+            play.Restart();
+            play.Do("click ChallengeFriendsBtn", "frames 3");
+            Assert.Equal("+400", play.Text("CoinValue"));
+            play.Do("click RemoveBtn#1", "frames 1");
+            Assert.Equal("+400", play.Text("CoinValue"));
+            play.Do("click SelectAllBtn", "click UnSelectAllBtn", "frames 1");
+            Assert.Equal("", play.Text("CoinValue"));
+            Assert.DoesNotContain("[exception]", play.Log);
+        });
     }
 
     [Fact]
