@@ -116,7 +116,8 @@ public class FaceBookAd : IAdMgr
             return;
         _adLoadedNotShow = true;
 
-        var interstitialAd = _interstitialAd = new InterstitialAd(pId);
+        _interstitialAd = new InterstitialAd(pId);
+        var interstitialAd = _interstitialAd;
         _interstitialAd.SetHandler(_eventHandler);
         _interstitialAd.InterstitialAdDidLoad = delegate
         {

@@ -19,7 +19,8 @@ public static class IdUtils
 
         if (result < 0)
         {
-            // int.MinValue has no positive counterpart (Math.Abs would throw): it becomes int.MaxValue.
+            // int.MinValue has no positive counterpart (Math.Abs would throw), so it becomes
+            // int.MaxValue.
             result = result == int.MinValue ? int.MaxValue : Math.Abs(result);
         }
         return result;
