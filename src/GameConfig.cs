@@ -3,9 +3,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 
 /// <summary>
-/// Fixed tuning values and lookup tables. Several table entries reuse unrelated constants only for
-/// their number, so changing ItemMaxLv, RewardCoin, RankCount or InviteFriendsMaxReward also
-/// changes those entries.
+/// Fixed tuning values and lookup tables.
 /// </summary>
 public static class GameConfig
 {
@@ -66,14 +64,11 @@ public static class GameConfig
     public const int ItemGameTime = 180;
 
     public const int AutoRespawnTime = 5;
-    /// <summary>
-    /// RankCount (200) is also reused below as a coin reward and as a coin requirement.
-    /// </summary>
     public const int RankCount = 200;
     public const int ShowRankCnt = 30;
 
     /// <summary>
-    /// Item levels run from 1 to 10. ItemMaxLv is also reused as the number 10 in the tables below.
+    /// Item levels run from 1 to 10.
     /// </summary>
     public const int ItemInitLv = 1;
     public const int ItemMaxLv = 10;
@@ -116,8 +111,7 @@ public static class GameConfig
 
     /// <summary>
     /// Skin id to price. Ids 4 to 14 cost 3000 and ids 15 to 34 cost 5000. Ids outside 4 to 34 have
-    /// no entry, so the indexer throws KeyNotFoundException for them. The ItemMaxLv key is 10 and
-    /// fills the gap between 9 and 11.
+    /// no entry, so the indexer throws KeyNotFoundException for them.
     /// </summary>
     public static Dictionary<int, int> SkinCostMap = new Dictionary<int, int>()
     {
@@ -127,7 +121,7 @@ public static class GameConfig
         {7, 3000},
         {8, 3000},
         {9, 3000},
-        {ItemMaxLv, 3000},
+        {10, 3000},
         {11, 3000},
         {12, 3000},
         {13, 3000},
@@ -202,7 +196,7 @@ public static class GameConfig
     /// <summary>
     /// Score tiers per mode, with Require ascending in each list. Infinite and LimitTime share the
     /// same tiers: 5 gives 50, 10 gives 60, 20 gives 70, 30 gives 80, 40 gives 90, 50 gives 100
-    /// (RewardCoin) and 60 gives 120. Only the AchievementIds differ.
+    /// and 60 gives 120. Only the AchievementIds differ.
     /// </summary>
     public static Dictionary<GameType, List<AchievementConfig>> ScoreAchievementMap = new Dictionary<GameType, List<AchievementConfig>>()
     {
@@ -215,7 +209,7 @@ public static class GameConfig
                 },
                 new AchievementConfig()
                 {
-                    Require = ItemMaxLv ,RewardCoin = 60, AchievementId ="CgkIgvX2npQTEAIQAg"
+                    Require = 10 ,RewardCoin = 60, AchievementId ="CgkIgvX2npQTEAIQAg"
                 },
                 new AchievementConfig()
                 {
@@ -231,7 +225,7 @@ public static class GameConfig
                 },
                 new AchievementConfig()
                 {
-                    Require = 50 ,RewardCoin = RewardCoin, AchievementId ="CgkIgvX2npQTEAIQBg"
+                    Require = 50 ,RewardCoin = 100, AchievementId ="CgkIgvX2npQTEAIQBg"
                 },
                 new AchievementConfig()
                 {
@@ -248,7 +242,7 @@ public static class GameConfig
                 },
                 new AchievementConfig()
                 {
-                    Require = ItemMaxLv ,RewardCoin = 60, AchievementId ="CgkIgvX2npQTEAIQCQ"
+                    Require = 10 ,RewardCoin = 60, AchievementId ="CgkIgvX2npQTEAIQCQ"
                 },
                 new AchievementConfig()
                 {
@@ -264,7 +258,7 @@ public static class GameConfig
                 },
                 new AchievementConfig()
                 {
-                    Require = 50 ,RewardCoin = RewardCoin, AchievementId ="CgkIgvX2npQTEAIQDQ"
+                    Require = 50 ,RewardCoin = 100, AchievementId ="CgkIgvX2npQTEAIQDQ"
                 },
                 new AchievementConfig()
                 {
@@ -277,8 +271,8 @@ public static class GameConfig
             {
                 new AchievementConfig()
                 {
-                    // Item mode has no 5 tier. Its list starts at 10 (ItemMaxLv).
-                    Require = ItemMaxLv ,RewardCoin = 60, AchievementId ="CgkIgvX2npQTEAIQEA"
+                    // Item mode has no 5 tier. Its list starts at 10.
+                    Require = 10 ,RewardCoin = 60, AchievementId ="CgkIgvX2npQTEAIQEA"
                 },
                 new AchievementConfig()
                 {
@@ -294,7 +288,7 @@ public static class GameConfig
                 },
                 new AchievementConfig()
                 {
-                    Require = 50 ,RewardCoin = RewardCoin, AchievementId ="CgkIgvX2npQTEAIQFA"
+                    Require = 50 ,RewardCoin = 100, AchievementId ="CgkIgvX2npQTEAIQFA"
                 },
                 new AchievementConfig()
                 {
@@ -306,7 +300,7 @@ public static class GameConfig
 
     /// <summary>
     /// Kill tiers, identical for all three modes except the ids: 5 gives 30, 10 gives 50, 15 gives
-    /// 80, 20 gives 120, 30 gives 150 and 50 gives 200 (RankCount).
+    /// 80, 20 gives 120, 30 gives 150 and 50 gives 200.
     /// </summary>
     public static Dictionary<GameType, List<AchievementConfig>> TotalKillAchievementMap = new Dictionary<GameType, List<AchievementConfig>>()
     {
@@ -319,7 +313,7 @@ public static class GameConfig
                 },
                 new AchievementConfig()
                 {
-                    Require = ItemMaxLv ,RewardCoin = 50, AchievementId ="CgkIgvX2npQTEAIQHQ"
+                    Require = 10 ,RewardCoin = 50, AchievementId ="CgkIgvX2npQTEAIQHQ"
                 },
                 new AchievementConfig()
                 {
@@ -335,7 +329,7 @@ public static class GameConfig
                 },
                 new AchievementConfig()
                 {
-                    Require = 50 ,RewardCoin = RankCount, AchievementId ="CgkIgvX2npQTEAIQIQ"
+                    Require = 50 ,RewardCoin = 200, AchievementId ="CgkIgvX2npQTEAIQIQ"
                 },
             }
         },
@@ -348,7 +342,7 @@ public static class GameConfig
                 },
                 new AchievementConfig()
                 {
-                    Require = ItemMaxLv ,RewardCoin = 50, AchievementId ="CgkIgvX2npQTEAIQFw"
+                    Require = 10 ,RewardCoin = 50, AchievementId ="CgkIgvX2npQTEAIQFw"
                 },
                 new AchievementConfig()
                 {
@@ -364,7 +358,7 @@ public static class GameConfig
                 },
                 new AchievementConfig()
                 {
-                    Require = 50 ,RewardCoin = RankCount, AchievementId ="CgkIgvX2npQTEAIQGw"
+                    Require = 50 ,RewardCoin = 200, AchievementId ="CgkIgvX2npQTEAIQGw"
                 },
             }
         },
@@ -377,7 +371,7 @@ public static class GameConfig
                 },
                 new AchievementConfig()
                 {
-                    Require = ItemMaxLv ,RewardCoin = 50, AchievementId ="CgkIgvX2npQTEAIQKQ"
+                    Require = 10 ,RewardCoin = 50, AchievementId ="CgkIgvX2npQTEAIQKQ"
                 },
                 new AchievementConfig()
                 {
@@ -393,7 +387,7 @@ public static class GameConfig
                 },
                 new AchievementConfig()
                 {
-                    Require = 50 ,RewardCoin = RankCount, AchievementId ="CgkIgvX2npQTEAIQLQ"
+                    Require = 50 ,RewardCoin = 200, AchievementId ="CgkIgvX2npQTEAIQLQ"
                 },
             }
         },
@@ -401,31 +395,28 @@ public static class GameConfig
 
     /// <summary>
     /// Coin tiers require 50, 100, 200, 300, 400 and 500, and reward 10, 30, 50, 100, 200 and 300.
-    /// Several of these come from constants: ItemMaxLv is 10, RewardCoin is 100, RankCount is 200
-    /// and InviteFriendsMaxReward is 400. A const may be referenced before its declaration further
-    /// down.
     /// </summary>
     public static List<AchievementConfig> CoinAchievementList = new List<AchievementConfig>()
     {
         new AchievementConfig()
         {
-            Require = 50 ,RewardCoin = ItemMaxLv, AchievementId ="CgkIgvX2npQTEAIQIg"
+            Require = 50 ,RewardCoin = 10, AchievementId ="CgkIgvX2npQTEAIQIg"
         },
         new AchievementConfig()
         {
-            Require = RewardCoin ,RewardCoin = 30, AchievementId ="CgkIgvX2npQTEAIQIw"
+            Require = 100 ,RewardCoin = 30, AchievementId ="CgkIgvX2npQTEAIQIw"
         },
         new AchievementConfig()
         {
-            Require = RankCount ,RewardCoin = 50, AchievementId ="CgkIgvX2npQTEAIQJA"
+            Require = 200 ,RewardCoin = 50, AchievementId ="CgkIgvX2npQTEAIQJA"
         },
         new AchievementConfig()
         {
-            Require = 300 ,RewardCoin = RewardCoin, AchievementId ="CgkIgvX2npQTEAIQJQ"
+            Require = 300 ,RewardCoin = 100, AchievementId ="CgkIgvX2npQTEAIQJQ"
         },
         new AchievementConfig()
         {
-            Require = InviteFriendsMaxReward ,RewardCoin = RankCount, AchievementId ="CgkIgvX2npQTEAIQJg"
+            Require = 400 ,RewardCoin = 200, AchievementId ="CgkIgvX2npQTEAIQJg"
         },
         new AchievementConfig()
         {
@@ -434,7 +425,7 @@ public static class GameConfig
     };
 
     /// <summary>
-    /// Skin tiers: 3 gives 50, 5 gives 80, 8 gives 150, and 10 (ItemMaxLv) gives 200 (RankCount).
+    /// Skin tiers: 3 gives 50, 5 gives 80, 8 gives 150, and 10 gives 200.
     /// </summary>
     public static List<AchievementConfig> SkinAchievementList = new List<AchievementConfig>()
     {
@@ -452,7 +443,7 @@ public static class GameConfig
         },
         new AchievementConfig()
         {
-            Require = ItemMaxLv ,RewardCoin = RankCount, AchievementId ="CgkIgvX2npQTEAIQMQ"
+            Require = 10 ,RewardCoin = 200, AchievementId ="CgkIgvX2npQTEAIQMQ"
         },
     };
 
@@ -561,9 +552,6 @@ public static class GameConfig
 
     #region MyFriends
 
-    /// <summary>
-    /// Also serves as the 400 requirement of a coin achievement above.
-    /// </summary>
     public const int InviteFriendsMaxReward = 400;
 
     #endregion
