@@ -1845,7 +1845,7 @@ public class Game : MonoBehaviour
 
         switch (ControlType)
         {
-            case (0):
+            case GameConfig.SwipeControl:
                 UISwipeSelected();
                 break;
             case (1):
@@ -1854,10 +1854,10 @@ public class Game : MonoBehaviour
             case (2):
                 UIRightJoystickSelected();
                 break;
-            case (3):
+            case GameConfig.JoyStickLeftControl:
                 UILeftJoystick2Selected();
                 break;
-            case (4):
+            case GameConfig.JoyStickRightControl:
                 UIRightJoystick2Selected();
                 break;
             case _TapControl:
@@ -1887,7 +1887,7 @@ public class Game : MonoBehaviour
 
     public void UISwipeSelected()
     {
-        ControlType = 0;
+        ControlType = GameConfig.SwipeControl;
         SwipeSelectedShow.SetActive(true);
         LeftJoystick2SelectedShow.SetActive(false);
         RightJoystick2SelectedShow.SetActive(false);
@@ -1896,7 +1896,7 @@ public class Game : MonoBehaviour
 
     public void UILeftJoystick2Selected()
     {
-        ControlType = 3;
+        ControlType = GameConfig.JoyStickLeftControl;
 
         SwipeSelectedShow.SetActive(false);
         LeftJoystick2SelectedShow.SetActive(true);
@@ -1906,7 +1906,7 @@ public class Game : MonoBehaviour
 
     public void UIRightJoystick2Selected()
     {
-        ControlType = 4;
+        ControlType = GameConfig.JoyStickRightControl;
 
         SwipeSelectedShow.SetActive(false);
         LeftJoystick2SelectedShow.SetActive(false);
@@ -2403,7 +2403,7 @@ public class Game : MonoBehaviour
     {
         // Respawn countdown for the timed mode. It reports the round result, sends 5, 4, 3, 2, 1
         // and 0 one second apart, then respawns.
-        var leftTime = 5;
+        var leftTime = GameConfig.AutoRespawnTime;
         AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent(EventEnums.LocalPlayerDead,
             CurrentScore, KilledCount, _curGameType));
 
@@ -3600,7 +3600,7 @@ public class Game : MonoBehaviour
         // The local player is always Players[0], with PlayerId 1. Bot k gets PlayerId k + 1 and
         // GroupId equal to that id modulo GroupsCount. SortedPlayers starts in the same order.
         LocalPlayer = new Player();
-        LocalPlayer.PlayerId = 1;
+        LocalPlayer.PlayerId = GameConfig.UserPlayerId;
         Players[0] = LocalPlayer;
         LocalPlayer.IsLocal = true;
         LocalPlayer.NameText = Instantiate(NamePrefab);
@@ -4510,7 +4510,7 @@ public class Game : MonoBehaviour
                 rtHand.anchorMax = new Vector2(1, 0);
                 rtHand.anchoredPosition = new Vector2(-330, 330);
             }
-            else if (ControlType == 3) //Left Joystick2
+            else if (ControlType == GameConfig.JoyStickLeftControl) //Left Joystick2
             {
                 JoystickAnalog.SetActive(true);
                 RectTransform rtHandler = JoystickAnalog.GetComponent<RectTransform>();
@@ -4518,7 +4518,7 @@ public class Game : MonoBehaviour
                 rtHandler.anchorMax = Vector2.zero;
                 rtHandler.anchoredPosition = new Vector2(200, 200);
             }
-            else if (ControlType == 4) //Right Joystick2
+            else if (ControlType == GameConfig.JoyStickRightControl) //Right Joystick2
             {
                 JoystickAnalog.SetActive(true);
                 RectTransform rtHandler = JoystickAnalog.GetComponent<RectTransform>();
@@ -4706,11 +4706,11 @@ public class Game : MonoBehaviour
         // 0 (swipe) and 3 and 4 (analog). 1 and 2 leave the direction at zero.
         plannedDirection = Vector2.zero;
         // 使用虚拟摇杆系列
-        if (ControlType != _TapControl && ControlType > 2 || ControlType == 0)
+        if (ControlType != _TapControl && ControlType > 2 || ControlType == GameConfig.SwipeControl)
         {
             Vector2 joystickDir = new Vector2(0, 1);
             // 虚拟摇杆
-            if (ControlType != 0)
+            if (ControlType != GameConfig.SwipeControl)
             {
                 // 世界坐标转本地坐标
                 RectTransformUtility.ScreenPointToLocalPointInRectangle(this.JoystickAnalogTransform, pos, null, out joystickDir);
@@ -4748,7 +4748,7 @@ public class Game : MonoBehaviour
                 // Swipes shorter than 0.45 world units on both axes are ignored. A swipe starts at
                 // the finger's first point, and the swipe handler moves startPos to the last
                 // accepted point, so each direction is measured from there.
-                if (ControlType == 0)
+                if (ControlType == GameConfig.SwipeControl)
                 {
                     // 防止出现滑动方向歪歪
                     float threshold = 0.45f;
@@ -4816,7 +4816,7 @@ public class Game : MonoBehaviour
     private void EasyTouchOnOnSwipeEnd(Gesture gesture)
     {
         // 虚拟摇杆回位
-        if (ControlType == 3 || ControlType == 4)
+        if (ControlType == GameConfig.JoyStickLeftControl || ControlType == GameConfig.JoyStickRightControl)
         {
             JoystickHandlerTransform.anchoredPosition = Vector2.zero;
         }

@@ -37,8 +37,7 @@ public static class GameData
             }
             else
             {
-                // With no stored value the control type reads as 3.
-                return 3;
+                return GameConfig.JoyStickLeftControl;
             }
         }
     }

@@ -141,7 +141,7 @@ public class ItemConfig
             CanUpgrade = true,
             Desc = GameData.LangGetTwiceLargerInSize,
             LevelAddDuration = 0.5f,
-            MaxLv = 10,
+            MaxLv = GameConfig.ItemMaxLv,
             InitCost = 1000,
             LvAddCost = 500,
         },
@@ -151,7 +151,7 @@ public class ItemConfig
             CanUpgrade = true,
             Desc = GameData.LangSpeedUpTheMovement,
             LevelAddDuration = 0.5f,
-            MaxLv = 10,
+            MaxLv = GameConfig.ItemMaxLv,
             InitCost = 1000,
             LvAddCost = 500,
         },
@@ -161,7 +161,7 @@ public class ItemConfig
             CanUpgrade = true,
             Desc = GameData.LangFreezeSlowDownYourOpponents,
             LevelAddDuration = 0.5f,
-            MaxLv = 10,
+            MaxLv = GameConfig.ItemMaxLv,
             InitCost = 1000,
             LvAddCost = 500,
         },
@@ -171,7 +171,7 @@ public class ItemConfig
             CanUpgrade = true,
             Desc = GameData.LangProtectYouFromAttackForAWhile,
             LevelAddDuration = 0.5f,
-            MaxLv = 10,
+            MaxLv = GameConfig.ItemMaxLv,
             InitCost = 1000,
             LvAddCost = 500,
         },
@@ -181,7 +181,7 @@ public class ItemConfig
             CanUpgrade = true,
             Desc = GameData.LangAttractPropsAround,
             LevelAddDuration = 0.5f,
-            MaxLv = 10,
+            MaxLv = GameConfig.ItemMaxLv,
             InitCost = 1000,
             LvAddCost = 500,
         },
@@ -206,7 +206,7 @@ public class ItemConfig
                 CanUpgrade = true,
                 Desc = GameData.LangGetTwiceLargerInSize,
                 LevelAddDuration = 0.5f,
-                MaxLv = 10,
+                MaxLv = GameConfig.ItemMaxLv,
                 InitCost = 1000,
                 LvAddCost = 500,
             },
@@ -216,7 +216,7 @@ public class ItemConfig
                 CanUpgrade = true,
                 Desc = GameData.LangSpeedUpTheMovement,
                 LevelAddDuration = 0.5f,
-                MaxLv = 10,
+                MaxLv = GameConfig.ItemMaxLv,
                 InitCost = 1000,
                 LvAddCost = 500,
             },
@@ -226,7 +226,7 @@ public class ItemConfig
                 CanUpgrade = true,
                 Desc = GameData.LangFreezeSlowDownYourOpponents,
                 LevelAddDuration = 0.5f,
-                MaxLv = 10,
+                MaxLv = GameConfig.ItemMaxLv,
                 InitCost = 1000,
                 LvAddCost = 500,
             },
@@ -236,7 +236,7 @@ public class ItemConfig
                 CanUpgrade = true,
                 Desc = GameData.LangProtectYouFromAttackForAWhile,
                 LevelAddDuration = 0.5f,
-                MaxLv = 10,
+                MaxLv = GameConfig.ItemMaxLv,
                 InitCost = 1000,
                 LvAddCost = 500,
             },
@@ -246,7 +246,7 @@ public class ItemConfig
                 CanUpgrade = true,
                 Desc = GameData.LangAttractPropsAround,
                 LevelAddDuration = 0.5f,
-                MaxLv = 10,
+                MaxLv = GameConfig.ItemMaxLv,
                 InitCost = 1000,
                 LvAddCost = 500,
             },
@@ -290,7 +290,7 @@ public class ItemUpgradeData
                 continue;
             }
 
-            UpgradMap.Add(config.Id, 1);
+            UpgradMap.Add(config.Id, GameConfig.ItemInitLv);
         }
 
         _serializeMap = new SerializationDictionary<int, int>(UpgradMap);

@@ -36,7 +36,7 @@ public static class ItemMgr {
             }
         }
         _waitOneSec = new WaitForSeconds(1);
-        _refreshWait = new WaitForSeconds(30);
+        _refreshWait = new WaitForSeconds(GameConfig.ItemRefreshInterval);
     }
 
     static void OnItemDestroy(IEventData obj)
@@ -77,11 +77,11 @@ public static class ItemMgr {
             int configCnt = ItemConfig.AllConfigs.Count;
             int dirCnt = ItemConfig.DirArray.Length;
             int dirIndex = 0;
-            int spawnPointNum = Mathf.Min(SpawnPointCnt, 3);
+            int spawnPointNum = Mathf.Min(SpawnPointCnt, GameConfig.ItemSpawnPointNum);
             for (int i = 0; i < spawnPointNum; i++)
             {
                 Vector3 spawnPoint = itemSpawnPoints[i];
-                for (int j = 0; j < 3; j++)
+                for (int j = 0; j < GameConfig.ItemRefreshCnt; j++)
                 {
                     ItemConfig config = ItemConfig.AllConfigs[Random.Range(0, configCnt)];
                     if (dirIndex >= dirCnt)
@@ -102,7 +102,7 @@ public static class ItemMgr {
             //刷新完随机特质
             AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.ItemOccured);
 
-            int leftTime = 30;
+            int leftTime = GameConfig.ItemRefreshInterval;
             while (leftTime > 0)
             {
                 yield return _waitOneSec;

@@ -62,7 +62,7 @@ public class ItemView : MonoBehaviour
             var tarPos = _followTarget.position;
             var dir = (tarPos - pos).normalized;
             // 20 units a second, whatever the frame rate.
-            pos += dir * Time.deltaTime * 20;
+            pos += dir * Time.deltaTime * GameConfig.ItemMagnetSpeed;
             _rigidBody.MovePosition(pos);
         }
         else
@@ -71,7 +71,7 @@ public class ItemView : MonoBehaviour
             pos += _direction * Time.deltaTime * _curConfig.MoveSpeed;
             // z is pinned to -3 only on straight movement. It is not pinned while following a
             // target.
-            pos.z = -3;
+            pos.z = GameConfig.TopZ;
             _rigidBody.MovePosition(pos);
         }
     }
@@ -86,7 +86,7 @@ public class ItemView : MonoBehaviour
         {
             OnHitPlayer(player.CurPlayer);
         }
-        else if(go.tag=="wall")
+        else if(go.tag == GameConfig.WallTag)
         {
             if (OnHitWall != null)
             {
@@ -96,7 +96,7 @@ public class ItemView : MonoBehaviour
             _direction = new Vector3(-_direction.x, -_direction.y);
 
         }
-        else if (go.tag == "magnet" && _followTarget == null)
+        else if (go.tag == GameConfig.MagnetTag && _followTarget == null)
         {
             _followTarget = go.transform;
         }

@@ -301,7 +301,7 @@ public class Player
         int level;
         if (!IsLocal || !GameData.UserItemUpgradeData.UpgradMap.TryGetValue(config.Id, out level))
         {
-            level = 1;
+            level = GameConfig.ItemInitLv;
         }
         float duration = config.Duration + (level - 1) * config.LevelAddDuration;
 

@@ -17,7 +17,7 @@ public class PlayerView : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        if (other.tag == "slowdown")
+        if (other.tag == GameConfig.SlowDownTag)
         {
             var iceArea = other.gameObject.GetComponent<IceArea>();
             // A player is not slowed by its own ice area. Slowdown colliders without an IceArea
@@ -30,7 +30,7 @@ public class PlayerView : MonoBehaviour
             return;
         }
         // Magnet colliders return here so they never reach the ItemView lookup below.
-        if (other.tag == "magnet")
+        if (other.tag == GameConfig.MagnetTag)
         {
             return;
         }
@@ -43,7 +43,7 @@ public class PlayerView : MonoBehaviour
 
     void OnTriggerExit(Collider other)
     {
-        if (other.tag == "slowdown")
+        if (other.tag == GameConfig.SlowDownTag)
         {
             // Only an area that slowed the player on entry lets it go.
             var iceArea = other.gameObject.GetComponent<IceArea>();
