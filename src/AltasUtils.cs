@@ -9,7 +9,6 @@ public class AltasUtils
 	/// <returns>转换后的Sprite</returns>
 	public static Sprite CreateSpriteFromTexture(Texture2D texture) {
 		// Uses the whole texture, with the pivot at its centre (0.5, 0.5).
-		Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.one * 0.50f);
-        return sprite;
+		return Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.one * 0.50f);
 	}
 }

@@ -61,8 +61,8 @@ public class AppMgr : MonoBehaviour
         RemoteConfig.Init();
 
         // Queued, not dispatched: these run from Update once the event manager ticks.
-        Instance.EventMgr.QueueEvent(new ParamEvent<string>((uint) EventEnums.PlayBGM, "bgm"));
-        Instance.EventMgr.QueueSimpleEvent((uint) EventEnums.ShowMainMenu);
+        Instance.EventMgr.QueueEvent(new ParamEvent<string>(EventEnums.PlayBGM, "bgm"));
+        Instance.EventMgr.QueueSimpleEvent(EventEnums.ShowMainMenu);
         Instance.EventMgr.QueueSimpleEvent(EventEnums.SdkSighIn);
 
         InitAppsFlyer();

@@ -12,9 +12,7 @@ public static class DateUtils
     /// <returns></returns>
     public static DateTime UnixStampToDate(double timeStamp)
     {
-        DateTime dtStart = _unixStartTime;
-        DateTime date = dtStart.AddSeconds(timeStamp);
-        return date;
+        return _unixStartTime.AddSeconds(timeStamp);
     }
 
     public static double DateToUnixStamp(DateTime dateTime)
@@ -45,9 +43,8 @@ public static class DateUtils
     /// <returns></returns>
     public static long GetSecondsByCurrentTime()
     {
-        DateTime _unixStartTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-        long timeSecond = (int)(DateTime.UtcNow - _unixStartTime).TotalSeconds;
-        return timeSecond;
+        DateTime unixStartTimeUtc = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+        return (int)(DateTime.UtcNow - unixStartTimeUtc).TotalSeconds;
     }
 
     /// <summary>

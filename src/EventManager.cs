@@ -67,7 +67,7 @@ using UnityEngine;
                     for (int i = 0; i < invokeCount; i++)
                     {
                         //重复检查
-                        if (invokeList[i] == (Delegate) eventHandler)
+                        if (invokeList[i] == eventHandler)
                         {
                             LogUtils.LogWarning(("AddListener-Repeat Event Handler On Event:" + eventType +
                                                 ",Handler:" + eventHandler));
@@ -180,7 +180,7 @@ using UnityEngine;
                 }
                 else
                 {
-                    var i= ListUtils.RemoveFirstMatch(eventListRef, (e) => e.GetEventType() == eventType );
+                    ListUtils.RemoveFirstMatch(eventListRef, (e) => e.GetEventType() == eventType );
                 }
                 success = true;
             }

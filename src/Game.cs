@@ -1303,8 +1303,7 @@ public class Game : MonoBehaviour
         Regex rgRus = new Regex("хуй|бля|пизд|иба|еба|ёба|сука|суки|суку|ебу|охуе|вафл|пидор|пидар|гандон|блять|мудак|шалава|писька|жоп|фак|соси|соска|писос|член|пенис|проститу|сосет|сосёт|пися|мастурб|конч|дроч|гитлер|нацис|нациз|траха|трахн|минет|влагал|вагин|раком|хуесос|секс");
         GroupCollection groupsEng = rg.Match(TestName).Groups;
         GroupCollection groupsRus = rgRus.Match(TestName).Groups;
-        bool isBad = false;
-        if ((groupsEng.Count > 0 && groupsEng[0].Success) || (groupsRus.Count > 0 && groupsRus[0].Success) || isBad)
+        if ((groupsEng.Count > 0 && groupsEng[0].Success) || (groupsRus.Count > 0 && groupsRus[0].Success))
         {
             return string.Empty;
         }
@@ -1366,7 +1365,7 @@ public class Game : MonoBehaviour
             maxPos = 2;
         }
 
-        Point start = (Point)player.MapPosition;
+        Point start = player.MapPosition;
         Point end = start;
 
         /*Trying to get direction*/
@@ -1590,7 +1589,7 @@ public class Game : MonoBehaviour
         {
             return;
         }
-        player.Bot.Waypoints[player.Bot.StepsBuilt++] = (Point)end;
+        player.Bot.Waypoints[player.Bot.StepsBuilt++] = end;
     }
 
     private void ReturnAfterStealing(Player player)
@@ -1621,7 +1620,7 @@ public class Game : MonoBehaviour
         {
             player.Bot.StepsBuilt = 0;
             player.Bot.StepsUsed = 0;
-            Point start = (Point)player.MapPosition;
+            Point start = player.MapPosition;
             if (player.Direction == Vector2.right && start.Y == target.Y && target.X < start.X && start.Y > 0)
             {
                 target.Y--;
@@ -1696,7 +1695,7 @@ public class Game : MonoBehaviour
                     if (addWaypoints)
                     {
                         player.Bot.StepsBuilt = player.Bot.StepsUsed = 0;
-                        Point start = (Point)player.MapPosition;
+                        Point start = player.MapPosition;
                         FindPath(player, start, target);
                         player.Bot.IsRunningAway = true;
                     }
@@ -1743,7 +1742,7 @@ public class Game : MonoBehaviour
         {
             player.Bot.StepsBuilt = 0;
             player.Bot.StepsUsed = 0;
-            Point start = (Point)player.MapPosition;
+            Point start = player.MapPosition;
             if (player.Direction == Vector2.right && start.Y == placeToAttack.Y && placeToAttack.X < start.X && start.Y > 0)
             {
                 placeToAttack.Y--;
@@ -2290,7 +2289,7 @@ public class Game : MonoBehaviour
                 {
                     Place place = Map[tailX, tailY];
 
-                    float prc = (float)i / (float)player.Steps;
+                    float prc = (float)i / player.Steps;
 
                     if (tailX >= _x1 && tailX <= _x2 && tailY >= _y1 && tailY <= _y2)
                     {
@@ -2680,7 +2679,7 @@ public class Game : MonoBehaviour
     public void FindPath(Player player, Point start, Point end)
     {
         // Stores only the destination as the next waypoint.
-        player.Bot.Waypoints[player.Bot.StepsBuilt++] = (Point)end;
+        player.Bot.Waypoints[player.Bot.StepsBuilt++] = end;
     }
 
     private void CreateMap()
@@ -3653,8 +3652,7 @@ public class Game : MonoBehaviour
         // The loaded skin choice is written straight back.
         SaveSkins();
 
-        int conv = 1;
-        PlayerPrefs.SetInt("conv", conv);
+        PlayerPrefs.SetInt("conv", 1);
         int removedAds = GameData.NoAdObsolute;
         if (removedAds == 1)
         {
@@ -5076,7 +5074,7 @@ public class Game : MonoBehaviour
         {
             Sprite image = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), new Vector2(0.5f, 0.5f));
             Sprite imageBg = Resources.Load<Sprite>("photo_60_bg");
-            Players[playerIndex].FaceMaterial.mainTexture = CombineTexture(imageBg.texture, image.texture as Texture2D);
+            Players[playerIndex].FaceMaterial.mainTexture = CombineTexture(imageBg.texture, image.texture);
         }
     }
 

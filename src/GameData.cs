@@ -54,7 +54,7 @@ public static class GameData
                 // that, the id is saved without any event.
                 if (Version != string.Empty)
                 {
-                    AppMgr.Instance.EventMgr.QueueSimpleEvent((uint)EventEnums.ChooseSkinChange);
+                    AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.ChooseSkinChange);
                 }
 
             }
@@ -197,7 +197,7 @@ public static class GameData
             if (value != LocalPlayerName)
             {
                 PlayerPrefs.SetString("LocalPlayerName", value);
-                AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<string>((uint)EventEnums.PlayerNameChange, value));
+                AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<string>(EventEnums.PlayerNameChange, value));
             }
         }
         get
@@ -376,7 +376,7 @@ public static class GameData
             if(originCoins != value)
             {
                 PlayerPrefs.SetInt("Coins", value);
-                AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<int>((uint)EventEnums.CoinNumChange, value));
+                AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<int>(EventEnums.CoinNumChange, value));
             }
             
         }
@@ -402,7 +402,7 @@ public static class GameData
         {
             // UpdateBgmSwitch is raised on every write, even when the value is unchanged.
             PlayerPrefs.SetInt("BgmSwitch", value == true ? TrueValue : FalseValue);
-            AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<bool>((uint)EventEnums.BGMSwitch, value));
+            AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<bool>(EventEnums.BGMSwitch, value));
         }
         get
         {
@@ -423,7 +423,7 @@ public static class GameData
         {
             // As with BgmSwitch, the event is raised on every write.
             PlayerPrefs.SetInt("SoundEffectSwitch", value == true ? TrueValue : FalseValue);
-            AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<bool>((uint)EventEnums.EffectSoundSwitch, value));
+            AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<bool>(EventEnums.EffectSoundSwitch, value));
         }
         get
         {
@@ -449,7 +449,7 @@ public static class GameData
             if(originValue < value)
             {
                 PlayerPrefs.SetFloat("InfiniteBestScore", value);
-                AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent((uint)EventEnums.UserBestScore, new object[] { GameType.Infinite, value, originValue }));
+                AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent(EventEnums.UserBestScore, new object[] { GameType.Infinite, value, originValue }));
             }
         }
         get
@@ -474,7 +474,7 @@ public static class GameData
             if(originValue < value)
             {
                 PlayerPrefs.SetFloat("LimitTimeBestScore", value);
-                AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent((uint)EventEnums.UserBestScore, new object[] { GameType.LimitTime, value, originValue }));
+                AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent(EventEnums.UserBestScore, new object[] { GameType.LimitTime, value, originValue }));
             }
         }
         get
@@ -499,7 +499,7 @@ public static class GameData
             if(originValue < value)
             {
                 PlayerPrefs.SetFloat("ItemGameBestScore", value);
-                AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent((uint)EventEnums.UserBestScore, new object[] { GameType.Item, value, originValue }));
+                AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent(EventEnums.UserBestScore, new object[] { GameType.Item, value, originValue }));
             }
         }
         get
@@ -526,7 +526,7 @@ public static class GameData
             {
                 PlayerPrefs.SetInt("InfiniteTotalKill", value);
 
-                AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent((uint)EventEnums.UserTotalKill, new object[] { GameType.Infinite, value, originValue }));
+                AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent(EventEnums.UserTotalKill, new object[] { GameType.Infinite, value, originValue }));
             }
         }
         get
@@ -552,7 +552,7 @@ public static class GameData
             {
                 PlayerPrefs.SetInt("LimitTimeTotalKill", value);
 
-                AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent((uint)EventEnums.UserTotalKill, new object[] { GameType.LimitTime, value, originValue }));
+                AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent(EventEnums.UserTotalKill, new object[] { GameType.LimitTime, value, originValue }));
             }
         }
         get
@@ -577,7 +577,7 @@ public static class GameData
             if(originValue != value)
             {
                 PlayerPrefs.SetInt("ItemGameTotalKill", value);
-                AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent((uint)EventEnums.UserTotalKill, new object[] { GameType.Item, value, originValue }));
+                AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent(EventEnums.UserTotalKill, new object[] { GameType.Item, value, originValue }));
             }
         }
         get
@@ -602,7 +602,7 @@ public static class GameData
             if(originValue != value)
             {
                 PlayerPrefs.SetInt("GameWinTotalCoin", value);
-                AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent((uint)EventEnums.GameWinTotalCoin, new object[] { value, originValue }));
+                AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent(EventEnums.GameWinTotalCoin, new object[] { value, originValue }));
             }
            
         }
@@ -628,7 +628,7 @@ public static class GameData
             if(originValue != value)
             {
                 PlayerPrefs.SetInt("SkinNum", value);
-                AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent((uint)EventEnums.GetSkinNum, new object[]
+                AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent(EventEnums.GetSkinNum, new object[]
                 {
                     value,
                     originValue,
@@ -849,7 +849,7 @@ public static class GameData
             // flag is written. Setting false stores 0 with no event.
             if(!NoAds && value)
             {
-                AppMgr.Instance.EventMgr.QueueSimpleEvent((uint)EventEnums.RemoveAds);
+                AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.RemoveAds);
             }
 
             PlayerPrefs.SetInt("NoAds", value == true ? TrueValue : FalseValue);
@@ -1019,7 +1019,7 @@ public static class GameData
             if(originalVal != value && value.Length >= 0 && AllowLang.Contains(value))
             {
                 PlayerPrefs.SetString("Lang", value);
-                AppMgr.Instance.EventMgr.TriggerEvent(new SimpleEventData((uint)EventEnums.ChangeLanguage, 0f));
+                AppMgr.Instance.EventMgr.TriggerEvent(new SimpleEventData(EventEnums.ChangeLanguage, 0f));
             }
         }
         get

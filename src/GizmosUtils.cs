@@ -7,16 +7,13 @@ public static class GizmosUtils
     /// </summary>
     public static void DrawRect(float xCenter, float yCenter, float width, float height)
     {
-        var tempX = xCenter;
-        var tempY = yCenter;
-
         var offx = width / 2;
         var offy = height / 2;
 
-        var leftBtm = new Vector3(tempX - offx, 0, tempY - offy);
-        var leftTop = new Vector3(tempX - offx, 0, tempY + offy);
-        var rightTop = new Vector3(tempX + offx, 0, tempY + offy);
-        var rightBtm = new Vector3(tempX + offx, 0, tempY - offy);
+        var leftBtm = new Vector3(xCenter - offx, 0, yCenter - offy);
+        var leftTop = new Vector3(xCenter - offx, 0, yCenter + offy);
+        var rightTop = new Vector3(xCenter + offx, 0, yCenter + offy);
+        var rightBtm = new Vector3(xCenter + offx, 0, yCenter - offy);
 
         Gizmos.DrawLine(leftBtm, leftTop);
         Gizmos.DrawLine(leftBtm, rightBtm);

@@ -95,7 +95,7 @@ public static class ItemMgr {
                         tmpDirection.y + Random.Range(-offsetVar, offsetVar)).normalized;
                     dirIndex++;
                     ItemActor aItem = _itemPool.GetItem();
-                    aItem.Init(config, spawnPoint, (Vector3)tmpDirection);
+                    aItem.Init(config, spawnPoint, tmpDirection);
                     _items.Add(aItem);
                 }
             }

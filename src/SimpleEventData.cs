@@ -10,8 +10,7 @@
         public override IEventData DeepCopy()
         {
             // The copy keeps the event type, but its timestamp resets to 0.
-            SimpleEventData mEventData = new SimpleEventData(_eventType);
-            return mEventData;
+            return new SimpleEventData(_eventType);
         }
 
         public override string GetEventName()
