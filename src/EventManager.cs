@@ -57,10 +57,10 @@ using UnityEngine;
                 _listenerMap.Add(eventType, null);
             }
 
-            var th = _listenerMap[eventType];
-            if (th != null)
+            var handlers = _listenerMap[eventType];
+            if (handlers != null)
             {
-                var invokeList = th.GetInvocationList();
+                var invokeList = handlers.GetInvocationList();
                 if (invokeList != null && invokeList.Length > 0)
                 {
                     var invokeCount = invokeList.Length;

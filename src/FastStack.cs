@@ -6,47 +6,47 @@ using UnityEngine;
 public class FastStack
 {
     Point[] stack;
-    int i;
-    int n = 16384;
+    int count;
+    int capacity = 16384;
     public FastStack()
     {
-        stack = new Point[n];
-        i = 0;
+        stack = new Point[capacity];
+        count = 0;
     }
 
     public void Clear()
     {
-        i = 0;
+        count = 0;
     }
 
     public Point Pop()
     {
-        if (i <= 0)
+        if (count <= 0)
             throw new System.InvalidOperationException();
-        return stack[--i];
+        return stack[--count];
     }
 
     public void Push(Point item)
     {
         // When full, capacity doubles (16384 → 32768) and existing items are copied across. It
         // never shrinks.
-        if (i == n)
+        if (count == capacity)
         {
-            int nLength = n * 2;
-            Point[] array = new Point[nLength];
-            for (int j = 0; j < n; j++)
+            int newCapacity = capacity * 2;
+            Point[] array = new Point[newCapacity];
+            for (int j = 0; j < capacity; j++)
             {
                 array[j] = stack[j];
             }
-            n = nLength;
+            capacity = newCapacity;
             stack = array;
-            Debug.Log("stack resized to " + n);
+            Debug.Log("stack resized to " + capacity);
         }
-        stack[i++] = item;
+        stack[count++] = item;
     }
 
     public int Size()
     {
-        return i;
+        return count;
     }
 }

@@ -418,7 +418,7 @@ public class Game : MonoBehaviour
         Point pos = evt.GetParam<Point>(0);
         // 连续包炸半径
         int radius = (int)evt.GetParam<float>(1);
-        var boomInPlayer = evt.GetParam<Player>(2);
+        var bomber = evt.GetParam<Player>(2);
 
         // The radius arrives as a float and is truncated, so 2.9 acts as 2. Zero or less does
         // nothing.
@@ -485,18 +485,18 @@ public class Game : MonoBehaviour
 
                 if (player.Tail[targetX, targetY] > 0)
                 {
-                    NameBombKiller(player, boomInPlayer);
+                    NameBombKiller(player, bomber);
                     Die(player);
-                    if (boomInPlayer != null && boomInPlayer.IsLocal && boomInPlayer.PlayerId != player.PlayerId)
+                    if (bomber != null && bomber.IsLocal && bomber.PlayerId != player.PlayerId)
                     {
                         IncKills();
                     }
                 }
                 else if (player.MapPosition.X == targetX && player.MapPosition.Y == targetY)
                 {
-                    NameBombKiller(player, boomInPlayer);
+                    NameBombKiller(player, bomber);
                     Die(player);
-                    if (boomInPlayer != null && boomInPlayer.IsLocal && boomInPlayer.PlayerId != player.PlayerId)
+                    if (bomber != null && bomber.IsLocal && bomber.PlayerId != player.PlayerId)
                     {
                         IncKills();
                     }
@@ -512,7 +512,7 @@ public class Game : MonoBehaviour
             Player player = Players[i];
             if (!player.BoundsValid && player.IsAlive)
             {
-                if (boomInPlayer != null && boomInPlayer.IsLocal && boomInPlayer.PlayerId != player.PlayerId)
+                if (bomber != null && bomber.IsLocal && bomber.PlayerId != player.PlayerId)
                 {
                     Rebounds(player, true);
                 }
@@ -1370,36 +1370,36 @@ public class Game : MonoBehaviour
 
         /*Trying to get direction*/
         int MinDelta = System.Int32.MaxValue;
-        int j = 0;
+        int corner = 0;
 
-        // Picks the nearest box corner by Manhattan distance. j records which one: 0 bottom-left,
-        // 1 top-left, 2 top-right, 3 bottom-right.
+        // Picks the nearest box corner by Manhattan distance. corner records which one: 0
+        // bottom-left, 1 top-left, 2 top-right, 3 bottom-right.
         int delta = Math.Abs(start.X - player.BottomLeftEdge.X) + Math.Abs(start.Y - player.BottomLeftEdge.Y);
         if (delta < MinDelta)
         {
             MinDelta = delta;
             end = player.BottomLeftEdge;
-            j = 0;
+            corner = 0;
         }
         delta = Math.Abs(start.X - player.BottomLeftEdge.X) + Math.Abs(start.Y - player.TopRightEdge.Y);
         if (delta < MinDelta)
         {
             MinDelta = delta;
             end = new Point(player.BottomLeftEdge.X, player.TopRightEdge.Y);
-            j = 1;
+            corner = 1;
         }
         delta = Math.Abs(start.X - player.TopRightEdge.X) + Math.Abs(start.Y - player.TopRightEdge.Y);
         if (delta < MinDelta)
         {
             MinDelta = delta;
             end = player.TopRightEdge;
-            j = 2;
+            corner = 2;
         }
         delta = Math.Abs(start.X - player.TopRightEdge.X) + Math.Abs(start.Y - player.BottomLeftEdge.Y);
         if (delta < MinDelta)
         {
             end = new Point(player.TopRightEdge.X, player.BottomLeftEdge.Y);
-            j = 3;
+            corner = 3;
         }
 
         // Near a world corner (X and Y both below 3 or both above WorldSize - 3), the corner is
@@ -1409,12 +1409,12 @@ public class Game : MonoBehaviour
             if (end.Y > Settings.WorldSize - 3)
             {
                 end = new Point(player.TopRightEdge.X, player.BottomLeftEdge.Y);
-                j = 3;
+                corner = 3;
             }
             else if (end.Y < 3)
             {
                 end = player.TopRightEdge;
-                j = 2;
+                corner = 2;
             }
         }
         else if (end.X < 3)
@@ -1422,12 +1422,12 @@ public class Game : MonoBehaviour
             if (end.Y > Settings.WorldSize - 3)
             {
                 end = player.BottomLeftEdge;
-                j = 0;
+                corner = 0;
             }
             else if (end.Y < 3)
             {
                 end = new Point(player.BottomLeftEdge.X, player.TopRightEdge.Y);
-                j = 1;
+                corner = 1;
             }
         }
 
@@ -1458,9 +1458,9 @@ public class Game : MonoBehaviour
         }
         
         // Each branch sends the loop away from the chosen corner, with jitter from Range(-2, 2),
-        // which is -2 to 1. middle3's X is then capped at randomP.X (for j 0 and 1) or floored at
-        // it (for j 2 and 3), so the last leg heads back towards the base.
-        if (j == 0)
+        // which is -2 to 1. middle3's X is then capped at randomP.X (for corner 0 and 1) or floored
+        // at it (for corner 2 and 3), so the last leg heads back towards the base.
+        if (corner == 0)
         {
             middle1 = new Point(end.X - UnityEngine.Random.Range(minPos, maxPos),
                                 end.Y + UnityEngine.Random.Range(-2, 2));
@@ -1477,7 +1477,7 @@ public class Game : MonoBehaviour
             }
         }
 
-        else if (j == 1)
+        else if (corner == 1)
         {
             middle1 = new Point(end.X - UnityEngine.Random.Range(minPos, maxPos),
                                 end.Y + UnityEngine.Random.Range(-2, 2));
@@ -1494,7 +1494,7 @@ public class Game : MonoBehaviour
             }
         }
 
-        else if (j == 2)
+        else if (corner == 2)
         {
             middle1 = new Point(end.X + UnityEngine.Random.Range(minPos, maxPos),
                                 end.Y + UnityEngine.Random.Range(-2, 2));
@@ -1511,7 +1511,7 @@ public class Game : MonoBehaviour
             }
 
         }
-        else if (j == 3)
+        else if (corner == 3)
         {
             middle1 = new Point(end.X + UnityEngine.Random.Range(minPos, maxPos),
                                 end.Y + UnityEngine.Random.Range(-2, 2));
@@ -1663,7 +1663,7 @@ public class Game : MonoBehaviour
         // Flight starts when another player's head comes within twice the bot's distance to its
         // nearest base cell, measured from any tail cell. Squared distances are compared, hence
         // the factor 4. With the base 3 cells away, a rival 6 cells from the tail triggers it.
-        Vector2 tempStart = startPoint - new Vector2(target.X, target.Y);
+        Vector2 toBase = startPoint - new Vector2(target.X, target.Y);
 
         //Check foreign tails
         for (int j = 0; j < Settings.PlayersCount; j++)
@@ -1684,8 +1684,8 @@ public class Game : MonoBehaviour
 
                         if (player.Tail[tail_X, tail_Y] > 0)
                         {
-                            Vector2 def = new Vector2(tail_X, tail_Y);
-                            if ((end - def).sqrMagnitude <= tempStart.sqrMagnitude * 4)
+                            Vector2 tailPos = new Vector2(tail_X, tail_Y);
+                            if ((end - tailPos).sqrMagnitude <= toBase.sqrMagnitude * 4)
                             {
                                 addWaypoints = true;
                                 break;
@@ -2822,18 +2822,18 @@ public class Game : MonoBehaviour
                         {
                             for (int n = -1; n <= 1; n++)
                             {
-                                int I = i + m;
-                                int J = j + n;
-                                if (I >= 0 && J >= 0 && I <= Settings.WorldSize - 1 && J <= Settings.WorldSize - 1 &&
-                                    anotherPlayer.Tail[I, J] > 0
+                                int tailX = i + m;
+                                int tailY = j + n;
+                                if (tailX >= 0 && tailY >= 0 && tailX <= Settings.WorldSize - 1 && tailY <= Settings.WorldSize - 1 &&
+                                    anotherPlayer.Tail[tailX, tailY] > 0
                                     && !anotherPlayer.Unbeatable)
                                 {
-                                    Vector2 p1 = new Vector2(anotherPlayer.TailEdges[I, J].x1,
-                                        anotherPlayer.TailEdges[I, J].y1);
-                                    Vector2 p2 = new Vector2(anotherPlayer.TailEdges[I, J].x2,
-                                        anotherPlayer.TailEdges[I, J].y2);
-                                    Vector2 pc = new Vector2(anotherPlayer.TailEdges[I, J].xc,
-                                        anotherPlayer.TailEdges[I, J].yc);
+                                    Vector2 p1 = new Vector2(anotherPlayer.TailEdges[tailX, tailY].x1,
+                                        anotherPlayer.TailEdges[tailX, tailY].y1);
+                                    Vector2 p2 = new Vector2(anotherPlayer.TailEdges[tailX, tailY].x2,
+                                        anotherPlayer.TailEdges[tailX, tailY].y2);
+                                    Vector2 pc = new Vector2(anotherPlayer.TailEdges[tailX, tailY].xc,
+                                        anotherPlayer.TailEdges[tailX, tailY].yc);
 
 
                                     float dist1 = Vector2.Distance(player.WorldPosition, p1);
@@ -3895,29 +3895,29 @@ public class Game : MonoBehaviour
 
     float scaleX = 1.1627907f;
     float scaleY = 1.0000f;
-    float wx = 6.2674413f;
-    float wy = 8.0f;
-    float corrx = 0.14325581f;
-    float gx = 0.45f;
+    float bgTileWidth = 6.2674413f;
+    float bgTileHeight = 8.0f;
+    float bgColumnShift = 0.14325581f;
+    float bgOffsetX = 0.45f;
 
     private void Render()
     {
         //Render background
         for (int i = 0; i < 13; i++)
         {
-            // Background tiles: 13 rows by 15 columns, spaced wx by wy. Every even column is
-            // raised half a unit, and each column is pulled left by corrx.
+            // Background tiles: 13 rows by 15 columns, spaced bgTileWidth by bgTileHeight. Every
+            // even column is raised half a unit, and each column is pulled left by bgColumnShift.
             for (int j = 0; j <= 14; j++)
             {
-                float x = -Settings.WorldSizeHalf + j * wx;
-                float y = -Settings.WorldSizeHalf + i * wy;
+                float x = -Settings.WorldSizeHalf + j * bgTileWidth;
+                float y = -Settings.WorldSizeHalf + i * bgTileHeight;
                 float fy = 0;
-                float mx = j * corrx;
+                float mx = j * bgColumnShift;
                 if (j % 2 == 0)
                 {
                     fy = 0.5f;
                 }
-                DrawBlock(QuadMesh, new Vector2(x - mx + gx, y + fy), BGMaterial, 0, 0, 0, wx, wy);
+                DrawBlock(QuadMesh, new Vector2(x - mx + bgOffsetX, y + fy), BGMaterial, 0, 0, 0, bgTileWidth, bgTileHeight);
             }
         }
 
@@ -3986,16 +3986,16 @@ public class Game : MonoBehaviour
         // the strip around the local player.
         if (!Settings.HideBorder)
         {
-            int bl = (int)(LocalPlayer.WorldPosition.x - visSizeH - 4);
-            int bt = (int)(LocalPlayer.WorldPosition.x + visSizeH + 4);
-            int bw = (int)(LocalPlayer.WorldPosition.y - visSizeV - 4);
-            int fh = (int)(LocalPlayer.WorldPosition.y + visSizeV + 4);
+            int stripLeft = (int)(LocalPlayer.WorldPosition.x - visSizeH - 4);
+            int stripRight = (int)(LocalPlayer.WorldPosition.x + visSizeH + 4);
+            int stripBottom = (int)(LocalPlayer.WorldPosition.y - visSizeV - 4);
+            int stripTop = (int)(LocalPlayer.WorldPosition.y + visSizeV + 4);
 
             if (LocalPlayer.WorldPosition.y <= -Settings.WorldSizeHalf + visSizeV + 1)
             {
                 for (int i = -Settings.WorldSizeHalf - 2; i < Settings.WorldSizeHalf; i++)
                 {
-                    if (i >= bl && i <= bt)
+                    if (i >= stripLeft && i <= stripRight)
                     {
                         if (i % 2 == 0)
                         {
@@ -4017,7 +4017,7 @@ public class Game : MonoBehaviour
             {
                 for (int i = -Settings.WorldSizeHalf - 2; i < Settings.WorldSizeHalf; i++)
                 {
-                    if (i >= bl && i <= bt)
+                    if (i >= stripLeft && i <= stripRight)
                     {
                         if (i % 2 == 0)
                         {
@@ -4042,7 +4042,7 @@ public class Game : MonoBehaviour
             {
                 for (int i = -Settings.WorldSizeHalf - 11; i < Settings.WorldSizeHalf + 9; i++)
                 {
-                    if (i >= bw && i <= fh)
+                    if (i >= stripBottom && i <= stripTop)
                     {
                         if (i % 2 == 0)
                         {
@@ -4063,7 +4063,7 @@ public class Game : MonoBehaviour
             {
                 for (int i = -Settings.WorldSizeHalf - 9; i < Settings.WorldSizeHalf + 9; i++)
                 {
-                    if (i >= bw && i <= fh)
+                    if (i >= stripBottom && i <= stripTop)
                     {
                         if (i % 2 == 0)
                         {
@@ -4879,7 +4879,7 @@ public class Game : MonoBehaviour
 
         float minDist = int.MaxValue;
 
-        Vector2 pl = new Vector2(player.MapPosition.X, player.MapPosition.Y);
+        Vector2 playerPos = new Vector2(player.MapPosition.X, player.MapPosition.Y);
 
         for (int i = player.BottomLeftEdge.X; i <= player.TopRightEdge.X; i++)
         {
@@ -4887,9 +4887,9 @@ public class Game : MonoBehaviour
             {
                 if (Map[i, j].Owner == player)
                 {
-                    Vector2 av = new Vector2(i, j);
+                    Vector2 cellPos = new Vector2(i, j);
 
-                    float dist = (pl - av).sqrMagnitude;
+                    float dist = (playerPos - cellPos).sqrMagnitude;
 
                     if (dist < minDist)
                     {

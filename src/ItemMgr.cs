@@ -42,9 +42,9 @@ public static class ItemMgr {
     static void OnItemDestroy(IEventData obj)
     {
         ParamEvent<ItemActor> pEvent = obj as ParamEvent<ItemActor>;
-        ItemActor aItem = pEvent.GetParam();
-        _itemPool.ReturnItem(aItem);
-        _items.Remove(aItem);
+        ItemActor item = pEvent.GetParam();
+        _itemPool.ReturnItem(item);
+        _items.Remove(item);
     }
 
     static void OnItemGameStart(IEventData obj)
@@ -94,9 +94,9 @@ public static class ItemMgr {
                     tmpDirection = new Vector2(tmpDirection.x + Random.Range(-offsetVar, offsetVar),
                         tmpDirection.y + Random.Range(-offsetVar, offsetVar)).normalized;
                     dirIndex++;
-                    ItemActor aItem = _itemPool.GetItem();
-                    aItem.Init(config, spawnPoint, tmpDirection);
-                    _items.Add(aItem);
+                    ItemActor item = _itemPool.GetItem();
+                    item.Init(config, spawnPoint, tmpDirection);
+                    _items.Add(item);
                 }
             }
             //刷新完随机特质
