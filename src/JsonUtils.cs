@@ -7,7 +7,7 @@ public static class JsonUtils
     public static string GetJsonMsg(string msg)
     {
         var paramData = new JSONData(msg);
-        var resultJson = new JSONClass {{"Msg", paramData}};
+        var resultJson = new JSONClass {{AppConst.MsgKey, paramData}};
         return resultJson.ToString();
     }
 }
