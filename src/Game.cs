@@ -386,7 +386,7 @@ public class Game : MonoBehaviour
 
     private void OnLimitGameBegin(IEventData obj)
     {
-        // In the timed mode a local death triggers an immediate respawn through LocalPlayerDied.
+        // In the timed mode a local death triggers an immediate respawn through PlayerImmediateSpawn.
         // The listener is removed when the mode ends or is abandoned.
         _inLimitTimeGame = true;
         AppMgr.Instance.EventMgr.AddListener(EventEnums.PlayerImmediateSpawn, OnImmediateSpawn);
@@ -542,7 +542,7 @@ public class Game : MonoBehaviour
     // 清除对局
     private void RestartOneRound()
     {
-        // Listeners hear RestartOneRound before the players are destroyed. Players, map and bots
+        // Listeners hear ItemGameStop before the players are destroyed. Players, map and bots
         // are then rebuilt in that order, since bots need both the player array and fresh Place
         // objects to build their bases.
         AppMgr.Instance.EventMgr.TriggerEvent(new SimpleEventData(EventEnums.ItemGameStop));

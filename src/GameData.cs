@@ -50,7 +50,7 @@ public static class GameData
             if (LocalPlayerAvatorId != value)
             {
                 PlayerPrefs.SetInt("LocalPlayerAvatorId", value);
-                // ChangeHeadID is queued only once a non-empty Version has been stored. Before
+                // ChooseSkinChange is queued only once a non-empty Version has been stored. Before
                 // that, the id is saved without any event.
                 if (Version != string.Empty)
                 {
@@ -371,7 +371,7 @@ public static class GameData
     {
         set
         {
-            // Only a real change is stored, and it raises UpdateCoin with the new total.
+            // Only a real change is stored, and it raises CoinNumChange with the new total.
             int originCoins = Coins;
             if(originCoins != value)
             {
@@ -400,7 +400,7 @@ public static class GameData
     {
         set
         {
-            // UpdateBgmSwitch is raised on every write, even when the value is unchanged.
+            // BGMSwitch is raised on every write, even when the value is unchanged.
             PlayerPrefs.SetInt("BgmSwitch", value == true ? TrueValue : FalseValue);
             AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<bool>(EventEnums.BGMSwitch, value));
         }
@@ -444,7 +444,7 @@ public static class GameData
         {
             float originValue = InfiniteBestScore;
             // The best score only ever rises, and equal or lower values are ignored. Example: with
-            // 120 stored, setting 150 stores it and raises OnGetNewBestScore with {Infinite, 150,
+            // 120 stored, setting 150 stores it and raises UserBestScore with {Infinite, 150,
             // 120}. Setting 100 afterwards does nothing.
             if(originValue < value)
             {
@@ -520,7 +520,7 @@ public static class GameData
         set
         {
             int originValue = InfiniteTotalKill;
-            // Unlike the best scores, any change is stored, including a decrease. UpdateTotalKill
+            // Unlike the best scores, any change is stored, including a decrease. UserTotalKill
             // carries {mode, new total, previous total}.
             if(originValue != value)
             {
@@ -623,7 +623,7 @@ public static class GameData
     {
         set
         {
-            // UpdateSkinNum carries {new count, previous count}.
+            // GetSkinNum carries {new count, previous count}.
             int originValue = SkinNum;
             if(originValue != value)
             {
@@ -1014,7 +1014,7 @@ public static class GameData
         {
             string originalVal = CurrentLang;
             // Only codes listed in AllowLang are stored, and unknown codes are ignored without an
-            // event. ChangeLang goes through TriggerEvent, not the QueueEvent path the other
+            // event. ChangeLanguage goes through TriggerEvent, not the QueueEvent path the other
             // setters use.
             if(originalVal != value && value.Length >= 0 && AllowLang.Contains(value))
             {
