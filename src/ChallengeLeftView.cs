@@ -104,8 +104,7 @@ public class ChallengeLeftView : BaseUiView {
         yield return www;
         www.LoadImageIntoTexture(texture);
         if (texture) {
-            Sprite mySprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
-            img.sprite = mySprite;
+            img.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
         }
     }
 
@@ -119,7 +118,7 @@ public class ChallengeLeftView : BaseUiView {
         } else {
             Hide();
         }
-        // Runs on every store show event; photos are still limited by the 60-second check above.
+        // Runs on every ShowMainMenu; photos are still limited by the 60-second check above.
         LoadFriend();
         int[] nums = new int[3];
         // Percentages are drawn again on every show. Upper bounds are exclusive, so the values

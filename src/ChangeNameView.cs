@@ -31,8 +31,7 @@ public class ChangeNameView : BaseUiView {
     }
 
     /// <summary>
-    /// Confirm, cancel and close all leave through here: hide the view and queue
-    /// Id_OnShowStoreOnFPS.
+    /// Confirm, cancel and close all leave through here: hide the view and queue ShowMainMenu.
     /// </summary>
     void Back() {
         Hide();

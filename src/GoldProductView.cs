@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 
 /// <summary>
 /// One coin pack tile. Clicks are ignored until UpdateDisplay has given it data. After that, a
-/// click queues the pack as a ShopProductClick event.
+/// click queues the pack as a BuyProduct event.
 /// </summary>
 public class GoldProductView : MonoBehaviour, IPointerClickHandler
 {

@@ -61,7 +61,7 @@ public class LangView:MonoBehaviour
     {
         // Subscribing here means a later language change reapplies every label. It is registered
         // before the first manual refresh below.
-        AppMgr.Instance.EventMgr.AddListener(789379200u, OnChangeLanguage);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.ChangeLanguage, OnChangeLanguage);
         
         // Detection runs only when the "Lang" preference is empty or missing. Any stored value
         // skips it and keeps the current language.

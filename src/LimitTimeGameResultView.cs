@@ -45,7 +45,8 @@ public class LimitTimeGameResultView : BaseUiView
         UGUIEventListener.Get(ExitBtn).onClick += OnExit;
         UGUIEventListener.Get(RespawnBtn).onClick += OnRespawn;
 
-        // base.Hide, because the override also queues PlayerSpawn, which must not fire at startup.
+        // base.Hide, because the override also queues LimitGameResultViewClosed, which must not fire
+        // at startup.
         base.Hide();
     }
 
@@ -62,7 +63,7 @@ public class LimitTimeGameResultView : BaseUiView
     }
 
     /// <summary>
-    /// Every close path (exit, respawn, game end) queues PlayerSpawn before hiding.
+    /// Every close path (exit, respawn, game end) queues LimitGameResultViewClosed before hiding.
     /// </summary>
     protected override void Hide()
     {
@@ -97,7 +98,7 @@ public class LimitTimeGameResultView : BaseUiView
 
         float lastScore = paramList.GetParam<float>(0);
         // One decimal, e.g. 37.46 becomes 37.5.
-        lastScore = (float)( System.Math.Round((double)lastScore, 1));
+        lastScore = (float)( System.Math.Round(lastScore, 1));
         LastScoreText.text = lastScore + "%";
         ScoreProgress.Value = Mathf.Clamp(lastScore * 3, 30, 90);
         int lastKill = paramList.GetParam<int>(1);

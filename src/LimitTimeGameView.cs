@@ -5,8 +5,8 @@ using UnityEngine.UI;
 public class LimitTimeGameView : BaseUiView
 {
     /// <summary>
-    /// Also shown for item mode, since MainMenu raises StartGameLimitTime there too; hidden on
-    /// GameEnd or ExitBattle.
+    /// Also shown for item mode, since MainMenu raises LimitTimeGameBegin there too; hidden on
+    /// LimitTimeGameEnd or PlayerForceExitLimitTimeGame.
     /// </summary>
     public Text TimeText;
 
@@ -27,7 +27,7 @@ public class LimitTimeGameView : BaseUiView
 
         int leftTime = msgObj.GetParam();
 
-        // Holds no timer itself; the text changes only on RefreshGameLimitTimeView.
+        // Holds no timer itself; the text changes only on LimitTimeGameTimeChange.
         TimeText.text = DateUtils.SToMMSS(leftTime);
     }
 

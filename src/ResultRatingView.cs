@@ -56,12 +56,12 @@ public class ResultRatingView : BaseUiView
     {
         GameData.IsRated = true;
         Hide();
-        Application.OpenURL("https://play.google.com/store/apps/details?id=io.landsnake&referrer=utm_source%3DRating");
+        Application.OpenURL(GameConfig.RatingUrl);
     }
 
     /// <summary>
-    /// Every path queues exactly one event: DECIDE_TO_SHOW_RATING when the prompt shows, otherwise
-    /// ADS_SHOW_INTEND.
+    /// Every path queues exactly one event: ShowResultRating when the prompt shows, otherwise
+    /// NoResultRating.
     /// </summary>
     private void DecideShow()
     {

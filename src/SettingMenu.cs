@@ -43,8 +43,8 @@ public class SettingMenu : BaseUiView
     public Text currLangTxt;
 
     /// <summary>
-    /// Starts hidden and opens only through ECD_OPEN_CONTROL_MENU. The two switch buttons start
-    /// from the saved GameData values.
+    /// Starts hidden and opens only through ShowControlSelect. The two switch buttons start from
+    /// the saved GameData values.
     /// </summary>
     private void Awake()
     {

@@ -12,8 +12,6 @@ using System;
 /// </summary>
 public class SkinMenu : BaseUiView
 {
-    private const uint SkinUnlockedEventId = 3557795872u;
-
     public GameObject fbPhotoItem;
     public Texture2D photoBg;
     public Image photoImage;
@@ -116,8 +114,8 @@ public class SkinMenu : BaseUiView
         int bgHeight = background.height;
         int topWidth = top.width;
         int topHeight = top.height;
-        int x = (int)((bgWidth / 2) - (topWidth / 2)) + 2;
-        var y = (int)((bgHeight / 2) - (topHeight / 2));
+        int x = (bgWidth / 2) - (topWidth / 2) + 2;
+        var y = (bgHeight / 2) - (topHeight / 2);
         Debug.Log(x + ":" + y);
         Texture2D finalTexture = new Texture2D(bgWidth, bgHeight);
         for (int i = 0; i < bgWidth; i++)
@@ -227,10 +225,9 @@ public class SkinMenu : BaseUiView
             // UnlockSkin updates the unlock string before Save, so the new skin and the reduced
             // coins are stored in the same save.
             UnlockSkin(id);
-            var left = goldNum - cost;
-            GameData.Coins = left;
+            GameData.Coins = goldNum - cost;
             GameData.Save();
-            AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<int>(SkinUnlockedEventId, id));
+            AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<int>(EventEnums.BuySkinSuccess, id));
             UpdateDisplay();
         }
         else

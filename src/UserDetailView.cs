@@ -53,8 +53,7 @@ public class UserDetailView : BaseUiView
         www.LoadImageIntoTexture(texture);
         if (texture && string.IsNullOrEmpty(www.error))
         {
-            Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
-            Icon.sprite = sprite;
+            Icon.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
 
             isLoadFbInfo = true;
         }
@@ -79,8 +78,7 @@ public class UserDetailView : BaseUiView
     }
 
     /// <summary>
-    /// Hides itself before the name input opens. The new name comes back through
-    /// ECD_USER_NAME_CHANGE.
+    /// Hides itself before the name input opens. The new name comes back through PlayerNameChange.
     /// </summary>
     void OnChangeNameBtn(GameObject go)
     {

@@ -6,8 +6,6 @@ using UnityEngine.UI;
 /// </summary>
 public class UserInfoView : BaseUiView
 {
-    private const uint SetInfoEventId = 1253497043u;
-
     public Text NameText;
     public Text CoinText;
 
@@ -33,8 +31,8 @@ public class UserInfoView : BaseUiView
 
     void OnSetInfo(GameObject go)
     {
-        // SetInfoEventId is queued before the detail view is opened.
-        AppMgr.Instance.EventMgr.QueueSimpleEvent(SetInfoEventId);
+        // HideMainMenu is queued before the detail view is opened.
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.HideMainMenu);
         AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.ShowUserDetail);
     }
 
@@ -45,12 +43,11 @@ public class UserInfoView : BaseUiView
     void OnRewardAdShowed(IEventData obj)
     {
         var rewardStatus = (obj as ParamEvent<int>).GetParam();
-        if (rewardStatus != 1)
+        if (rewardStatus != GameConfig.RewardAdCoin)
         {
             return;
         }
-        var coins = GameData.Coins;
-        GameData.Coins = coins + 100;
+        GameData.Coins += GameConfig.RewardCoin;
     }
 
     void OnNameChange(IEventData obj)
