@@ -98,8 +98,7 @@ public class ChallengeFriendsItem : BaseUiView {
         yield return www;
         www.LoadImageIntoTexture(texture);
         if (texture) {
-            Sprite mySprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
-            PhotoImage.sprite = mySprite;
+            PhotoImage.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
         }
         www.Dispose();
     }

@@ -90,8 +90,7 @@ public class ChallengeFriendsView : BaseUiView {
 		Debug.Log("[FBFriends] ChallengeFriendsView LoadImageIntoTexture");
 		www.LoadImageIntoTexture(texture);
         if (texture && string.IsNullOrEmpty(www.error)) {
-            Sprite mySprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
-            MePhotoImage.sprite = mySprite;
+            MePhotoImage.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
 			isLoadMePhoto = true;
         }
         www.Dispose();
@@ -160,12 +159,12 @@ public class ChallengeFriendsView : BaseUiView {
                     GameData.SetFriendInviteTime(item.id);
                 }
             }
-            string tkoinStr = CoinValue.text;
-            if (tkoinStr.Length == 0)
-                tkoinStr = "0";
+            string coinStr = CoinValue.text;
+            if (coinStr.Length == 0)
+                coinStr = "0";
             // CoinValue holds the reward as "+N" or empty; for example "+30" adds 30 and empty
             // adds nothing.
-            int addCoin = int.Parse(tkoinStr.Replace("+",string.Empty));
+            int addCoin = int.Parse(coinStr.Replace("+",string.Empty));
             if (addCoin > 0) {
                 GameData.Coins += addCoin;
             }
@@ -211,8 +210,8 @@ public class ChallengeFriendsView : BaseUiView {
             if (coinStr.Length == 0)
                 coinStr = "0";
             int addCoin = int.Parse(coinStr.Replace("+", string.Empty)) + 10;
-            if(addCoin >= 400) {
-                addCoin = 400;
+            if(addCoin >= GameConfig.InviteFriendsMaxReward) {
+                addCoin = GameConfig.InviteFriendsMaxReward;
             }
             CoinValue.text = "+" + addCoin;
             CoinIcon.SetActive(true);
@@ -230,7 +229,7 @@ public class ChallengeFriendsView : BaseUiView {
                     addCoin += 10;
                 }
             }
-            addCoin = Mathf.Min(addCoin, 400);
+            addCoin = Mathf.Min(addCoin, GameConfig.InviteFriendsMaxReward);
             if(addCoin > 0) {
                 CoinValue.text = "+" + addCoin;
                 CoinIcon.SetActive(true);

@@ -12,9 +12,9 @@ public class GoldShopView : BaseUiView
         AppMgr.Instance.EventMgr.AddListener(EventEnums.ShowGemShop, ShowMenu);
         AppMgr.Instance.EventMgr.AddListener(EventEnums.HideGemShop, OnHide);
 
-        var num = GameConfig.GoogleStoreProducts.Count;
+        var count = GameConfig.GoogleStoreProducts.Count;
         var res = Resources.Load("GoldProduct");
-        for (var i = 0; i < num; i++)
+        for (var i = 0; i < count; i++)
         {
             // The prefab must carry a GoldProductView, or UpdateDisplay is called on null.
             var obj = Instantiate(res, ContentTrans) as GameObject;

@@ -22,7 +22,7 @@ public class ItemTipView : BaseUiView
         _waitHalf = new WaitForSeconds(0.5f);
         TipText.text = OccureText;
         AppMgr.Instance.EventMgr.AddListener(EventEnums.ItemOccured, OnItemOccured);
-        AppMgr.Instance.EventMgr.AddListener(EventEnums.ItemOccurTimeLeft, OnItemItemLeft);
+        AppMgr.Instance.EventMgr.AddListener(EventEnums.ItemOccurTimeLeft, OnItemTimeLeft);
         AppMgr.Instance.EventMgr.AddListener(EventEnums.StartGame, OnGameStart);
         Hide();
     }
@@ -35,7 +35,7 @@ public class ItemTipView : BaseUiView
         TipText.enabled = (e.GetParam() == GameType.Item);
     }
 
-    private void OnItemItemLeft(IEventData obj)
+    private void OnItemTimeLeft(IEventData obj)
     {
         var left = (obj as ParamEvent<int> ).GetParam();
         TipText.text = string.Format("props will occur in {0}", left);

@@ -8,9 +8,9 @@ using UnityEngine.UI;
 public class ItemUpgradeSlot : BaseUiView
 {
     /// <summary>
-    /// Must equal ItemUpgradeView.MaxLevel. At this level the button and the price are hidden.
+    /// At this level the button and the price are hidden.
     /// </summary>
-    private const int MaxLevel = 10;
+    private const int MaxLevel = GameConfig.ItemMaxLv;
 
     public Image ItemIcon;
     public Text NameText;
@@ -24,7 +24,7 @@ public class ItemUpgradeSlot : BaseUiView
     public GameObject UpgradeObj;
 
     private int _curItemId;
-    private int _curIitemLv;
+    private int _curItemLv;
 
     private ItemConfig _curItemConfig;
     
@@ -39,7 +39,7 @@ public class ItemUpgradeSlot : BaseUiView
     {
         if (OnUpLv != null)
         {
-            OnUpLv(_curItemConfig,_curIitemLv,this);
+            OnUpLv(_curItemConfig,_curItemLv,this);
         }
     }
 
@@ -59,7 +59,7 @@ public class ItemUpgradeSlot : BaseUiView
     {
         upgradeTxt.text = Lang.upgrade[GameData.CurrentLang];
         _curItemConfig = config;
-        _curIitemLv = curLv;
+        _curItemLv = curLv;
         _curItemId = config.Id;
         ItemIcon.overrideSprite = Resources.Load<Sprite>(config.ResourceName);
         NameText.text = config.Name;

@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class ItemUpgradeView : BaseUiView
 {
-    private const int MaxLevel = 10;
+    private const int MaxLevel = GameConfig.ItemMaxLv;
 
     public Transform ContentTrans;
 
@@ -18,9 +18,9 @@ public class ItemUpgradeView : BaseUiView
     private void Awake()
     {
         _itemList = new List<ItemUpgradeSlot>();
-        var num = ItemConfig.AllConfigs.Count;
+        var count = ItemConfig.AllConfigs.Count;
         var res = Resources.Load("ItemUpgradeSlot");
-        for (var i = 0; i < num; i++)
+        for (var i = 0; i < count; i++)
         {
             var item = (Instantiate(res, ContentTrans) as GameObject).GetComponent<ItemUpgradeSlot>();
             item.Init(OnUpgradeItem);
@@ -56,8 +56,8 @@ public class ItemUpgradeView : BaseUiView
     private void UpdateDiplay()
     {
         var upgradeMap = GameData.UserItemUpgradeData.UpgradMap;
-        var num = ItemConfig.AllConfigs.Count;
-        for (int i = 0; i < num; i++)
+        var count = ItemConfig.AllConfigs.Count;
+        for (int i = 0; i < count; i++)
         {
             var config = ItemConfig.AllConfigs[i];
             // Every config Id must be a key in UpgradMap, or the lookup throws.

@@ -31,10 +31,10 @@ public class LeaderBoardView : BaseUiView
         //生成30个对象。
         var obj = Resources.Load("LeaderboardItem");
         // Only 30 rows exist, so entries past the 30th in a result are never displayed.
-        for (int i = 0; i < 30; i++)
+        for (int i = 0; i < GameConfig.ShowRankCnt; i++)
         {
-            var no = GameObject.Instantiate(obj, ContentTrans) as GameObject;
-            var item = no.GetComponent<LeaderBoardItem>();
+            var go = GameObject.Instantiate(obj, ContentTrans) as GameObject;
+            var item = go.GetComponent<LeaderBoardItem>();
             item.name = "Item"+i;
             _itemList.Add(item);
         }
@@ -46,8 +46,7 @@ public class LeaderBoardView : BaseUiView
 
         UGUIEventListener.Get(CloseBtn).onClick += OnClose;
 
-        // Bound must match the 30 rows created above.
-        for (int i = 0; i < 30; i++)
+        for (int i = 0; i < GameConfig.ShowRankCnt; i++)
         {
             _itemList[i].Hide();
         }
@@ -126,12 +125,12 @@ public class LeaderBoardView : BaseUiView
 
         AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<GameType>(EventEnums.ClickLeaderboard,curType));
 
-        string levId = GameConfig.LeaderBoardIdMap[curType];
+        string leaderboardId = GameConfig.LeaderBoardIdMap[curType];
 
         //请求数据
         AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<bool>(EventEnums.NetLoading, true));
 
-        AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent(EventEnums.LoadLeaderboardData, new object[] { levId, 200 }));
+        AppMgr.Instance.EventMgr.QueueEvent(new ParamListEvent(EventEnums.LoadLeaderboardData, new object[] { leaderboardId, GameConfig.RankCount }));
     }
 
     void OnShowRank(IEventData obj)

@@ -138,15 +138,14 @@ public class MainMenu : BaseUiView
 
         for (int i = 0; i < Settings.AvatorsCount; i++)
         {
-            int avator = i;
             // Skin cost keys are 1-based: index i looks up key i+1; skins with no entry are
             // skipped, and a cost of 0 raises the tip.
-            bool containsKey = GameConfig.SkinCostMap.ContainsKey(avator + 1);
+            bool containsKey = GameConfig.SkinCostMap.ContainsKey(i + 1);
 
             int cost = 0;
             if (containsKey)
             {
-                cost = GameConfig.SkinCostMap[avator + 1];
+                cost = GameConfig.SkinCostMap[i + 1];
 
                 if(cost <= myCoin)
                 {
@@ -259,7 +258,7 @@ public class MainMenu : BaseUiView
 
         //清除好友信息
         PlayerPrefs.SetString("friends", string.Empty);
-        PlayerPrefs.SetString("lastgetme", "0".ToString());
+        PlayerPrefs.SetString("lastgetme", "0");
         GameData.LocalPlayerAvatorId = 0;
         GameData.MyFBImage = string.Empty;
         AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.FBLogin);
@@ -393,7 +392,7 @@ public class MainMenu : BaseUiView
                 }
                 // Blend by top alpha: opaque top pixels replace the background, transparent ones
                 // keep it.
-                var newColor = Color.Lerp(bgColor, topColor, (float)topColor.a / 1.0f);
+                var newColor = Color.Lerp(bgColor, topColor, topColor.a / 1.0f);
                 newTexture.SetPixel(x, y, newColor);
             }
         }
@@ -455,7 +454,7 @@ public class MainMenu : BaseUiView
     void OnStartItemGame(GameObject go)
     {
         Hide();
-        // Item mode also raises StartGameLimitTime with 180, so the timed-mode countdown view
+        // Item mode also raises LimitTimeGameBegin with 180, so the timed-mode countdown view
         // shows here too.
         AppMgr.Instance.EventMgr.TriggerEvent(new ParamEvent<int>(EventEnums.LimitTimeGameBegin, 180));
         AppMgr.Instance.EventMgr.TriggerEvent(new ParamEvent<GameType>(EventEnums.StartGame, GameType.Item));
@@ -513,7 +512,7 @@ public class MainMenu : BaseUiView
 
     void ShowRewardAd(GameObject go)
     {
-        AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<int>(EventEnums.ShowRewardAd,1));
+        AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<int>(EventEnums.ShowRewardAd, GameConfig.RewardAdCoin));
     }
 
     void ShowControlSelect(GameObject go)

@@ -58,7 +58,7 @@ public class RatingGuideView : BaseUiView
     {
         GameData.IsRated = true;
         Hide();
-        Application.OpenURL("https://play.google.com/store/apps/details?id=io.landsnake&referrer=utm_source%3DRating");
+        Application.OpenURL(GameConfig.RatingUrl);
     }
     protected override void Show()
     {

@@ -109,7 +109,7 @@ public class ResultView : BaseUiView
     private void RestartGame()
     {
         _isRestartClicked = false;
-        // Every mode except Classic gets a 180 countdown, fired before START_GAME.
+        // Every mode except Classic gets a 180 countdown, fired before StartGame.
         if (Game.Instance._curGameType != GameType.Infinite)
         {
             AppMgr.Instance.EventMgr.TriggerEvent(new ParamEvent<int>(EventEnums.LimitTimeGameBegin, 180));
@@ -135,7 +135,7 @@ public class ResultView : BaseUiView
         {
             Debug.Log("RestartGame OnRestartBtn showAd");
             _isRestartClicked = true;
-            AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<int>(EventEnums.ShowRewardAd, 2));
+            AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<int>(EventEnums.ShowRewardAd, GameConfig.RewardAdDouble));
         }
         else
         {
@@ -145,7 +145,7 @@ public class ResultView : BaseUiView
     }
     private void OnAdBtn(GameObject go)
     {
-        AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<int>(EventEnums.ShowRewardAd, 1));
+        AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<int>(EventEnums.ShowRewardAd, GameConfig.RewardAdCoin));
     }
 
     IEnumerator Test_AdLoaded()
@@ -171,7 +171,7 @@ public class ResultView : BaseUiView
         // Limited-time and Item modes pay double: 10 instead of 5 coins per score percent, and 50
         // instead of 25 per kill.
         bool doubleReward = gameType == GameType.LimitTime || gameType == GameType.Item;
-        int scoreCoinParam = doubleReward ? 10 : 5;
+        int scoreCoinParam = doubleReward ? GameConfig.ScoreCoinParam * GameConfig.LimitTimeGameCoinAdd : GameConfig.ScoreCoinParam;
 
         // LastScoreClassic is the score for every mode. Classic has no best-score case below.
         float lastScore = GameData.LastScoreClassic;
@@ -209,13 +209,13 @@ public class ResultView : BaseUiView
         LastProgress.Value = progressValue;
         LastScoreProgressScore.text = lastScore + "%";
 
-        int killCoinParam = doubleReward ? 50 : 25;
+        int killCoinParam = doubleReward ? GameConfig.KillCoinParam * GameConfig.LimitTimeGameCoinAdd : GameConfig.KillCoinParam;
         int lastKill = GameData.LastKills;
         LastKill.text = lastKill + "   x   " + killCoinParam;
         // The score is rounded to one decimal before multiplying, then to whole coins. For
         // example, 12.34 becomes 12.3, times 5 is 61.5, which rounds to 62. Three kills times 25
         // adds 75, for a total of 137.
-        decimal preciseScore = (decimal)System.Math.Round((double)lastScore, 1);
+        decimal preciseScore = (decimal)System.Math.Round(lastScore, 1);
         int scoreCoinNum = (int)System.Math.Round(preciseScore * scoreCoinParam);
         ScoreCoin.text = scoreCoinNum.ToString();
         int killCoinNum = lastKill * killCoinParam;
@@ -378,8 +378,7 @@ public class ResultView : BaseUiView
     private void OnGoldTweenFinished()
     {
         Debug.Log("RestartGame OnGoldTweenFinished " + _totalGetNum);
-        var oldTotal = GameData.Coins;
-        GameData.Coins = oldTotal + _totalGetNum;
+        GameData.Coins += _totalGetNum;
         GameData.GameWinTotalCoin += _totalGetNum;
         GameData.Save();
         _totalGetNum = 0;
@@ -430,8 +429,7 @@ public class ResultView : BaseUiView
     }
     protected override void Hide()
     {
-        // Every Hide queues REQUEST_MAIN_RATING, including the one in Awake and the one on
-        // restart.
+        // Every Hide queues ResultViewClosed, including the one in Awake and the one on restart.
         AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.ResultViewClosed);
         AppMgr.Instance.EventMgr.RemoveListener(EventEnums.RewardAdShowed, OnRewardAdShowed);
         base.Hide();
@@ -443,7 +441,7 @@ public class ResultView : BaseUiView
         var stage = ((obj as ParamEvent<int>).GetParam());
         // Only stage 2 doubles, and only once per showing. The doubled total has a floor of 50,
         // matching the label set earlier.
-        if (stage != 2)
+        if (stage != GameConfig.RewardAdDouble)
         {
             return;
         }

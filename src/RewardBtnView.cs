@@ -16,7 +16,7 @@ public class RewardBtnView : MonoBehaviour
         AppMgr.Instance.EventMgr.AddListener(EventEnums.LocalPlayerDead, OnGameOver);
         AppMgr.Instance.EventMgr.AddListener(EventEnums.RewardAdLoaded, OnLoaded);
         AppMgr.Instance.EventMgr.AddListener(EventEnums.RewardAdClosed, OnAdClosed);
-        RewardText.text = "X" + 100;
+        RewardText.text = "X" + GameConfig.RewardCoin;
         gameObject.SetActive(false);
     }
     private void OnAdClosed(IEventData obj)

@@ -16,9 +16,9 @@ public class ShopView : BaseUiView
         Hide();
     }
 
-    private void OnChooseTag(int arg1, TagMenuItem arg2)
+    private void OnChooseTag(int index, TagMenuItem tagObj)
     {
-        switch (arg1)
+        switch (index)
         {
             case Commons.ShopTagSkin:
                 OnShowSkin();
