@@ -26,8 +26,8 @@ public class FaceBookAd : IAdMgr
         // each called with a placement id.
         _handlerMap = new Dictionary<string, Action<string>>
         {
-            { "BannerAd", ShowBannerAd },
-            { "InterstitialAd", ShowInterstitialAd }
+            { AppConst.BannerAdKey, ShowBannerAd },
+            { AppConst.InterstitialAdKey, ShowInterstitialAd }
         };
 
         // This one handler object is given to every banner and interstitial through SetHandler.
@@ -140,7 +140,7 @@ public class FaceBookAd : IAdMgr
         _interstitialAd.InterstitialAdDidClick = delegate {
             Debug.Log("Interstitial ad clicked.");
         };
-        _interstitialAd.interstitialAdDidClose = delegate {
+        _interstitialAd.InterstitialAdDidClose = delegate {
             // OnAdClosed fires before the closed ad is disposed. The field is cleared only while it
             // still holds that ad, not a newer one loading.
             if (OnAdClosed != null) OnAdClosed.Invoke();

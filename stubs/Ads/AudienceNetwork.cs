@@ -43,7 +43,6 @@ namespace AudienceNetwork
         public FBInterstitialAdBridgeCallback InterstitialAdWillLogImpression { get; set; }
         public FBInterstitialAdBridgeCallback InterstitialAdDidClick { get; set; }
         public FBInterstitialAdBridgeCallback InterstitialAdDidClose { get; set; }
-        public FBInterstitialAdBridgeCallback interstitialAdDidClose { get { return InterstitialAdDidClose; } set { InterstitialAdDidClose = value; } }
         public InterstitialAd(string placementId) { PlacementId = placementId; }
         public void Register(GameObject go) { }
         public void SetHandler(AdHandler h) { }
