@@ -25,14 +25,14 @@ public static class AdUtils
 		}
 
 
-		string adTypeStr = parameterNode["AdType"];
+		string adTypeStr = parameterNode[AppConst.AdTypeKey];
 		if (string.IsNullOrEmpty(adTypeStr))
 		{
 			Debug.LogWarning("ShowAd must have AdType");
 			return false;
 		}
 
-		string placementId = parameterNode["AdPlacementId"];
+		string placementId = parameterNode[AppConst.AdPlacementIdKey];
 		if (string.IsNullOrEmpty(placementId))
 		{
 			Debug.LogWarning("ShowAd must have PlacementId");

@@ -60,7 +60,7 @@ public class AdmobSdk : IAdMgr
 			return;
 		}
 
-		_interstitial = new InterstitialAd(parameterNode["InterstitialAd"]);
+		_interstitial = new InterstitialAd(parameterNode[AppConst.InterstitialAdKey]);
 		_interstitial.OnAdLoaded += InterstitialOnOnAdLoaded;
 		_interstitial.OnAdFailedToLoad += InterstitialOnOnAdFailedToLoad;
 		_interstitial.OnAdClosed += InterstitialOnOnAdClosed;
@@ -72,14 +72,14 @@ public class AdmobSdk : IAdMgr
 		/// Initialise Vungle
 		var placements = new string[placementDict.Keys.Count];
 		placementDict.Keys.CopyTo(placements, 0);
-		Vungle.init("YOUR_VUNGLE_APP_ID", placements);
+		Vungle.init(GameConfig.VungleAndroidAppId, placements);
 
 		initializeEventHandlers();
 		_handlerMap = new Dictionary<string, Action<string>>
 		{
-			{"BannerAd", ShowBannerAd},
-			{"InterstitialAd", ShowInterstitialAd},
-			{"RewardAd", ShowRewardAd}
+			{AppConst.BannerAdKey, ShowBannerAd},
+			{AppConst.InterstitialAdKey, ShowInterstitialAd},
+			{AppConst.RewardAdKey, ShowRewardAd}
 		};
 
 		Debug.Log("admob inited -------------");
@@ -371,7 +371,6 @@ public class AdmobSdk : IAdMgr
 	private void InterstitialOnOnAdClosed(object sender, EventArgs eventArgs)
 	{
 		Debug.Log("Interstitial Closed");
-		var interstitial = sender as InterstitialAd;
 		// Raised for both Google and Facebook closes, so subscribers get one close per shown
 		// interstitial whichever network served it.
 		if (OnInterAdClosed != null)

@@ -10,32 +10,32 @@ public static class AnalyzeLogic
     //主界面
     static void OnShowRank(IEventData obj)
     {
-        LogEvent("HomeScreen", "ClickRanking");
+        LogEvent(GameConfig.AnalyzeCategory_HomeScreen, GameConfig.AnalyzeAction_ClickRanking);
     }
 
     static void OnShowAc(IEventData obj)
     {
-        LogEvent("HomeScreen", "ClickAchievement");
+        LogEvent(GameConfig.AnalyzeCategory_HomeScreen, GameConfig.AnalyzeAction_ClickAchievement);
     }
 
     static void OnShowSetting(IEventData obj)
     {
-        LogEvent("HomeScreen", "ClickSetting");
+        LogEvent(GameConfig.AnalyzeCategory_HomeScreen, GameConfig.AnalyzeAction_ClickSetting);
     }
 
     static void OnShowRewardAd(IEventData obj)
     {
-        LogEvent("HomeScreen", "ClickRewardAd");
+        LogEvent(GameConfig.AnalyzeCategory_HomeScreen, GameConfig.AnalyzeAction_ClickRewardAd);
     }
 
     static void OnShowShop(IEventData obj)
     {
-        LogEvent("HomeScreen", "ClickStore");
+        LogEvent(GameConfig.AnalyzeCategory_HomeScreen, GameConfig.AnalyzeAction_ClickStore);
     }
 
     static void OnChangeTrail(IEventData obj)
     {
-        LogEvent("HomeScreen", "ClickChangeTrail");
+        LogEvent(GameConfig.AnalyzeCategory_HomeScreen, GameConfig.AnalyzeAction_ClickChangeTrail);
     }
 
     static void OnStartGame(IEventData obj)
@@ -45,18 +45,18 @@ public static class AnalyzeLogic
         switch (modeEvent.GetParam())
         {
             case GameType.Infinite:
-                label = "ClickEndlessMode";
+                label = GameConfig.AnalyzeAction_ClickEndlessMode;
                 break;
             case GameType.LimitTime:
-                label = "ClickLimitTimeMode";
+                label = GameConfig.AnalyzeAction_ClickLimitTimeMode;
                 break;
             case GameType.Item:
-                label = "ClickItemMode";
+                label = GameConfig.AnalyzeAction_ClickItemMode;
                 break;
             default:
                 return;
         }
-        LogEvent("HomeScreen", label);
+        LogEvent(GameConfig.AnalyzeCategory_HomeScreen, label);
     }
 
 
@@ -68,15 +68,15 @@ public static class AnalyzeLogic
         switch (modeEvent.GetParam())
         {
             case GameType.LimitTime:
-                action = "ClickLimitTimeRetry";
+                action = GameConfig.AnalyzeAction_ClickLimitTimeRetry;
                 break;
             case GameType.Item:
-                action = "ClickItemRetry";
+                action = GameConfig.AnalyzeAction_ClickItemRetry;
                 break;
             default:
                 return;
         }
-        LogEvent("GameModeScreen", action);
+        LogEvent(GameConfig.AnalyzeCategory_GameModeScreen, action);
     }
 
     static void OnForceExit(IEventData obj)
@@ -86,15 +86,15 @@ public static class AnalyzeLogic
         switch (modeEvent.GetParam())
         {
             case GameType.LimitTime:
-                action = "ClickLimitTimeExit";
+                action = GameConfig.AnalyzeAction_ClickLimitTimeExit;
                 break;
             case GameType.Item:
-                action = "ClickItemExit";
+                action = GameConfig.AnalyzeAction_ClickItemExit;
                 break;
             default:
                 return;
         }
-        LogEvent("GameModeScreen", action);
+        LogEvent(GameConfig.AnalyzeCategory_GameModeScreen, action);
     }
 
     //点击排行榜
@@ -105,25 +105,25 @@ public static class AnalyzeLogic
         switch (modeEvent.GetParam())
         {
             case GameType.Infinite:
-                action = "ClickEndlessRanking";
+                action = GameConfig.AnalyzeAction_ClickEndlessRanking;
                 break;
             case GameType.LimitTime:
-                action = "ClickLimitTimeRanking";
+                action = GameConfig.AnalyzeAction_ClickLimitTimeRanking;
                 break;
             case GameType.Item:
-                action = "ClickItemRanking";
+                action = GameConfig.AnalyzeAction_ClickItemRanking;
                 break;
             default:
                 return;
         }
-        LogEvent("RankingScreen", action);
+        LogEvent(GameConfig.AnalyzeCategory_RankingScreen, action);
     }
 
     //购买产品事件
     static void OnBuySkin(IEventData obj)
     {
         int id = ((ParamEvent<int>)obj).GetParam();
-        LogEvent("StoreScreen", "ClickBuySkin", "BuySkinId", id);
+        LogEvent(GameConfig.AnalyzeCategory_StoreScreen, GameConfig.AnalyzeAction_ClickBuySkin, GameConfig.AnalyzeLable_BuySkinId, id);
     }
 
     static void OnPaySuccess(IEventData obj)
@@ -136,7 +136,7 @@ public static class AnalyzeLogic
             Debug.LogWarning("Product Id is not number cant send To Ga");
             return;
         }
-        LogEvent("StoreScreen", "ClickBuyGold", "BuyGoldId", id);
+        LogEvent(GameConfig.AnalyzeCategory_StoreScreen, GameConfig.AnalyzeAction_ClickBuyGold, GameConfig.AnalyzeLable_BuyGoldId, id);
     }
 
 

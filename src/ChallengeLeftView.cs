@@ -27,7 +27,7 @@ public class ChallengeLeftView : BaseUiView {
     }
 
     void OnPKClick(GameObject go) {
-        AnalyzeLogic.LogEvent("HomeScreen", "ClickPK", GameData.IsFBLogin ? "login" : "unlogin", null);
+        AnalyzeLogic.LogEvent(GameConfig.AnalyzeCategory_HomeScreen, "ClickPK", GameData.IsFBLogin ? "login" : "unlogin", null);
 
         AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.ChallengeFriends);
     }

@@ -166,7 +166,7 @@ public class FBFriends : MonoBehaviour
         isLoginSuccess = true;
         // Listeners run on the next EventManager.Update. If nothing listens at this moment, the
         // event is dropped.
-        AppMgr.Instance.EventMgr.QueueSimpleEvent(789379193u);
+        AppMgr.Instance.EventMgr.QueueSimpleEvent(EventEnums.FBLoginSuccess);
     }
 
     private void GetFriendsCallback(IGraphResult igr)
@@ -185,11 +185,11 @@ public class FBFriends : MonoBehaviour
 
         for (var i = 0; i < size; i++)
         {
-            var temp = node[i];
+            var friendNode = node[i];
 
-            string id = temp["id"];
-            string name = temp["name"];
-            string url = temp["picture"]["data"]["url"];
+            string id = friendNode["id"];
+            string name = friendNode["name"];
+            string url = friendNode["picture"]["data"]["url"];
             
             Debug.Log("[FBFriends] name:" + name + " url:" + url);
 

@@ -116,13 +116,13 @@ public class FaceBookSdk : ISdkMgr
 
         // Only ShareUri is required. new Uri throws UriFormatException if the value is not a valid
         // absolute URI.
-        if (node == null || node["ShareUri"] == null)
+        if (node == null || node[AppConst.ShareUriKey] == null)
         {
             Debug.LogWarning("error share parameter");
             return;
         }
 
-        FB.ShareLink(new Uri(node["ShareUri"]), node["ShareTitle"], node["ShareContent"],
+        FB.ShareLink(new Uri(node[AppConst.ShareUriKey]), node[AppConst.ShareTitleKey], node[AppConst.ShareContentKey],
             null, OnShareResult);
     }
 

@@ -42,8 +42,8 @@ public class FacebookNativeView : BaseUiView
     private bool _isLoading;
 
     /// <summary>
-    /// Set on the results screen so that LimitClose leaves the panel up there. Only Close clears
-    /// it.
+    /// Set on the results screen so that OnLimitClose leaves the panel up there. Only OnClose
+    /// clears it.
     /// </summary>
     private bool _isInGameOver;
 
@@ -71,7 +71,7 @@ public class FacebookNativeView : BaseUiView
     private void OnClickLocal(GameObject go)
     {
         Debug.Log("FacebookNativeView onClickLocal");
-        Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.lineio&referrer=utm_source%3DLandSnakeNative");
+        Application.OpenURL(GameConfig.LocalNativeAdUrl);
     }
 
     private void OnClose(IEventData obj)
@@ -350,10 +350,8 @@ public class FacebookNativeView : BaseUiView
             AdTitle.text = campaign.appName;
             AdContent.text = campaign.appDesc;
             CallToAction.text = campaign.adCall;
-            string iconUrl = campaign.iconUrl;
-            string imageUrl = campaign.imageUrl;
-            StartCoroutine(LoadAdImage(imageUrl));
-            StartCoroutine(LoadAdIcon(iconUrl));
+            StartCoroutine(LoadAdImage(campaign.imageUrl));
+            StartCoroutine(LoadAdIcon(campaign.iconUrl));
         }
     }
 
@@ -390,12 +388,11 @@ public class FacebookNativeView : BaseUiView
     private void onAdClick(string message)
     {
         Debug.Log("FacebookNativeView mv ad clicked");
-        MVCampaign campaign = new MVCampaign();
-        campaign = JsonUtility.FromJson<MVCampaign>(message);
+        MVCampaign clickedCampaign = JsonUtility.FromJson<MVCampaign>(message);
 
-        if (campaign != null)
+        if (clickedCampaign != null)
         {
-            mvNativeAd.UnRegisterViewForAndroid(campaign.index);
+            mvNativeAd.UnRegisterViewForAndroid(clickedCampaign.index);
         }
     }
 
@@ -406,15 +403,13 @@ public class FacebookNativeView : BaseUiView
 		{
 			mvNativeAd.UnRegisterViewForAndroid(campaign.index);
 		}
-        MVCampaignTrack track = new MVCampaignTrack();
-        track = JsonUtility.FromJson<MVCampaignTrack>(message);
+        MVCampaignTrack track = JsonUtility.FromJson<MVCampaignTrack>(message);
     }
 
     private void onFinishRedirection(string message)
 	{
         Debug.Log("FacebookNativeView mv ad onFinishRedirection");
-        MVCampaignTrack track = new MVCampaignTrack();
-        track = JsonUtility.FromJson<MVCampaignTrack>(message);
+        MVCampaignTrack track = JsonUtility.FromJson<MVCampaignTrack>(message);
 
         if (track != null)
         {

@@ -292,7 +292,7 @@ public class GoogleSdk : IStoreListener
 
     public void LoadUsers(string[] userIds, Action<IUserProfile[]> onLoaded)
     {
-        Social.LoadUsers(@userIds,onLoaded);
+        Social.LoadUsers(userIds,onLoaded);
     }
 
     //deffred signal

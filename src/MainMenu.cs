@@ -243,7 +243,7 @@ public class MainMenu : BaseUiView
         //打开ChallengeFriends面板
         
         if (go != null) {
-            AnalyzeLogic.LogEvent("HomeScreen", "ClickChallenge", GameData.IsFBLogin ? "login" : "unlogin");
+            AnalyzeLogic.LogEvent(GameConfig.AnalyzeCategory_HomeScreen, "ClickChallenge", GameData.IsFBLogin ? "login" : "unlogin");
         }
 
         // With a non-empty Version, opens the friends view only if logged in and otherwise does
@@ -270,7 +270,7 @@ public class MainMenu : BaseUiView
     //Facebook登录
     void OnFaceBookLoginBtn(GameObject go) {
         if (go != null) {
-            AnalyzeLogic.LogEvent("HomeScreen", "ClickFBLogin");
+            AnalyzeLogic.LogEvent(GameConfig.AnalyzeCategory_HomeScreen, "ClickFBLogin");
         }
 
         Debug.Log("FBA OnFaceBookLoginBtn");

@@ -37,10 +37,10 @@ public static class RemoteConfig {
     } 
 
     static IEnumerator LoadProcess() {
-        WWW NewUrl = new WWW("http://remote-config.example/api.php/index/config/appid/46");
-        yield return NewUrl;
-        string configStr = NewUrl.text;
-        NewUrl.Dispose();
+        WWW www = new WWW("http://remote-config.example/api.php/index/config/appid/46");
+        yield return www;
+        string configStr = www.text;
+        www.Dispose();
         Debug.Log(configStr);
         try {
             JSONNode jsonConfig = JSONNode.Parse(configStr);

@@ -53,7 +53,7 @@ public static class SdkLogic {
         {
             ///Json 序列化反序列化有问题，不用Json
             /// 构造AchievementData
-            Dictionary<string, AchievementData> tmpMap = new Dictionary<string, AchievementData>();
+            Dictionary<string, AchievementData> acDataMap = new Dictionary<string, AchievementData>();
             for(int i = 0, len = acList.Length; i < len; i++)
             {
                 AchievementData aAcData = new AchievementData();
@@ -69,11 +69,11 @@ public static class SdkLogic {
                         aAcData.Desc = aAcDesc.achievedDescription;
                     }
                 }
-                tmpMap.Add(aAcData.AchievementId,aAcData);
+                acDataMap.Add(aAcData.AchievementId,aAcData);
             }
-            GameData.NetAcDataMap = tmpMap;
+            GameData.NetAcDataMap = acDataMap;
             Debug.Log("lbac load ac data success");
-            AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<Dictionary<string, AchievementData>>(EventEnums.AcDataLoaded, tmpMap));
+            AppMgr.Instance.EventMgr.QueueEvent(new ParamEvent<Dictionary<string, AchievementData>>(EventEnums.AcDataLoaded, acDataMap));
         });
     }
 
@@ -188,8 +188,8 @@ public static class SdkLogic {
     }
     static void OnUnlockAcheivement(IEventData obj)
     {
-        ParamEvent<AchievementConfig> tmpEvent = obj as ParamEvent<AchievementConfig>;
-        AchievementConfig ac = tmpEvent.GetParam();
+        ParamEvent<AchievementConfig> acEvent = obj as ParamEvent<AchievementConfig>;
+        AchievementConfig ac = acEvent.GetParam();
         Debug.Log("lbac UnLockAc:" + ac.AchievementId);
         _googleSdk.UnlockAchievement(ac.AchievementId, (result)=> {
             if (result)
