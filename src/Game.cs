@@ -386,8 +386,8 @@ public class Game : MonoBehaviour
 
     private void OnLimitGameBegin(IEventData obj)
     {
-        // In the timed mode a local death triggers an immediate respawn through PlayerImmediateSpawn.
-        // The listener is removed when the mode ends or is abandoned.
+        // In the timed mode a local death triggers an immediate respawn through
+        // PlayerImmediateSpawn. The listener is removed when the mode ends or is abandoned.
         _inLimitTimeGame = true;
         AppMgr.Instance.EventMgr.AddListener(EventEnums.PlayerImmediateSpawn, OnImmediateSpawn);
         RestartOneRound();

@@ -45,8 +45,8 @@ public class LimitTimeGameResultView : BaseUiView
         UGUIEventListener.Get(ExitBtn).onClick += OnExit;
         UGUIEventListener.Get(RespawnBtn).onClick += OnRespawn;
 
-        // base.Hide, because the override also queues LimitGameResultViewClosed, which must not fire
-        // at startup.
+        // base.Hide, because the override also queues LimitGameResultViewClosed, which must not
+        // fire at startup.
         base.Hide();
     }
 
